@@ -1,0 +1,7 @@
+namespace ALVIRIO.SDK.SlpRt
+{
+    public enum Feature
+    {
+        EXT_BUZZER = 1
+    }
+}

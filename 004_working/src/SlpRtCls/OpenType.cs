@@ -1,0 +1,7 @@
+namespace ALVIRIO.SDK.SlpRt
+{
+    public enum OpenType
+    {
+        TYPE_PRINTER = 2
+    }
+}

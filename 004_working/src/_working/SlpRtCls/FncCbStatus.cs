@@ -1,0 +1,4 @@
+namespace ALVIRIO.SDK.SlpRt
+{
+    public delegate int FncCbStatus(uint status);
+}

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using BelreNia.Properties;
+
+namespace BelreNia
+{
+	public class Slp720Rt_BT : BaseInfo
+	{
+		public Slp720Rt_BT()
+		{
+			this.defDeviceName = ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(406);
+			this.hasOtherConnection = true;
+			List<int> list = new List<int>();
+			list.Add(2);
+			list.Add(0);
+			this.availableConnections = list;
+			this.btInfo.IFSupported = true;
+			this.btInfo.deviceName.defaultVal = this.defDeviceName;
+			this.btInfo.securityMode.itemEnabled = false;
+			this.btInfo.profileMode.itemEnabled = false;
+			this.btInfo.inquiryResponse.defaultVal = ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(400);
+			Dictionary<int, string> dictionary = new Dictionary<int, string>();
+			dictionary.Add(0, Resources.PAIRING);
+			dictionary.Add(1, Resources.ALWAYS);
+			this.btInfo.inquiryResponse.items = dictionary;
+			this.btInfo.iOSAutoConnection.defaultVal = ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(400);
+			Dictionary<int, string> dictionary2 = new Dictionary<int, string>();
+			dictionary2.Add(0, Resources.DISABLE);
+			dictionary2.Add(1, Resources.ENABLE);
+			this.btInfo.iOSAutoConnection.items = dictionary2;
+			this.btInfo.associationModel.itemEnabled = false;
+			this.lanInfo.IFSupported = false;
+			this.serialInfo.IFSupported = false;
+		}
+	}
+}

@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+
+namespace BelreNia
+{
+	public class Mpb30_BT : BaseInfo
+	{
+		public Mpb30_BT()
+		{
+			defDeviceName = ControlNames.StringTable.Get(426);
+			hasOtherConnection = true;
+			availableConnections = new List<int>
+			{
+				2,
+				0
+			};
+			btInfo.IFSupported = true;
+			btInfo.deviceName.defaultVal = defDeviceName;
+			btInfo.securityMode.itemEnabled = false;
+			btInfo.profileMode.itemEnabled = false;
+			btInfo.inquiryResponse.defaultVal = ControlNames.StringTable.Get(400);
+			btInfo.inquiryResponse.items = new Dictionary<int, string>
+			{
+				{
+					0,
+					Properties.Resources.PAIRING
+				},
+
+				{
+					1,
+					Properties.Resources.ALWAYS
+				}
+			};
+			btInfo.iOSAutoConnection.defaultVal = ControlNames.StringTable.Get(400);
+			btInfo.iOSAutoConnection.items = new Dictionary<int, string>
+			{
+				{
+					0,
+					Properties.Resources.DISABLE
+				},
+
+				{
+					1,
+					Properties.Resources.ENABLE
+				}
+			};
+			lanInfo.IFSupported = false;
+			serialInfo.IFSupported = false;
+		}
+	}
+}

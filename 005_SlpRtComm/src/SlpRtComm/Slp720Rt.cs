@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+
+namespace BelreNia
+{
+	public class Slp720Rt : BaseInfo
+	{
+		public Slp720Rt()
+		{
+			defDeviceName = ControlNames.StringTable.Get(406);
+			hasOtherConnection = false;
+			availableConnections = new List<int>
+			{
+				2,
+				1,
+				0
+			};
+			btInfo.IFSupported = false;
+			lanInfo.IFSupported = true;
+			lanInfo.saveDHCPinfo.itemEnabled = false;
+			serialInfo.IFSupported = false;
+		}
+	}
+}
