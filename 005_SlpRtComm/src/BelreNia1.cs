@@ -49,8 +49,8 @@ namespace BelreNia
 
 		public BaseInfo()
 		{
-			this.OKchar_BTName_PIN = ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(114);
-			this.OKchar_ISERIAL = ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(254);
+			this.OKchar_BTName_PIN = ControlNames.Strings.Get(114);
+			this.OKchar_ISERIAL = ControlNames.Strings.Get(254);
 			this.ConnectionItems = new List<ConnectionDefaults.ConnectionEntry>();
 			this.hasOtherConnection = true;
 			this.btInfo = new BaseInfo.BTInfo
@@ -199,6 +199,14 @@ namespace BelreNia
 			public BaseInfo.infoStr settingInput;
 
 			public BaseInfo.infoStr settingClear;
+		}
+
+		public enum API_CONN
+		{
+			BT,
+			LAN,
+			USB,
+			SERIAL
 		}
 
 		public enum iSerialSettingType

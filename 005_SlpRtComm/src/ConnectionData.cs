@@ -17,23 +17,23 @@ namespace Printer
 			timeoutMs = 3000u;
 			connectionEntries = new List<ConnectionDefaults.ConnectionEntry>
 			{
-				new ConnectionDefaults.ConnectionEntry(ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(0), ItemKind.Common, ConnectionSettings.Standard),
-				new ConnectionDefaults.ConnectionEntry(ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(8), ItemKind.Common, ConnectionSettings.Standard),
-				new ConnectionDefaults.ConnectionEntry(ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(16), ItemKind.Common, ConnectionSettings.Bluetooth),
-				new ConnectionDefaults.ConnectionEntry(ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(16), ItemKind.Common, ConnectionSettings.WirelessLan),
-				new ConnectionDefaults.ConnectionEntry(ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(24), ItemKind.Common, ConnectionSettings.Usb),
-				new ConnectionDefaults.ConnectionEntry(ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(32), ItemKind.Primary, ConnectionSettings.SerialPrimary),
-				new ConnectionDefaults.ConnectionEntry(ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(32), ItemKind.Secondary, ConnectionSettings.SerialSecondary),
-				new ConnectionDefaults.ConnectionEntry(ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(40), ItemKind.Primary, ConnectionSettings.NetworkPrimary),
-				new ConnectionDefaults.ConnectionEntry(ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(40), ItemKind.Secondary, ConnectionSettings.NetworkSecondary),
-				new ConnectionDefaults.ConnectionEntry(ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(48), ItemKind.Common, ConnectionSettings.Maintenance)
+				new ConnectionDefaults.ConnectionEntry(ControlNames.Strings.Get(0), ItemKind.Common, ConnectionSettings.DEFAULT),
+				new ConnectionDefaults.ConnectionEntry(ControlNames.Strings.Get(8), ItemKind.Common, ConnectionSettings.DEFAULT),
+				new ConnectionDefaults.ConnectionEntry(ControlNames.Strings.Get(16), ItemKind.Common, ConnectionSettings.MOBILE_BT),
+				new ConnectionDefaults.ConnectionEntry(ControlNames.Strings.Get(16), ItemKind.Common, ConnectionSettings.MOBILE_WL),
+				new ConnectionDefaults.ConnectionEntry(ControlNames.Strings.Get(24), ItemKind.Common, ConnectionSettings.FULL_CONNECTIVITY),
+				new ConnectionDefaults.ConnectionEntry(ControlNames.Strings.Get(32), ItemKind.BtSense, ConnectionSettings.MOBILE_LABEL_BT),
+				new ConnectionDefaults.ConnectionEntry(ControlNames.Strings.Get(32), ItemKind.Buzzer, ConnectionSettings.MOBILE_LABEL_WL),
+				new ConnectionDefaults.ConnectionEntry(ControlNames.Strings.Get(40), ItemKind.BtSense, ConnectionSettings.MOBILE_LABEL2017_BT),
+				new ConnectionDefaults.ConnectionEntry(ControlNames.Strings.Get(40), ItemKind.Buzzer, ConnectionSettings.MOBILE_LABEL2017_WL),
+				new ConnectionDefaults.ConnectionEntry(ControlNames.Strings.Get(48), ItemKind.Common, ConnectionSettings.MOBILE_PRO)
 			};
 			optionLabels = new SortedDictionary<int, string>
 			{
-				{ 0, ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(56) },
-				{ 1, ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(78) },
-				{ 2, ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(88) },
-				{ 3, ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(98) }
+				{ 0, ControlNames.Strings.Get(56) },
+				{ 1, ControlNames.Strings.Get(78) },
+				{ 2, ControlNames.Strings.Get(88) },
+				{ 3, ControlNames.Strings.Get(98) }
 			};
 		}
 

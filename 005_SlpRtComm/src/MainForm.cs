@@ -259,7 +259,7 @@ namespace BelreNia
 
                 deviceId = GetProductVersionText();
                 SetWindowTitle("");
-                InitializeControls();
+                AddLabelForUnspported();
 
                 int imageWidth = reloadButton.Size.Width - 8;
                 int imageHeight = reloadButton.Size.Height - 8;
@@ -271,7 +271,7 @@ namespace BelreNia
 
                 try
                 {
-                    if (!LoadPortList())
+                    if (!SetDevicename())
                     {
                         return;
                     }
@@ -300,7 +300,7 @@ namespace BelreNia
                 buttonHints.ReshowDelay = 500;
                 buttonHints.AutoPopDelay = 10000;
                 buttonHints.ShowAlways = false;
-                SetControlsEnabled(false);
+                SetEnabled(false);
             }
             catch (Exception)
             {
@@ -375,7 +375,7 @@ namespace BelreNia
             ApplyInterfaceAvailability();
             LoadSelectionLists();
             LoadCurrentValues();
-            UpdateTabVisibility();
+            UpdateInterfaceTabVisibility();
             return true;
         }
 

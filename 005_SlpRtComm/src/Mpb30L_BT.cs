@@ -7,7 +7,7 @@ namespace BelreNia
 	{
 		public Mpb30L_BT()
 		{
-			this.defDeviceName = ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(382);
+			this.defDeviceName = ControlNames.Strings.Get(382);
 			this.hasOtherConnection = true;
 			List<int> list = new List<int>();
 			list.Add(2);
@@ -17,12 +17,12 @@ namespace BelreNia
 			this.btInfo.deviceName.defaultVal = this.defDeviceName;
 			this.btInfo.securityMode.itemEnabled = false;
 			this.btInfo.profileMode.itemEnabled = false;
-			this.btInfo.inquiryResponse.defaultVal = ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(400);
+			this.btInfo.inquiryResponse.defaultVal = ControlNames.Strings.Get(400);
 			Dictionary<int, string> dictionary = new Dictionary<int, string>();
 			dictionary.Add(0, Resources.PAIRING);
 			dictionary.Add(1, Resources.ALWAYS);
 			this.btInfo.inquiryResponse.items = dictionary;
-			this.btInfo.iOSAutoConnection.defaultVal = ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(400);
+			this.btInfo.iOSAutoConnection.defaultVal = ControlNames.Strings.Get(400);
 			Dictionary<int, string> dictionary2 = new Dictionary<int, string>();
 			dictionary2.Add(0, Resources.DISABLE);
 			dictionary2.Add(1, Resources.ENABLE);

@@ -6,7 +6,7 @@ namespace BelreNia
 	{
 		public Mpb30_WL()
 		{
-			this.defDeviceName = ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(426);
+			this.defDeviceName = ControlNames.Strings.Get(426);
 			this.hasOtherConnection = true;
 			List<int> list = new List<int>();
 			list.Add(2);

@@ -6,7 +6,7 @@ namespace BelreNia
 	{
 		public Slp720Rt_L()
 		{
-			this.defDeviceName = ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(406);
+			this.defDeviceName = ControlNames.Strings.Get(406);
 			this.hasOtherConnection = true;
 			List<int> list = new List<int>();
 			list.Add(2);

@@ -37,9 +37,9 @@ namespace BelreNia
                     List<byte> list2 = this.BuildLanCommand(1, 0x44, list3);
                     list2.CopyTo(this.fileData.DHCPTimeout);
                 }
-                if (this.baseInfo.lanInfo.receiveTimeout.itemEnabled && (this.kOufuOLvax.Text.Length != 0))
+                if (this.baseInfo.lanInfo.receiveTimeout.itemEnabled && (this.receiveTimeoutBox.Text.Length != 0))
                 {
-                    byte[] list5 = BitConverter.GetBytes(int.Parse(this.kOufuOLvax.Text));
+                    byte[] list5 = BitConverter.GetBytes(int.Parse(this.receiveTimeoutBox.Text));
                     Array.Resize<byte>(ref list5, 2);
                     List<byte> list4 = this.BuildLanCommand(1, 70, list5);
                     list4.CopyTo(this.fileData.receiveTimeout);
@@ -68,7 +68,7 @@ namespace BelreNia
                 {
                     foreach (KeyValuePair<int, string> item in dhcpComboBox.Items)
                     {
-                        if (item.Key.ToString() == this.Cdof1JC3kk.saveDHCPInfo)
+                        if (item.Key.ToString() == this.receivedData.saveDHCPInfo)
                         {
                             this.dhcpComboBox.SelectedIndex = this.dhcpComboBox.FindStringExact(item.Value);
                         }
@@ -77,18 +77,18 @@ namespace BelreNia
 
                 if (this.baseInfo.lanInfo.DHCPTimeout.itemEnabled)
                 {
-                    enabled = (this.Cdof1JC3kk.DHCPTimeout == "") ? false : true;
+                    enabled = (this.receivedData.DHCPTimeout == "") ? false : true;
                     this.dhcpTimeoutBox.Enabled = enabled;
                     this.dhcpTimeoutLabel.Enabled = enabled;
-                    this.dhcpTimeoutBox.Text = this.Cdof1JC3kk.DHCPTimeout;
+                    this.dhcpTimeoutBox.Text = this.receivedData.DHCPTimeout;
                 }
 
                 if (this.baseInfo.lanInfo.receiveTimeout.itemEnabled)
                 {
-                    flag2 = (this.Cdof1JC3kk.receiveTimeout == "") ? false : true;
-                    this.kOufuOLvax.Enabled = flag2;
+                    flag2 = (this.receivedData.receiveTimeout == "") ? false : true;
+                    this.receiveTimeoutBox.Enabled = flag2;
                     this.receiveTimeoutLabel.Enabled = flag2;
-                    this.kOufuOLvax.Text = this.Cdof1JC3kk.receiveTimeout;
+                    this.receiveTimeoutBox.Text = this.receivedData.receiveTimeout;
                 }
             }
             catch
@@ -118,19 +118,19 @@ namespace BelreNia
                 {
                     list = this.BuildLanCommand(0, 0x45, content);
                     buffer2 = list.ToArray();
-                    this.QueueCommand(buffer2, PortEntry.LAN_SAVE_DHCP);
+                    this.QueueCommand(buffer2, PortEntry.DM_ID_DEVS_QRETH_SAVE_DHCP_OPT);
                 }
                 if (this.baseInfo.lanInfo.DHCPTimeout.itemEnabled)
                 {
                     list2 = this.BuildLanCommand(0, 0x44, content);
                     buffer3 = list2.ToArray();
-                    this.QueueCommand(buffer3, PortEntry.LAN_DHCP_TIMEOUT);
+                    this.QueueCommand(buffer3, PortEntry.DM_ID_DEVS_QRETH_DHCP_TIMEOUT);
                 }
                 if (this.baseInfo.lanInfo.receiveTimeout.itemEnabled)
                 {
                     list3 = this.BuildLanCommand(0, 70, content);
                     byte[] buffer4 = list3.ToArray();
-                    this.QueueCommand(buffer4, PortEntry.LAN_RECEIVE_TIMEOUT);
+                    this.QueueCommand(buffer4, PortEntry.DM_ID_DEVS_QRETH_ECHO_TIMEOUT);
                 }
                 return true;
             }
@@ -153,7 +153,7 @@ namespace BelreNia
                 if (this.baseInfo.usbInfo.iSerialNumber.itemEnabled)
                 {
                     List<byte> list = new List<byte>();
-                    if (this.iFufeU1aiB.Checked)
+                    if (this.currentSerialRadio.Checked)
                     {
                         for (int i = 0; i < Command.ISERIAL_NUM.Length; i++)
                         {
@@ -199,15 +199,15 @@ namespace BelreNia
                 }
                 if (this.baseInfo.usbInfo.iSerialNumber.itemEnabled)
                 {
-                    switch (this.Cdof1JC3kk.usb_radioButtonPos)
+                    switch (this.receivedData.usb_radioButtonPos)
                     {
                         case 0:
                             if (this.baseInfo.usbInfo.settingCurrent.itemEnabled)
                             {
-                                this.iFufeU1aiB.Checked = true;
+                                this.currentSerialRadio.Checked = true;
                                 break;
                             }
-                            this.iFufeU1aiB.Checked = true;
+                            this.currentSerialRadio.Checked = true;
                             break;
 
                         case 1:
@@ -216,7 +216,7 @@ namespace BelreNia
                                 this.printerSerialRadio.Checked = true;
                                 break;
                             }
-                            this.iFufeU1aiB.Checked = true;
+                            this.currentSerialRadio.Checked = true;
                             break;
 
                         case 2:
@@ -225,7 +225,7 @@ namespace BelreNia
                                 this.inputSerialRadio.Checked = true;
                                 break;
                             }
-                            this.iFufeU1aiB.Checked = true;
+                            this.currentSerialRadio.Checked = true;
                             break;
 
                         case 3:
@@ -234,23 +234,23 @@ namespace BelreNia
                                 this.clearSerialRadio.Checked = true;
                                 break;
                             }
-                            this.iFufeU1aiB.Checked = true;
+                            this.currentSerialRadio.Checked = true;
                             break;
 
                         default:
-                            this.iFufeU1aiB.Checked = true;
+                            this.currentSerialRadio.Checked = true;
                             break;
                     }
-                    if (this.Cdof1JC3kk.currentiSerialNumber == "")
+                    if (this.receivedData.currentiSerialNumber == "")
                     {
                         text2 = Resources.UNDEFINED;
                     }
                     else
                     {
-                        text2 = this.Cdof1JC3kk.currentiSerialNumber;
+                        text2 = this.receivedData.currentiSerialNumber;
                     }
-                    this.agefQeXfFO.Text = text2;
-                    if (this.Cdof1JC3kk.printerSerialNumber == "")
+                    this.serialHintLabel.Text = text2;
+                    if (this.receivedData.printerSerialNumber == "")
                     {
                         if (this.baseInfo.usbInfo.settingUsePrinterSerialNum.itemEnabled)
                         {
@@ -259,10 +259,10 @@ namespace BelreNia
                     }
                     else
                     {
-                        text = this.Cdof1JC3kk.printerSerialNumber;
+                        text = this.receivedData.printerSerialNumber;
                     }
                     this.inputHintLabel.Text = text;
-                    this.inputSerialTextBox.Text = this.Cdof1JC3kk.inputiSerialNumber;
+                    this.inputSerialTextBox.Text = this.receivedData.inputiSerialNumber;
                 }
             }
             catch
@@ -284,11 +284,11 @@ namespace BelreNia
                 }
                 if (this.baseInfo.usbInfo.iSerialNumber.itemEnabled)
                 {
-                    this.QueueCommand(Command.GET_PRINTER_SERIALNUM, PortEntry.USB_PRINTER_SERIAL);
+                    this.QueueCommand(Command.GET_PRINTER_SERIALNUM, PortEntry.DM_ID_DEVS_QRCOMMON_PRODUCT_SERIAL_NUMBER);
                     list = new List<byte>();
                     list.AddRange(Command.ISERIAL_NUM);
                     list.Add(2);
-                    this.QueueCommand(list.ToArray(), PortEntry.USB_ISERIAL);
+                    this.QueueCommand(list.ToArray(), PortEntry.DM_ID_DEVS_QRCOMMON_CURRENT_INTERFACE);
                 }
                 return true;
             }
@@ -314,7 +314,7 @@ namespace BelreNia
                     foreach (KeyValuePair<int, string> item in baudRateComboBox.Items)
                     {
                         int key = item.Key;
-                        if (key.ToString() == this.Cdof1JC3kk.baudrate)
+                        if (key.ToString() == this.receivedData.baudrate)
                         {
                             this.baudRateComboBox.SelectedIndex = this.baudRateComboBox.FindStringExact(item.Value);
                         }
@@ -325,7 +325,7 @@ namespace BelreNia
                     foreach (KeyValuePair<int, string> item in parityComboBox.Items)
                     {
                         int key = item.Key;
-                        if (key.ToString() == this.Cdof1JC3kk.parity)
+                        if (key.ToString() == this.receivedData.parity)
                         {
                             this.parityComboBox.SelectedIndex = this.parityComboBox.FindStringExact(item.Value);
                         }
@@ -336,7 +336,7 @@ namespace BelreNia
                     foreach (KeyValuePair<int, string> item in busyConditionsComboBox.Items)
                     {
                         int key = item.Key;
-                        if (key.ToString() == this.Cdof1JC3kk.busyConditions)
+                        if (key.ToString() == this.receivedData.busyConditions)
                         {
                             this.busyConditionsComboBox.SelectedIndex = this.busyConditionsComboBox.FindStringExact(item.Value);
                         }
@@ -347,7 +347,7 @@ namespace BelreNia
                     foreach (KeyValuePair<int, string> item in flowControlComboBox.Items)
                     {
                         int key = item.Key;
-                        if (key.ToString() == this.Cdof1JC3kk.flowControl)
+                        if (key.ToString() == this.receivedData.flowControl)
                         {
                             this.flowControlComboBox.SelectedIndex = this.flowControlComboBox.FindStringExact(item.Value);
                         }
@@ -358,7 +358,7 @@ namespace BelreNia
                     foreach (KeyValuePair<int, string> item in printerBusyComboBox.Items)
                     {
                         int key = item.Key;
-                        if (key.ToString() == this.Cdof1JC3kk.printerBusy)
+                        if (key.ToString() == this.receivedData.printerBusy)
                         {
                             this.printerBusyComboBox.SelectedIndex = this.printerBusyComboBox.FindStringExact(item.Value);
                         }
@@ -369,7 +369,7 @@ namespace BelreNia
                     foreach (KeyValuePair<int, string> item in hostBusyComboBox.Items)
                     {
                         int key = item.Key;
-                        if (key.ToString() == this.Cdof1JC3kk.hostBusy)
+                        if (key.ToString() == this.receivedData.hostBusy)
                         {
                             this.hostBusyComboBox.SelectedIndex = this.hostBusyComboBox.FindStringExact(item.Value);
                         }
@@ -380,7 +380,7 @@ namespace BelreNia
                     foreach (KeyValuePair<int, string> item in breakComboBox.Items)
                     {
                         int key = item.Key;
-                        if (key.ToString() == this.Cdof1JC3kk.Break)
+                        if (key.ToString() == this.receivedData.Break)
                         {
                             this.breakComboBox.SelectedIndex = this.breakComboBox.FindStringExact(item.Value);
                         }
@@ -390,7 +390,7 @@ namespace BelreNia
                 {
                     foreach (KeyValuePair<int, string> item in busyThresholdComboBox.Items)
                     {
-                        if (item.Key.ToString() == this.Cdof1JC3kk.busyThreshold)
+                        if (item.Key.ToString() == this.receivedData.busyThreshold)
                         {
                             this.busyThresholdComboBox.SelectedIndex = this.busyThresholdComboBox.FindStringExact(item.Value);
                         }
@@ -434,49 +434,49 @@ namespace BelreNia
                 {
                     list = this.BuildSerialCommand(0, 8, content);
                     buffer2 = list.ToArray();
-                    this.QueueCommand(buffer2, PortEntry.SERIAL_BAUDRATE);
+                    this.QueueCommand(buffer2, PortEntry.DM_ID_DEVS_QRSER_BAUDRATE);
                 }
                 if ((this.baseInfo.serialInfo.parity.itemEnabled || ((this.baseInfo.serialInfo.parity.itemEnabled == false) && (this.baseInfo.serialInfo.parity.items.Count != 0))))
                 {
                     list2 = this.BuildSerialCommand(0, 9, content);
                     buffer3 = list2.ToArray();
-                    this.QueueCommand(buffer3, PortEntry.SERIAL_PARITY);
+                    this.QueueCommand(buffer3, PortEntry.DM_ID_DEVS_QRSER_PARITY);
                 }
                 if (this.baseInfo.serialInfo.busyConditions.itemEnabled)
                 {
                     list3 = this.BuildSerialCommand(0, 0, content);
                     buffer4 = list3.ToArray();
-                    this.QueueCommand(buffer4, PortEntry.SERIAL_BUSY_CONDITIONS);
+                    this.QueueCommand(buffer4, PortEntry.DM_ID_DEVS_QRSER_BUSY_CONDITIONS);
                 }
                 if (this.baseInfo.serialInfo.flowControl.itemEnabled)
                 {
                     list4 = this.BuildSerialCommand(0, 1, content);
                     buffer5 = list4.ToArray();
-                    this.QueueCommand(buffer5, PortEntry.SERIAL_FLOW_CONTROL);
+                    this.QueueCommand(buffer5, PortEntry.DM_ID_DEVS_QRSER_FLOW_CONTROL);
                 }
                 if (this.baseInfo.serialInfo.printerBusy.itemEnabled)
                 {
                     list5 = this.BuildSerialCommand(0, 2, content);
                     buffer6 = list5.ToArray();
-                    this.QueueCommand(buffer6, PortEntry.SERIAL_PRINTER_BUSY);
+                    this.QueueCommand(buffer6, PortEntry.DM_ID_DEVS_QRSER_PRINTER_BUSY);
                 }
                 if (this.baseInfo.serialInfo.hostBusy.itemEnabled)
                 {
                     list6 = this.BuildSerialCommand(0, 3, content);
                     buffer7 = list6.ToArray();
-                    this.QueueCommand(buffer7, PortEntry.SERIAL_HOST_BUSY);
+                    this.QueueCommand(buffer7, PortEntry.DM_ID_DEVS_QRSER_HOST_BUSY);
                 }
                 if (this.baseInfo.serialInfo.Break.itemEnabled)
                 {
                     list7 = this.BuildSerialCommand(0, 4, content);
                     buffer8 = list7.ToArray();
-                    this.QueueCommand(buffer8, PortEntry.SERIAL_BREAK);
+                    this.QueueCommand(buffer8, PortEntry.DM_ID_DEVS_QRSER_BREAK);
                 }
                 if (this.baseInfo.serialInfo.busyThreshold.itemEnabled)
                 {
                     list8 = this.BuildSerialCommand(0, 5, content);
                     byte[] buffer9 = list8.ToArray();
-                    this.QueueCommand(buffer9, PortEntry.SERIAL_BUSY_THRESHOLD);
+                    this.QueueCommand(buffer9, PortEntry.DM_ID_DEVS_QRSER_BUSY_THRESHOLD);
                 }
                 return true;
             }
@@ -654,13 +654,13 @@ namespace BelreNia
         private void OnBaudRateChanged(object sender, EventArgs e)
         {
             deviceSelected = true;
-            if (baudRateComboBox.SelectedIndex == 0 & INtnKbBigg.Text != "")
+            if (baudRateComboBox.SelectedIndex == 0 & baudRateHintLabel.Text != "")
             {
-                INtnKbBigg.Visible = true;
+                baudRateHintLabel.Visible = true;
             }
             else
             {
-                INtnKbBigg.Visible = false;
+                baudRateHintLabel.Visible = false;
             }
         }
 
@@ -710,7 +710,7 @@ namespace BelreNia
 
         private void OnOpenHelpClick(object sender, EventArgs e)
         {
-            ConnectAndLoadSettings(ApplyMode.Acquire);
+            ConnectAndLoadSettings(ApplyMode.DefaultValues);
         }
 
         private void OnOpenBrowserClick(object sender, EventArgs e)
@@ -745,7 +745,7 @@ namespace BelreNia
                 {
                     String lc_message = "";
                     DialogResult result_box;
-                    if (updatePanel())
+                    if (IsDifference())
                     {
                         lc_message = String.Format(Resources.WARN_MSG_FILECONTINUE);
                         result_box = ShowMessage(lc_message, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
@@ -758,7 +758,7 @@ namespace BelreNia
                     }
                     if (LoadSettingsFile(dialog.FileName))
                     {
-                        initPanel();
+                        InitializeSetting();
                         String lc_deviceName = GetConnectionNames();
                         lc_message = String.Format(Resources.LOADED_FILE_FOR1 + baseInfo.defDeviceName + String.Format(@"({0})", lc_deviceName) + Resources.LOADED_FILE_FOR2);
                         ShowMessage(lc_message, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
@@ -766,8 +766,8 @@ namespace BelreNia
                     else
                     {
                         dialog.Dispose();
-                        initPanel();
-                        setFlg(false);
+                        InitializeSetting();
+                        SetEnabled(false);
                         SetWindowTitle(@"");
                         baseInfo = null;
                         return;

@@ -71,7 +71,7 @@ namespace SingleInstance
             catch (Exception)
             {
                 string pErrMsg = string.Format(Resources.ERR_MSG_UNKNOWN +
-                    ControlNames.StringTable.Get(464), new object[0]);
+                    ControlNames.Strings.Get(464), new object[0]);
                 MessageBox.Show(pErrMsg, "", MessageBoxButtons.OK,
                     MessageBoxIcon.Exclamation,
                     MessageBoxDefaultButton.Button1);

@@ -59,15 +59,15 @@ namespace BelreNia
                 }
 
                 //プリンタステータスチェック
-                if (!CheckPrinterReady())
+                if (!CheckPrinterStatus())
                     return false;
 
                 //entry devs
-                if (!EntryDevs())
+                if (!DoCheckPrinterID())
                 {
                     if (ActionKind.Apply == process)
                     {
-                        GUtHEsrmaw = activeMode;
+                        nowConnectionType = activeMode;
                         portName = activePortName;
                         deviceModel = activeDeviceKey;
                         activeSettings = activeRequestMode;
@@ -80,7 +80,7 @@ namespace BelreNia
                 {
                     if (ActionKind.Apply == process)
                     {
-                        GUtHEsrmaw = activeMode;
+                        nowConnectionType = activeMode;
                         portName = activePortName;
                         deviceModel = activeDeviceKey;
                         activeSettings = activeRequestMode;
@@ -102,7 +102,7 @@ namespace BelreNia
                 //現在の設定を保存
                 activePortName = portName;
                 activeDeviceKey = deviceModel;
-                activeMode = GUtHEsrmaw;
+                activeMode = nowConnectionType;
                 activeRequestMode = activeSettings;
 
                 switch (process)
@@ -111,7 +111,7 @@ namespace BelreNia
                         InitValueCommon();
                         break;
                     case ActionKind.Read:
-                        bool asbResult = GetAllASBComm();
+                        bool asbResult = SendAllSettings();
                         if (!asbResult)
                             return false;
                         if (!configChanged)
@@ -136,7 +136,7 @@ namespace BelreNia
                         Command.GET_PRINTER_ID[2] = 0x01;
                         refreshCommands.AddRange(Command.GET_PRINTER_ID);
 
-                        QueueCommand(refreshCommands.ToArray(), PortEntry.DM_ID_NONE);
+                        QueueCommand(refreshCommands.ToArray(), PortEntry.DM_ID_DEVS_QRPRO_PRINTER_SERIAL_NUMBER);
                         break;
                     default:
                         msg = string.Format(Resources.ERR_MSG_UNKNOWN + Resources.CHECK_GET_INITVALUE);
@@ -167,7 +167,7 @@ namespace BelreNia
                         ShowMessage(msg, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error, System.Windows.Forms.MessageBoxDefaultButton.Button1);
                         return false;
                     }
-                    if ((activeSettings == ConnectionDefaults.ConnectionSettings.Bluetooth) && (GUtHEsrmaw == 0))
+                    if ((activeSettings == ConnectionDefaults.ConnectionSettings.MOBILE_BT) && (nowConnectionType == 0))
                     {
                         if (isConnected)
                         {
@@ -191,7 +191,7 @@ namespace BelreNia
                     }
 
                     //プリンターステータスの確認
-                    if (!CheckPrinterReady())
+                    if (!CheckPrinterStatus())
                         return false;
                 }
 
@@ -389,28 +389,28 @@ namespace BelreNia
                                 lastMessage = strTemp;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRPRO_PRINTER_ID:
-                                Cdof1JC3kk.printerID = strTemp;
+                                receivedData.printerID = strTemp;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRPRO_PRODUCT_SERIAL_NUMBER:
-                                Cdof1JC3kk.typeID = strTemp;
+                                receivedData.typeID = strTemp;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRBT_DEVICE_NAME:
-                                Cdof1JC3kk.deviceName = strTemp;
+                                receivedData.deviceName = strTemp;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRBT_SECURITY_MODE:
-                                Cdof1JC3kk.securityMode = strTemp;
+                                receivedData.securityMode = strTemp;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRBT_INQUIRY_RESPONSE_MODE:
-                                Cdof1JC3kk.inquiryReponse = strTemp;
+                                receivedData.inquiryReponse = strTemp;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRBT_ASSOCIATION_MODE:
-                                Cdof1JC3kk.associationModel = strTemp;
+                                receivedData.associationModel = strTemp;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRBT_IOS_AUTO_CONNECT:
-                                Cdof1JC3kk.iOSAutoConnect = strTemp;
+                                receivedData.iOSAutoConnect = strTemp;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRBT_PROFILE_MODE:
-                                Cdof1JC3kk.profileMode = strTemp;
+                                receivedData.profileMode = strTemp;
                                 break;
                             case PortEntry.DM_ID_INFO_BT_DEVICE_NAME_CURRENT:
                                 baseInfo.btInfo.deviceName.defaultVal = strTemp;
@@ -441,13 +441,13 @@ namespace BelreNia
                                 configChanged = true;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRETH_DHCP_TIMEOUT:
-                                Cdof1JC3kk.DHCPTimeout = strTemp;
+                                receivedData.DHCPTimeout = strTemp;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRETH_ECHO_TIMEOUT:
-                                Cdof1JC3kk.receiveTimeout = strTemp;
+                                receivedData.receiveTimeout = strTemp;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRETH_SAVE_DHCP_OPT:
-                                Cdof1JC3kk.saveDHCPInfo = strTemp;
+                                receivedData.saveDHCPInfo = strTemp;
                                 break;
                             case PortEntry.DM_ID_INFO_ETH_DHCP_TIMEOUT_CURRENT:
                                 baseInfo.lanInfo.DHCPTimeout.defaultVal = strTemp;
@@ -462,45 +462,45 @@ namespace BelreNia
                                 configChanged = true;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRCOMMON_PRODUCT_SERIAL_NUMBER:
-                                Cdof1JC3kk.printerSerialNumber = strTemp;
+                                receivedData.printerSerialNumber = strTemp;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRCOMMON_CURRENT_INTERFACE:
-                                Cdof1JC3kk.currentiSerialNumber = strTemp;
+                                receivedData.currentiSerialNumber = strTemp;
                                 break;
                             case PortEntry.DM_ID_INFO_USB_INTERFACE_CURRENT:
                                 baseInfo.usbInfo.settingInput.defaultVal = strTemp;
                                 configChanged = true;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRSER_BAUDRATE:
-                                Cdof1JC3kk.baudrate = strTemp;
-                                int iTemp = Convert.ToInt32(Cdof1JC3kk.baudrate);
+                                receivedData.baudrate = strTemp;
+                                int iTemp = Convert.ToInt32(receivedData.baudrate);
                                 if (iTemp > 128)
                                 {
-                                    INtnKbBigg.Visible = true;
+                                    baudRateHintLabel.Visible = true;
                                     foreach (KeyValuePair<int, string> item in baseInfo.serialInfo.baudRate.items)
                                     {
                                         if (item.Value == Resources.BAUDRATE_HWDIP)
                                         {
-                                            Cdof1JC3kk.baudrate = (item.Key).ToString();
+                                            receivedData.baudrate = (item.Key).ToString();
                                         }
                                     }
                                     foreach (KeyValuePair<int, string> item in baseInfo.serialInfo.HwdipBaudrate.items)
                                     {
                                         if (item.Key == iTemp)
                                         {
-                                            INtnKbBigg.Text = Resources.DIP_SWITCH + item.Value;
+                                            baudRateHintLabel.Text = Resources.DIP_SWITCH + item.Value;
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    INtnKbBigg.Visible = false;
-                                    INtnKbBigg.Text = "";
+                                    baudRateHintLabel.Visible = false;
+                                    baudRateHintLabel.Text = "";
                                 }
                                 break;
                             case PortEntry.DM_ID_DEVS_QRSER_PARITY:
-                                Cdof1JC3kk.parity = strTemp;
-                                int iTemp2 = Convert.ToInt32(Cdof1JC3kk.parity);
+                                receivedData.parity = strTemp;
+                                int iTemp2 = Convert.ToInt32(receivedData.parity);
                                 if (iTemp2 > 127)
                                 {
                                     parityHintLabel.Visible = true;
@@ -508,7 +508,7 @@ namespace BelreNia
                                     {
                                         if (item.Value == Resources.BAUDRATE_HWDIP)
                                         {
-                                            Cdof1JC3kk.parity = (item.Key).ToString();
+                                            receivedData.parity = (item.Key).ToString();
                                         }
                                     }
                                     foreach (KeyValuePair<int, string> item in baseInfo.serialInfo.HwdipParity.items)
@@ -526,22 +526,22 @@ namespace BelreNia
                                 }
                                 break;
                             case PortEntry.DM_ID_DEVS_QRSER_BUSY_CONDITIONS:
-                                Cdof1JC3kk.busyConditions = strTemp;
+                                receivedData.busyConditions = strTemp;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRSER_FLOW_CONTROL:
-                                Cdof1JC3kk.flowControl = strTemp;
+                                receivedData.flowControl = strTemp;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRSER_PRINTER_BUSY:
-                                Cdof1JC3kk.printerBusy = strTemp;
+                                receivedData.printerBusy = strTemp;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRSER_HOST_BUSY:
-                                Cdof1JC3kk.hostBusy = strTemp;
+                                receivedData.hostBusy = strTemp;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRSER_BREAK:
-                                Cdof1JC3kk.Break = strTemp;
+                                receivedData.Break = strTemp;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRSER_BUSY_THRESHOLD:
-                                Cdof1JC3kk.busyThreshold = strTemp;
+                                receivedData.busyThreshold = strTemp;
                                 break;
                             case PortEntry.DM_ID_INFO_SERIAL_INTERFACE_CURRENT:
                                 baseInfo.serialInfo.busyConditions.defaultVal = ((buf[80] & 4) >> 2).ToString();
@@ -579,7 +579,7 @@ namespace BelreNia
         private bool CheckPrinterStatus()
         {
             //XON/XOFF設定のシリアル接続はステータスを確認しない
-            if (GUtHEsrmaw == 3 && IsXonXoff())
+            if (nowConnectionType == 3 && IsXonXoff())
             {
                 return true;
             }
@@ -631,7 +631,7 @@ namespace BelreNia
 
                 Command.GET_PRINTER_ID[2] = 0x01;
                 commands.AddRange(Command.GET_PRINTER_ID);
-                QueueCommand(commands.ToArray(), PortEntry.DM_ID_NONE);
+                QueueCommand(commands.ToArray(), PortEntry.DM_ID_DEVS_QRPRO_PRINTER_SERIAL_NUMBER);
 
                 int respCode = -1;
                 if (!SendAndReceive(out respCode, 0))
@@ -663,16 +663,16 @@ namespace BelreNia
             string tabText;
             int tabIndex = -1;
             ConnectionDefaults.optionLabels.TryGetValue(key, out tabText);
-            for (int i = 0; i < ggrfVwEkal.TabPages.Count; i++)
+            for (int i = 0; i < settingsTabControl.TabPages.Count; i++)
             {
-                ggrfVwEkal.SelectedIndex = i;
-                if (ggrfVwEkal.SelectedTab.Text == tabText)
+                settingsTabControl.SelectedIndex = i;
+                if (settingsTabControl.SelectedTab.Text == tabText)
                 {
                     tabIndex = i;
                     break;
                 }
             }
-            deviceRecord = new TabVisibilityManager(ggrfVwEkal);
+            deviceRecord = new TabVisibilityManager(settingsTabControl);
             deviceRecord.SetTabPageVisible(tabIndex, false);
         }
 

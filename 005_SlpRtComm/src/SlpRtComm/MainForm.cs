@@ -256,7 +256,7 @@ namespace BelreNia
 
                     if (portDevice.StartsWith(@"\\?\USB"))
                     {
-                        ConnectionDefaults.PrinterModelCode usbType = default(ConnectionDefaults.PrinterModelCode);
+                        BaseInfo.API_CONN usbType = default(BaseInfo.API_CONN);
                         if (!GetUsbModelCode(portDevice, ref usbType))
                         {
                             return false;  //Not registered or failed to obtain PC device information. 
@@ -300,7 +300,7 @@ namespace BelreNia
                     refreshButton.Enabled = false;
                     applyButton.Enabled = false;
                     string message = string.Format(Properties.Resources.ERR_MSG_NO_PORT);
-                    DisplayMessageBox(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                    ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                     return false;
                 }
 
@@ -346,7 +346,7 @@ namespace BelreNia
                 refreshButton.Enabled = false;
                 applyButton.Enabled = false;
                 string message = string.Format((Properties.Resources.ERR_MSG_UNKNOWN) + "1", "");
-                DisplayMessageBox(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;
             }
             finally
@@ -377,19 +377,19 @@ namespace BelreNia
             statusLabel.Visible = false;
             generalTab.Controls.Add(statusLabel);
 
-            usbUnsupportedLabel = new Label();
-            usbUnsupportedLabel.Text = Properties.Resources.NOT_SUPPORT_IF;
-            usbUnsupportedLabel.AutoSize = true;
+            messageLabel = new Label();
+            messageLabel.Text = Properties.Resources.NOT_SUPPORT_IF;
+            messageLabel.AutoSize = true;
 
             pageSize = usbTab.Size;
-            size = usbUnsupportedLabel.PreferredSize;
+            size = messageLabel.PreferredSize;
             x = (int)((pageSize.Width - size.Width) / 2);
             y = (int)((pageSize.Height - size.Height) / 2);
 
-            usbUnsupportedLabel.Location = new System.Drawing.Point(x, y);
-            usbUnsupportedLabel.TextAlign = System.Drawing.ContentAlignment.TopLeft;
-            usbUnsupportedLabel.Visible = false;
-            usbTab.Controls.Add(usbUnsupportedLabel);
+            messageLabel.Location = new System.Drawing.Point(x, y);
+            messageLabel.TextAlign = System.Drawing.ContentAlignment.TopLeft;
+            messageLabel.Visible = false;
+            usbTab.Controls.Add(messageLabel);
 
             serialLabel = new Label();
             serialLabel.Text = Properties.Resources.NOT_SUPPORT_IF;
@@ -428,7 +428,7 @@ namespace BelreNia
                 int ret = -1;
 
                 // Enable control function
-                if (printerType == 3)
+                if (nowConnectionType == 3)
                 {
                     ret = ApiControlFeature(128, 0, 0);
                     if (ret != 0)
@@ -436,12 +436,12 @@ namespace BelreNia
                         if (ret == -100)
                         {
                             string message = string.Format((Properties.Resources.ERR_MSG_MODELID) + "2", ret);
-                            DisplayMessageBox(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                            ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                         }
                         else 
                         {
                             string message = string.Format((Properties.Resources.ERR_MSG_PORT_SET_FAILED) + "2", ret);
-                            DisplayMessageBox(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                            ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                         }
 
                         return false;
@@ -453,7 +453,7 @@ namespace BelreNia
             catch (System.Exception)
             {
                 string message = string.Format((Properties.Resources.ERR_MSG_UNKNOWN) + "3", "");
-                DisplayMessageBox(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;
             }
         }
@@ -471,13 +471,13 @@ namespace BelreNia
 
                 selectedPort = (KeyValuePair<string, int>)portComboBox.SelectedItem;
                 string port = ParsePortName(selectedPort.Key.ToString());
-                printerType = selectedPort.Value;
+                nowConnectionType = selectedPort.Value;
 
                 ret = ApiOpen(port);
                 if (ret != 0)
                 {
                     string message = string.Format((Properties.Resources.ERR_MSG_OPENPRINTER) + "2", ret);
-                    DisplayMessageBox(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                    ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                     OpenPortClose();
                     return false;
                 }
@@ -486,7 +486,7 @@ namespace BelreNia
             catch
             {
                 string message = string.Format((Properties.Resources.ERR_MSG_UNKNOWN) + "4", "");
-                DisplayMessageBox(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;
             }
         }
@@ -509,7 +509,7 @@ namespace BelreNia
             catch
             {
                 string message = string.Format((Properties.Resources.ERR_MSG_UNKNOWN) + "5", "");
-                DisplayMessageBox(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return;
             }
         }
@@ -527,9 +527,9 @@ namespace BelreNia
                 {
                     /* Printer status acquisition command transmission */
                     Command.GET_PRINTER_ID[2] = 0x01;
-                    QueueCommand(Command.GET_PRINTER_ID, PortEntry.PrinterId);
+                    QueueCommand(Command.GET_PRINTER_ID, PortEntry.DM_ID_DEVS_QRPRO_PRINTER_ID);
                     Command.GET_PRINTER_ID[2] = 0x02;
-                    QueueCommand(Command.GET_PRINTER_ID, PortEntry.TypeId);
+                    QueueCommand(Command.GET_PRINTER_ID, PortEntry.DM_ID_DEVS_QRPRO_PRODUCT_SERIAL_NUMBER);
 
                     if (SendAndReceive(out result, 0))
                     {
@@ -539,7 +539,7 @@ namespace BelreNia
                     if (result == -110)
                     {
                         message = string.Format("{0}\r\n{1}\r\n(6:{2})", Properties.Resources.ERR_MSG_NORESPONSE, Properties.Resources.ERR_MSG_OFFLINE, result);
-                        DisplayMessageBox(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                        ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                         return false;
                     }
                     else if (i == 0)
@@ -549,7 +549,7 @@ namespace BelreNia
                         if (result == -110)
                         {
                             message = string.Format("{0}\r\n{1}\r\n(6:{2})", Properties.Resources.ERR_MSG_NORESPONSE, Properties.Resources.ERR_MSG_OFFLINE, result);
-                            DisplayMessageBox(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                            ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                             return false;
                         }
                         if (result == 0)
@@ -559,42 +559,42 @@ namespace BelreNia
                                 continue;
                             }
                             message = string.Format("{0}\r\n{1}\r\n(7)", Properties.Resources.ERR_MSG_FAILED_SEND, Properties.Resources.ERR_MSG_OFFLINE);
-                            DisplayMessageBox(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                            ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                             return false;
                         }
                         else
                         {
                             message = string.Format("{0}\r\n{1}\r\n(6:{2})", Properties.Resources.ERR_MSG_FAILED_SEND, Properties.Resources.ERR_MSG_OFFLINE, result);
-                            DisplayMessageBox(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                            ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                             return false;
                         }
                     }
                     else
                     {
                         message = string.Format("{0}\r\n{1}\r\n(6:{2})", Properties.Resources.ERR_MSG_FAILED_SEND, Properties.Resources.ERR_MSG_OFFLINE, result);
-                        DisplayMessageBox(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                        ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                         return false;
                     }
                 }
 
                 // Save obtained models to member variables
                 ParseResponse();
-                printerID = responseData.printerID;
-                typeID = responseData.typeID;
+                printerID = receivedData.printerID;
+                typeID = receivedData.typeID;
                 if (!TrySelectItemByCode(Convert.ToInt32(printerID), Convert.ToInt32(typeID)))
                 {
                     message = string.Format("{0}\r\n(8:{1}-{2})", Properties.Resources.ERR_MSG_MODELID, printerID, typeID);
-                    DisplayMessageBox(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                    ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                     return false;
                 }
 
-                if ((activeSettings == ConnectionDefaults.ConnectionSettings.RP) && (printerType == 1))
+                if ((activeSettings == ConnectionDefaults.ConnectionSettings.MOBILE_PRO) && (nowConnectionType == 1))
                 {
                     List<byte> buff = new List<byte>();
                     buff.AddRange(BuildLanCommand(0x00ff, 0x0046, new byte[0]));
                     Command.GET_PRINTER_ID[2] = 0x42;
                     buff.AddRange(Command.GET_PRINTER_ID);
-                    QueueCommand(buff.ToArray(), PortEntry.Response);
+                    QueueCommand(buff.ToArray(), PortEntry.DM_ID_DEVS_QRPRO_PRINTER_SERIAL_NUMBER_SAVE);
 
                     int lanResult;
                     if (SendAndReceive(out lanResult, 2))
@@ -602,21 +602,21 @@ namespace BelreNia
                         ParseResponse();
                         if (lastMessage == "Nothing")
                         {
-                            activeSettings = ConnectionDefaults.ConnectionSettings.RK;
+                            activeSettings = ConnectionDefaults.ConnectionSettings.MOBILE_PRO_L_WL;
                         }
                     }
                 }
-                else if ((activeSettings == ConnectionDefaults.ConnectionSettings.RP) && (printerType == 0))
+                else if ((activeSettings == ConnectionDefaults.ConnectionSettings.MOBILE_PRO) && (nowConnectionType == 0))
                 {
-                    activeSettings = ConnectionDefaults.ConnectionSettings.RR;
+                    activeSettings = ConnectionDefaults.ConnectionSettings.MOBILE_PRO_L_BT;
                 }
-                else if ((activeSettings == ConnectionDefaults.ConnectionSettings.RP) && (printerType == 2))
+                else if ((activeSettings == ConnectionDefaults.ConnectionSettings.MOBILE_PRO) && (nowConnectionType == 2))
                 {
                     List<byte> buff = new List<byte>();
                     buff.AddRange(BuildBluetoothCommand(0x0000, 0x0020, new byte[0]));
                     Command.GET_PRINTER_ID[2] = 0x42;
                     buff.AddRange(Command.GET_PRINTER_ID);
-                    QueueCommand(buff.ToArray(), PortEntry.Response);
+                    QueueCommand(buff.ToArray(), PortEntry.DM_ID_DEVS_QRPRO_PRINTER_SERIAL_NUMBER_SAVE);
 
                     int btResult;
                     if (SendAndReceive(out btResult, 2))
@@ -624,11 +624,11 @@ namespace BelreNia
                         ParseResponse();
                         if (lastMessage == "Nothing")
                         {
-                            activeSettings = ConnectionDefaults.ConnectionSettings.RP;
+                            activeSettings = ConnectionDefaults.ConnectionSettings.MOBILE_PRO;
                         }
                         else
                         {
-                            activeSettings = ConnectionDefaults.ConnectionSettings.RR;
+                            activeSettings = ConnectionDefaults.ConnectionSettings.MOBILE_PRO_L_BT;
                         }
                     }
                 }
@@ -642,7 +642,7 @@ namespace BelreNia
             catch
             {
                 message = string.Format((Properties.Resources.ERR_MSG_UNKNOWN) + "9", "");
-                DisplayMessageBox(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;
             }
         }
@@ -753,7 +753,7 @@ namespace BelreNia
             if (mode != ApplyMode.PinCodeOnly)
             {
                 string tabTitle = "";
-                if (ConnectionDefaults.optionLabels.TryGetValue(printerType, out tabTitle))
+                if (ConnectionDefaults.optionLabels.TryGetValue(nowConnectionType, out tabTitle))
                 {
                     settingsTabControl.SelectedIndex = GetTabIndexByTitle(tabTitle);
                 }

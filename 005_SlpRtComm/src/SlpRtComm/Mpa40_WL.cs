@@ -6,7 +6,7 @@ namespace BelreNia
 	{
 		public Mpa40_WL()
 		{
-			defDeviceName = ControlNames.StringTable.Get(6330);
+			defDeviceName = ControlNames.Strings.Get(6330);
 			hasOtherConnection = true;
 			availableConnections = new List<int>
 			{
@@ -15,7 +15,7 @@ namespace BelreNia
 			};
 			btInfo.IFSupported = false;
 			lanInfo.IFSupported = true;
-			lanInfo.saveDHCPinfo.defaultVal = ControlNames.StringTable.Get(400);
+			lanInfo.saveDHCPinfo.defaultVal = ControlNames.Strings.Get(400);
 			lanInfo.saveDHCPinfo.items = new Dictionary<int, string>
 			{
 				{

@@ -7,14 +7,14 @@ namespace SerialPrinterProfiles
 	{
 		public UsbSerialProfile()
 		{
-			defDeviceName = ControlNames.StringTable.Get(6346);
+			defDeviceName = ControlNames.Strings.Get(6346);
 			hasOtherConnection = false;
 			availableConnections = new List<int>
 			{
 				2,
 				3
 			};
-			AddMatchingConnections(Printer.ConnectionDefaults.ConnectionSettings.Mpa40_BT);
+			AddMatchingConnections(Printer.ConnectionDefaults.ConnectionSettings.DEFAULT);
 			btInfo.IFSupported = false;
 			lanInfo.IFSupported = false;
 			usbInfo.settingUsePrinterSerialNum.itemEnabled = false;

@@ -6,7 +6,7 @@ namespace BelreNia
 	{
 		public Mpb21L_BT()
 		{
-			defDeviceName = ControlNames.StringTable.Get(6288);
+			defDeviceName = ControlNames.Strings.Get(6288);
 			hasOtherConnection = true;
 			availableConnections = new List<int>
 			{
@@ -17,7 +17,7 @@ namespace BelreNia
 			btInfo.deviceName.defaultVal = defDeviceName;
 			btInfo.securityMode.itemEnabled = false;
 			btInfo.profileMode.itemEnabled = false;
-			btInfo.inquiryResponse.defaultVal = ControlNames.StringTable.Get(400);
+			btInfo.inquiryResponse.defaultVal = ControlNames.Strings.Get(400);
 			btInfo.inquiryResponse.items = new Dictionary<int, string>
 			{
 				{
@@ -30,7 +30,7 @@ namespace BelreNia
 					Properties.Resources.ALWAYS
 				}
 			};
-			btInfo.iOSAutoConnection.defaultVal = ControlNames.StringTable.Get(400);
+			btInfo.iOSAutoConnection.defaultVal = ControlNames.Strings.Get(400);
 			btInfo.iOSAutoConnection.items = new Dictionary<int, string>
 			{
 				{

@@ -6,7 +6,7 @@ namespace BelreNia
 	{
 		public Mpb21L_WL()
 		{
-			defDeviceName = ControlNames.StringTable.Get(6288);
+			defDeviceName = ControlNames.Strings.Get(6288);
 			hasOtherConnection = true;
 			availableConnections = new List<int>
 			{

@@ -6,7 +6,7 @@ namespace BelreNia
 	{
 		public Mpb30L_WL()
 		{
-			defDeviceName = ControlNames.StringTable.Get(382);
+			defDeviceName = ControlNames.Strings.Get(382);
 			hasOtherConnection = true;
 			availableConnections = new List<int>
 			{

@@ -7,7 +7,7 @@ namespace PrinterProfiles
 	{
 		public FullConnectivityProfile()
 		{
-			defDeviceName = ControlNames.StringTable.Get(6306);
+			defDeviceName = ControlNames.Strings.Get(6306);
 			hasOtherConnection = false;
 			availableConnections = new List<int>
 			{
@@ -19,7 +19,7 @@ namespace PrinterProfiles
 			btInfo.IFSupported = true;
 			btInfo.associationModel.itemEnabled = true;
 			btInfo.deviceName.defaultVal = defDeviceName;
-			btInfo.securityMode.defaultVal = ControlNames.StringTable.Get(400);
+			btInfo.securityMode.defaultVal = ControlNames.Strings.Get(400);
 			btInfo.securityMode.items = new Dictionary<int, string>
 			{
 				{
@@ -32,9 +32,9 @@ namespace PrinterProfiles
 					Properties.Resources.PINCODE
 				}
 			};
-			btInfo.profileMode.defaultVal = ControlNames.StringTable.Get(400);
+			btInfo.profileMode.defaultVal = ControlNames.Strings.Get(400);
 			btInfo.profileMode.itemEnabled = false;
-			btInfo.inquiryResponse.defaultVal = ControlNames.StringTable.Get(400);
+			btInfo.inquiryResponse.defaultVal = ControlNames.Strings.Get(400);
 			btInfo.inquiryResponse.items = new Dictionary<int, string>
 			{
 				{
@@ -47,7 +47,7 @@ namespace PrinterProfiles
 					Properties.Resources.ALWAYS
 				}
 			};
-			btInfo.iOSAutoConnection.defaultVal = ControlNames.StringTable.Get(400);
+			btInfo.iOSAutoConnection.defaultVal = ControlNames.Strings.Get(400);
 			btInfo.iOSAutoConnection.items = new Dictionary<int, string>
 			{
 				{

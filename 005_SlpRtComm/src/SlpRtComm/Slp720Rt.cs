@@ -6,7 +6,7 @@ namespace BelreNia
 	{
 		public Slp720Rt()
 		{
-			defDeviceName = ControlNames.StringTable.Get(406);
+			defDeviceName = ControlNames.Strings.Get(406);
 			hasOtherConnection = false;
 			availableConnections = new List<int>
 			{

@@ -373,5 +373,33 @@ namespace BelreNia.Properties {
         public static string WARN_MSG_READCONTINUE {  get  {  return ResourceManager.GetString(global::ControlNames.Strings.Get(9496), resourceCulture);
             }
         }
+
+        public static string CHECK_GET_SETTING {  get  {  return ResourceManager.GetString(global::ControlNames.Strings.Get(9542), resourceCulture);
+            }
+        }
+
+        public static string CHECK_GET_INITVALUE {  get  {  return ResourceManager.GetString(global::ControlNames.Strings.Get(9580), resourceCulture);
+            }
+        }
+
+        public static string CHECK_UPDATE {  get  {  return ResourceManager.GetString(global::ControlNames.Strings.Get(9622), resourceCulture);
+            }
+        }
+
+        public static string CHECK_ANALYZE_RESPONSE {  get  {  return ResourceManager.GetString(global::ControlNames.Strings.Get(9650), resourceCulture);
+            }
+        }
+
+        public static string CHECK_PRINTER_STATUS {  get  {  return ResourceManager.GetString(global::ControlNames.Strings.Get(9698), resourceCulture);
+            }
+        }
+
+        public static string CHECK_GET_PRINTER_ID {  get  {  return ResourceManager.GetString(global::ControlNames.Strings.Get(9742), resourceCulture);
+            }
+        }
+
+        public static string STATUS_FORMAT {  get  {  return ResourceManager.GetString(global::ControlNames.Strings.Get(9786), resourceCulture);
+            }
+        }
     }
 }

@@ -18,9 +18,9 @@ namespace BelreNia
 				SaveFileDialog saveFileDialog = new SaveFileDialog();
 				string text = baseInfo.defDeviceName;
 				text = text.ToLower();
-				text = text.Replace(ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(1530), "");
-				text = text.Replace(ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(1536), "");
-				string fileName = string.Format(ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(1542), ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(1562), text);
+				text = text.Replace(ControlNames.Strings.Get(1530), "");
+				text = text.Replace(ControlNames.Strings.Get(1536), "");
+				string fileName = string.Format(ControlNames.Strings.Get(1542), ControlNames.Strings.Get(1562), text);
 				if (baseInfo.hasOtherConnection)
 				{
 					foreach (int i in baseInfo.availableConnections)
@@ -33,7 +33,7 @@ namespace BelreNia
 					fileName += GetConnectionTypeName(activeMode);
 				}
 				saveFileDialog.FileName = fileName;
-				saveFileDialog.Filter = ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(1578);
+				saveFileDialog.Filter = ControlNames.Strings.Get(1578);
 				saveFileDialog.OverwritePrompt = true;
 				DialogResult dialogResult = saveFileDialog.ShowDialog();
 				Update();
@@ -43,13 +43,13 @@ namespace BelreNia
 					BuildFileData();
 					Array.Clear(fileData.pinCode, 0, fileData.pinCode.Length);
 					WriteSettingsFile(saveFileDialog.FileName);
-					NU817rUPbQ();
+					InitializeSetting();
 				}
 			}
 			catch (Exception)
 			{
-				string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(1616));
-				xjd1UvJ9vp(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+				string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + ControlNames.Strings.Get(1616));
+				ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 			}
 		}
 
@@ -59,7 +59,7 @@ namespace BelreNia
 			CollectUiValues();
 			SaveLanSettings();
 			SaveUsbSerialSettings();
-			KR71oistCL();
+			SaveSerialSettings();
 		}
 
 		private void WriteHeader()
@@ -69,7 +69,7 @@ namespace BelreNia
 			EncodeNibbles(Convert.ToByte(portName), ref fileData.printerId);
 			EncodeNibbles(Convert.ToByte(deviceModel), ref fileData.typeId);
 			List<byte> list = new List<byte>();
-			list.Add((byte)GUtHEsrmaw);
+			list.Add((byte)nowConnectionType);
 			list.CopyTo(fileData.connectType);
 		}
 
@@ -84,13 +84,13 @@ namespace BelreNia
 			{
 				return false;
 			}
-			if (GUtHEsrmaw != activeMode)
+			if (nowConnectionType != activeMode)
 			{
 				if (baseInfo.hasOtherConnection)
 				{
 					foreach (int i in baseInfo.availableConnections)
 					{
-						if (i == GUtHEsrmaw)
+						if (i == nowConnectionType)
 						{
 							result = true;
 							break;
@@ -110,12 +110,12 @@ namespace BelreNia
 			try
 			{
 				int num = 0;
-				Cdof1JC3kk = new ReceivedData();
+				receivedData = new ReceivedData();
 				int num2 = DecodeNibbles(fileData.fileVer);
 				if ((num2 & 16) != 16)
 				{
 					string message = BelreNia.Properties.Resources.ERR_MSG_FILE_DATA_INVALID;
-					xjd1UvJ9vp(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+					ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					bool result = false;
 					return result;
 				}
@@ -124,11 +124,11 @@ namespace BelreNia
 				if (!TrySelectItemByCode(num3, num4))
 				{
 					string message2 = string.Format(BelreNia.Properties.Resources.ERR_MSG_FILE_PRNID1 + expectedPrinterName + BelreNia.Properties.Resources.ERR_MSG_FILE_PRNID2);
-					xjd1UvJ9vp(message2, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+					ShowMessage(message2, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					bool result = false;
 					return result;
 				}
-				if (activeSettings == Printer.ConnectionDefaults.ConnectionSettings.Item3 && DecodeNibbles(fileData.connectType) == 1)
+				if (activeSettings == Printer.ConnectionDefaults.ConnectionSettings.MOBILE_PRO && DecodeNibbles(fileData.connectType) == 1)
 				{
 					bool flag = true;
 					byte[] array = fileData.receiveTimeout;
@@ -143,14 +143,14 @@ namespace BelreNia
 					}
 					if (flag)
 					{
-						activeSettings = Printer.ConnectionDefaults.ConnectionSettings.Item4;
+						activeSettings = Printer.ConnectionDefaults.ConnectionSettings.MOBILE_PRO_L_WL;
 					}
 				}
-				else if (activeSettings == Printer.ConnectionDefaults.ConnectionSettings.Item3 && DecodeNibbles(fileData.connectType) == 0)
+				else if (activeSettings == Printer.ConnectionDefaults.ConnectionSettings.MOBILE_PRO && DecodeNibbles(fileData.connectType) == 0)
 				{
-					activeSettings = Printer.ConnectionDefaults.ConnectionSettings.Item5;
+					activeSettings = Printer.ConnectionDefaults.ConnectionSettings.MOBILE_PRO_L_BT;
 				}
-				else if (activeSettings == Printer.ConnectionDefaults.ConnectionSettings.Item3 && DecodeNibbles(fileData.connectType) == 2)
+				else if (activeSettings == Printer.ConnectionDefaults.ConnectionSettings.MOBILE_PRO && DecodeNibbles(fileData.connectType) == 2)
 				{
 					bool flag2 = true;
 					byte[] array = fileData.iOSAutConnection;
@@ -165,7 +165,7 @@ namespace BelreNia
 					}
 					if (!flag2)
 					{
-						activeSettings = Printer.ConnectionDefaults.ConnectionSettings.Item5;
+						activeSettings = Printer.ConnectionDefaults.ConnectionSettings.MOBILE_PRO_L_BT;
 					}
 				}
 				portName = num3.ToString();
@@ -176,8 +176,8 @@ namespace BelreNia
 					baseInfo = CreateModelInfo(activeSettings);
 					if (baseInfo == null)
 					{
-						string message3 = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(1660));
-						xjd1UvJ9vp(message3, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+						string message3 = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + ControlNames.Strings.Get(1660));
+						ShowMessage(message3, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 						bool result = false;
 						return result;
 					}
@@ -220,7 +220,7 @@ namespace BelreNia
 				if (!flag3)
 				{
 					string message4 = BelreNia.Properties.Resources.ERR_MSG_FILE_DATA_INVALID;
-					xjd1UvJ9vp(message4, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+					ShowMessage(message4, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					bool result = false;
 					return result;
 				}
@@ -228,8 +228,8 @@ namespace BelreNia
 				activeDeviceKey = deviceModel;
 				activeMode = num5;
 				activeRequestMode = activeSettings;
-				Cdof1JC3kk.connectType = num5;
-				GUtHEsrmaw = num5;
+				receivedData.connectType = num5;
+				nowConnectionType = num5;
 				int num7 = Convert.ToInt32(fileData.btDeviceName[6] - 2);
 				if (num7 > 0)
 				{
@@ -240,15 +240,15 @@ namespace BelreNia
 						list.Add(fileData.btDeviceName[num]);
 						num++;
 					}
-					Cdof1JC3kk.deviceName = Encoding.GetEncoding(ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(1704)).GetString(list.ToArray());
+					receivedData.deviceName = Encoding.GetEncoding(ControlNames.Strings.Get(1704)).GetString(list.ToArray());
 				}
-				Cdof1JC3kk.associationModel = fileData.associationModel[fileData.associationModel.Length - 1].ToString();
-				Cdof1JC3kk.securityMode = fileData.securityMode[fileData.securityMode.Length - 1].ToString();
-				Cdof1JC3kk.profileMode = fileData.profileMode[fileData.profileMode.Length - 1].ToString();
-				Cdof1JC3kk.pinCode = "";
-				Cdof1JC3kk.inquiryReponse = fileData.inquiryResponse[fileData.inquiryResponse.Length - 1].ToString();
-				Cdof1JC3kk.iOSAutoConnect = fileData.iOSAutConnection[fileData.iOSAutConnection.Length - 1].ToString();
-				Cdof1JC3kk.saveDHCPInfo = fileData.saveDHCP[fileData.saveDHCP.Length - 1].ToString();
+				receivedData.associationModel = fileData.associationModel[fileData.associationModel.Length - 1].ToString();
+				receivedData.securityMode = fileData.securityMode[fileData.securityMode.Length - 1].ToString();
+				receivedData.profileMode = fileData.profileMode[fileData.profileMode.Length - 1].ToString();
+				receivedData.pinCode = "";
+				receivedData.inquiryReponse = fileData.inquiryResponse[fileData.inquiryResponse.Length - 1].ToString();
+				receivedData.iOSAutoConnect = fileData.iOSAutConnection[fileData.iOSAutConnection.Length - 1].ToString();
+				receivedData.saveDHCPInfo = fileData.saveDHCP[fileData.saveDHCP.Length - 1].ToString();
 				num7 = Convert.ToInt32(fileData.DHCPTimeout[6] - 2);
 				if (num7 > 0)
 				{
@@ -259,7 +259,7 @@ namespace BelreNia
 						list2.Add(fileData.DHCPTimeout[num]);
 						num++;
 					}
-					Cdof1JC3kk.DHCPTimeout = BitConverter.ToUInt16(list2.ToArray(), 0).ToString(ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(1726));
+					receivedData.DHCPTimeout = BitConverter.ToUInt16(list2.ToArray(), 0).ToString(ControlNames.Strings.Get(1726));
 				}
 				num7 = Convert.ToInt32(fileData.receiveTimeout[6] - 2);
 				if (num7 > 0)
@@ -271,52 +271,52 @@ namespace BelreNia
 						list3.Add(fileData.receiveTimeout[num]);
 						num++;
 					}
-					Cdof1JC3kk.receiveTimeout = BitConverter.ToUInt16(list3.ToArray(), 0).ToString(ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(1726));
+					receivedData.receiveTimeout = BitConverter.ToUInt16(list3.ToArray(), 0).ToString(ControlNames.Strings.Get(1726));
 				}
 				if (fileData.iSerialNumber[0] == 0)
 				{
-					Cdof1JC3kk.usb_radioButtonPos = 0;
+					receivedData.usb_radioButtonPos = 0;
 				}
 				else if (fileData.iSerialNumber[2] == 0)
 				{
-					Cdof1JC3kk.usb_radioButtonPos = 1;
+					receivedData.usb_radioButtonPos = 1;
 				}
 				else if (fileData.iSerialNumber[2] == 1)
 				{
 					if (fileData.iSerialNumber[3] == 0)
 					{
-						Cdof1JC3kk.usb_radioButtonPos = 3;
+						receivedData.usb_radioButtonPos = 3;
 					}
 					else
 					{
-						Cdof1JC3kk.usb_radioButtonPos = 2;
+						receivedData.usb_radioButtonPos = 2;
 						List<byte> list4 = new List<byte>();
 						for (int i = 3; i < fileData.iSerialNumber.Length - 1; i++)
 						{
 							list4.Add(fileData.iSerialNumber[i]);
 						}
-						string text = Encoding.GetEncoding(ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(1704)).GetString(list4.ToArray());
-						Cdof1JC3kk.inputiSerialNumber = text.Replace(ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(1732), "");
+						string text = Encoding.GetEncoding(ControlNames.Strings.Get(1704)).GetString(list4.ToArray());
+						receivedData.inputiSerialNumber = text.Replace(ControlNames.Strings.Get(1732), "");
 					}
 				}
 				else
 				{
-					Cdof1JC3kk.usb_radioButtonPos = 0;
+					receivedData.usb_radioButtonPos = 0;
 				}
-				Cdof1JC3kk.baudrate = fileData.baudRate[fileData.baudRate.Length - 1].ToString();
-				Cdof1JC3kk.parity = fileData.parity[fileData.parity.Length - 1].ToString();
-				Cdof1JC3kk.busyConditions = fileData.busyControl[fileData.busyControl.Length - 1].ToString();
-				Cdof1JC3kk.flowControl = fileData.flowControl[fileData.flowControl.Length - 1].ToString();
-				Cdof1JC3kk.printerBusy = fileData.printerBusy[fileData.printerBusy.Length - 1].ToString();
-				Cdof1JC3kk.hostBusy = fileData.hostBusy[fileData.hostBusy.Length - 1].ToString();
-				Cdof1JC3kk.Break = fileData.Break[fileData.Break.Length - 1].ToString();
-				Cdof1JC3kk.busyThreshold = fileData.busyThreshold[fileData.busyThreshold.Length - 1].ToString();
+				receivedData.baudrate = fileData.baudRate[fileData.baudRate.Length - 1].ToString();
+				receivedData.parity = fileData.parity[fileData.parity.Length - 1].ToString();
+				receivedData.busyConditions = fileData.busyControl[fileData.busyControl.Length - 1].ToString();
+				receivedData.flowControl = fileData.flowControl[fileData.flowControl.Length - 1].ToString();
+				receivedData.printerBusy = fileData.printerBusy[fileData.printerBusy.Length - 1].ToString();
+				receivedData.hostBusy = fileData.hostBusy[fileData.hostBusy.Length - 1].ToString();
+				receivedData.Break = fileData.Break[fileData.Break.Length - 1].ToString();
+				receivedData.busyThreshold = fileData.busyThreshold[fileData.busyThreshold.Length - 1].ToString();
 				return true;
 			}
 			catch
 			{
-				string message5 = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(1738));
-				xjd1UvJ9vp(message5, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+				string message5 = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + ControlNames.Strings.Get(1738));
+				ShowMessage(message5, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 			}
 			return false;
 		}
@@ -334,22 +334,22 @@ namespace BelreNia
 				{
 					return false;
 				}
-				qQr25KpKS(ApplyMode.encBegin);
+				RefreshSettingControls(ApplyMode.DeviceValues);
 				inputHintLabel.Text = "";
-				agefQeXfFO.Text = "";
-				INtnKbBigg.Visible = false;
-				INtnKbBigg.Text = "";
+				serialHintLabel.Text = "";
+				baudRateHintLabel.Visible = false;
+				baudRateHintLabel.Text = "";
 				parityHintLabel.Visible = false;
 				parityHintLabel.Text = "";
 				lanSettingsButton.Enabled = false;
 				loadedFileName = "";
-				Cdof1JC3kk.InitSettings();
+				receivedData.InitSettings();
 				return true;
 			}
 			catch (Exception)
 			{
-				string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(1782));
-				xjd1UvJ9vp(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+				string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + ControlNames.Strings.Get(1782));
+				ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 			}
 			return false;
 		}
@@ -377,7 +377,7 @@ namespace BelreNia
 				if (num != 390)
 				{
 					string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_FILE_READ_SIZE);
-					xjd1UvJ9vp(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+					ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					bool result = false;
 					return result;
 				}
@@ -386,7 +386,7 @@ namespace BelreNia
 			catch (Exception)
 			{
 				string message2 = string.Format(BelreNia.Properties.Resources.ERR_MSG_FILE_OPEN);
-				xjd1UvJ9vp(message2, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+				ShowMessage(message2, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 				bool result = false;
 				return result;
 			}
@@ -432,7 +432,7 @@ namespace BelreNia
 				catch (Exception)
 				{
 					string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_FILE_SAVE);
-					xjd1UvJ9vp(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+					ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 				}
 				return;
 			}
@@ -479,9 +479,9 @@ namespace BelreNia
 				{
 					return;
 				}
-				if (baseInfo.btInfo.deviceName.itemEnabled && OeUnY5ELFT.Text.Length != 0)
+				if (baseInfo.btInfo.deviceName.itemEnabled && deviceNameBox.Text.Length != 0)
 				{
-					byte[] bytes = Encoding.ASCII.GetBytes(OeUnY5ELFT.Text);
+					byte[] bytes = Encoding.ASCII.GetBytes(deviceNameBox.Text);
 					List<byte> list = BuildBluetoothCommand(1, 35, bytes);
 					list.CopyTo(fileData.btDeviceName);
 				}
@@ -549,8 +549,8 @@ namespace BelreNia
 			}
 			catch
 			{
-				string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(1826));
-				xjd1UvJ9vp(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+				string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + ControlNames.Strings.Get(1826));
+				ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 			}
 		}
 
@@ -564,7 +564,7 @@ namespace BelreNia
 				}
 				if (baseInfo.btInfo.deviceName.itemEnabled)
 				{
-					OeUnY5ELFT.Text = Cdof1JC3kk.deviceName;
+					deviceNameBox.Text = receivedData.deviceName;
 				}
 				if (baseInfo.btInfo.securityMode.itemEnabled)
 				{
@@ -572,7 +572,7 @@ namespace BelreNia
 					{
 						KeyValuePair<int, string> keyValuePair = (KeyValuePair<int, string>)item;
 						int key = keyValuePair.Key;
-						if (key.ToString() == Cdof1JC3kk.securityMode)
+						if (key.ToString() == receivedData.securityMode)
 						{
 							securityModeBox.SelectedIndex = securityModeBox.FindStringExact(keyValuePair.Value);
 						}
@@ -584,7 +584,7 @@ namespace BelreNia
 					{
 						KeyValuePair<int, string> keyValuePair2 = (KeyValuePair<int, string>)item2;
 						int key = keyValuePair2.Key;
-						if (key.ToString() == Cdof1JC3kk.associationModel)
+						if (key.ToString() == receivedData.associationModel)
 						{
 							associationModelBox.SelectedIndex = associationModelBox.FindStringExact(keyValuePair2.Value);
 							if (associationModelBox.SelectedIndex == 1)
@@ -600,7 +600,7 @@ namespace BelreNia
 					{
 						KeyValuePair<int, string> keyValuePair3 = (KeyValuePair<int, string>)item3;
 						int key = keyValuePair3.Key;
-						if (key.ToString() == Cdof1JC3kk.profileMode)
+						if (key.ToString() == receivedData.profileMode)
 						{
 							profileModeBox.SelectedIndex = profileModeBox.FindStringExact(keyValuePair3.Value);
 						}
@@ -612,7 +612,7 @@ namespace BelreNia
 					{
 						KeyValuePair<int, string> keyValuePair4 = (KeyValuePair<int, string>)item4;
 						int key = keyValuePair4.Key;
-						if (key.ToString() == Cdof1JC3kk.inquiryReponse)
+						if (key.ToString() == receivedData.inquiryReponse)
 						{
 							inquiryResponseBox.SelectedIndex = inquiryResponseBox.FindStringExact(keyValuePair4.Value);
 						}
@@ -623,7 +623,7 @@ namespace BelreNia
 					foreach (object item5 in iOSAutoConnectBox.Items)
 					{
 						KeyValuePair<int, string> keyValuePair5 = (KeyValuePair<int, string>)item5;
-						if (keyValuePair5.Key.ToString() == Cdof1JC3kk.iOSAutoConnect)
+						if (keyValuePair5.Key.ToString() == receivedData.iOSAutoConnect)
 						{
 							iOSAutoConnectBox.SelectedIndex = iOSAutoConnectBox.FindStringExact(keyValuePair5.Value);
 						}
@@ -632,8 +632,8 @@ namespace BelreNia
 			}
 			catch
 			{
-				string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(1870));
-				xjd1UvJ9vp(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+				string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + ControlNames.Strings.Get(1870));
+				ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 			}
 		}
 
@@ -670,7 +670,7 @@ namespace BelreNia
 				return false;
 			}
 			bool result = false;
-			if (GUtHEsrmaw != ConnType)
+			if (nowConnectionType != ConnType)
 			{
 				if (!baseInfo.hasOtherConnection)
 				{
@@ -678,7 +678,7 @@ namespace BelreNia
 				}
 				foreach (int i in baseInfo.availableConnections)
 				{
-					if (i != GUtHEsrmaw && i == ConnType)
+					if (i != nowConnectionType && i == ConnType)
 					{
 						result = true;
 						break;
@@ -705,44 +705,44 @@ namespace BelreNia
 				{
 					List<byte> list = BuildBluetoothCommand(0, 35, bytes);
 					byte[] buff = list.ToArray();
-					QueueCommand(buff, PortEntry.decDeviceName);
+					QueueCommand(buff, PortEntry.DM_ID_DEVS_QRBT_DEVICE_NAME);
 				}
 				if (baseInfo.btInfo.securityMode.itemEnabled)
 				{
 					List<byte> list2 = BuildBluetoothCommand(0, 33, bytes);
 					byte[] buff2 = list2.ToArray();
-					QueueCommand(buff2, PortEntry.decSecurityMode);
+					QueueCommand(buff2, PortEntry.DM_ID_DEVS_QRBT_SECURITY_MODE);
 				}
 				if (baseInfo.btInfo.associationModel.itemEnabled)
 				{
 					List<byte> list3 = BuildBluetoothCommand(0, 37, bytes);
 					byte[] buff3 = list3.ToArray();
-					QueueCommand(buff3, PortEntry.decAssociationModel);
+					QueueCommand(buff3, PortEntry.DM_ID_DEVS_QRBT_ASSOCIATION_MODE);
 				}
 				if (baseInfo.btInfo.profileMode.itemEnabled)
 				{
 					List<byte> list4 = BuildBluetoothCommand(0, 36, bytes);
 					byte[] buff4 = list4.ToArray();
-					QueueCommand(buff4, PortEntry.decProfileMode);
+					QueueCommand(buff4, PortEntry.DM_ID_DEVS_QRBT_PROFILE_MODE);
 				}
 				if (baseInfo.btInfo.inquiryResponse.itemEnabled)
 				{
 					List<byte> list5 = BuildBluetoothCommand(0, 34, bytes);
 					byte[] buff5 = list5.ToArray();
-					QueueCommand(buff5, PortEntry.decInquiryResponse);
+					QueueCommand(buff5, PortEntry.DM_ID_DEVS_QRBT_INQUIRY_RESPONSE_MODE);
 				}
 				if (baseInfo.btInfo.iOSAutoConnection.itemEnabled)
 				{
 					List<byte> list6 = BuildBluetoothCommand(0, 32, bytes);
 					byte[] buff6 = list6.ToArray();
-					QueueCommand(buff6, PortEntry.decIOSAutoConnect);
+					QueueCommand(buff6, PortEntry.DM_ID_DEVS_QRBT_IOS_AUTO_CONNECT);
 				}
 				return true;
 			}
 			catch
 			{
-				string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + ControlNames.XIAtw2bh5ehas426BT.hOemyvsxfw(1914));
-				xjd1UvJ9vp(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+				string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + ControlNames.Strings.Get(1914));
+				ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 			}
 			return false;
 		}

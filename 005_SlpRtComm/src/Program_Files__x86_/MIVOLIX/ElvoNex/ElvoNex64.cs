@@ -99,7 +99,7 @@ namespace BelreNia
             catch
             {
                 string errMsg = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + API_CODE.EPTR_MEMORY.ToString(), new object[0]);
-                MessageBox(errMsg, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                ShowMessage(errMsg, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;
             }
         }
@@ -232,13 +232,13 @@ namespace BelreNia
                 else
                 {
                     lanPanel.Visible = false;
-                    menuitem_nowConnection_LAN.Visible = true;
+                    messageLabel.Visible = true;
                 }
             }
             else
             {
                 lanPanel.Visible = false;
-                menuitem_nowConnection_LAN.Visible = true;
+                messageLabel.Visible = true;
             }
 
             if (baseInfo.usbInfo.IFSupported)
@@ -282,9 +282,9 @@ namespace BelreNia
 
         private int GetTabIndexForTextBox(TextBox tb)
         {
-            for (int i = 0; i < tabCtrl_ConnectionSetting.TabCount; i++)
+            for (int i = 0; i < settingsTabControl.TabCount; i++)
             {
-                if (tabCtrl_ConnectionSetting.TabPages[i].Contains(tb))
+                if (settingsTabControl.TabPages[i].Contains(tb))
                 {
                     return i;
                 }
@@ -294,9 +294,9 @@ namespace BelreNia
 
         private int GetTabIndexForComboBox(ComboBox cb)
         {
-            for (int i = 0; i < tabCtrl_ConnectionSetting.TabCount; i++)
+            for (int i = 0; i < settingsTabControl.TabCount; i++)
             {
-                if (tabCtrl_ConnectionSetting.TabPages[i].Contains(cb))
+                if (settingsTabControl.TabPages[i].Contains(cb))
                 {
                     return i;
                 }
@@ -306,9 +306,9 @@ namespace BelreNia
 
         private int GetTabIndexByTitle(String name)
         {
-            for (int i = 0; i < tabCtrl_ConnectionSetting.TabCount; i++)
+            for (int i = 0; i < settingsTabControl.TabCount; i++)
             {
-                if (tabCtrl_ConnectionSetting.TabPages[i].Text == name)
+                if (settingsTabControl.TabPages[i].Text == name)
                 {
                     return i;
                 }
@@ -742,7 +742,7 @@ namespace BelreNia
         {
             if (flag)
             {
-                textBox_customParam_BT_1.Text = "";
+                serialHintLabel.Text = "";
                 inputHintLabel.Text = "";
             }
         }
@@ -780,7 +780,7 @@ namespace BelreNia
                 if (IsDifference())
                 {
                     string warnMsg = string.Format(Properties.Resources.WARN_MSG_READCONTINUE, new object[0]);
-                    DialogResult res = MessageBox(warnMsg, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
+                    DialogResult res = ShowMessage(warnMsg, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
                     if (res == DialogResult.No)
                     {
                         return;
@@ -791,13 +791,13 @@ namespace BelreNia
 
                 receivedData = new ReceivedData();
 
-                ButtonEnabled(false);
+                SetEnabled(false);
                 if (ApplyAction(ActionKind.Read) == false)
                 {
 
                     receivedData.InitSettings();
                     InitializeSetting();
-                    ButtonEnabled(false);
+                    SetEnabled(false);
                     SetWindowTitle("");
                     baseInfo = null;
 
@@ -813,7 +813,7 @@ namespace BelreNia
                 }
 
                 //Getting
-                GetAndSetPrinterDataToDiplay(ApplyMode.ALL);
+                RefreshSettingControls(ApplyMode.DeviceValues);
 
                 receivedData.InitSettings();
                 InitializeSetting();
@@ -823,8 +823,8 @@ namespace BelreNia
             catch (Exception)
             {
                 string errMsg = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + API_CODE.EPTR_APP_UNKNOWN_ERR.ToString(), new object[0]);
-                MessageBox(errMsg, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
-                ButtonEnabled(false);
+                ShowMessage(errMsg, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                SetEnabled(false);
             }
         }
 
@@ -844,7 +844,7 @@ namespace BelreNia
                         warnMsg += string.Format(GUI_NAME.ERR_SEP + Properties.Resources.WARN_MSG_DISCARD_CHANGE, new object[0]);
                     }
 
-                    DialogResult res = MessageBox(warnMsg, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
+                    DialogResult res = ShowMessage(warnMsg, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
                     if (res == DialogResult.No)
                     {
                         return;
@@ -857,12 +857,12 @@ namespace BelreNia
                     receivedData = new ReceivedData();
 
 
-                    ButtonEnabled(false);
-                    if (ApplyAction(ActionKind.Connect) == false)
+                    SetEnabled(false);
+                    if (ApplyAction(ActionKind.Initialize) == false)
                     {
                         receivedData.InitSettings();
                         InitializeSetting();
-                        ButtonEnabled(false);
+                        SetEnabled(false);
                         SetWindowTitle("");
                         baseInfo = null;
 
@@ -882,7 +882,7 @@ namespace BelreNia
                     loadedFileName = "";
                 }
 
-                GetAndSetPrinterDataToDiplay(LowLevel);
+                RefreshSettingControls(LowLevel);
 
                 receivedData.InitSettings();
                 InitializeSetting();
@@ -892,8 +892,8 @@ namespace BelreNia
             catch (Exception)
             {
                 string errMsg = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + API_CODE.EPTR_APP_UNKNOWN_ERR.ToString(), new object[0]);
-                MessageBox(errMsg, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
-                ButtonEnabled(false);
+                ShowMessage(errMsg, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                SetEnabled(false);
             }
         }
 
@@ -915,12 +915,12 @@ namespace BelreNia
                     warnStr += BelreNia.Properties.Resources.WARN_MSG_APPLYCONTINUE_SERIAL;
                 }
 
-                if (serialPanel.Visible && !checkBoxiSerial.Checked)
+                if (serialPanel.Visible && !currentSerialRadio.Checked)
                 {
                     warnStr += BelreNia.Properties.Resources.WARN_MSG_APPLYCONTINUE_ISERIAL;
                 }
 
-                DialogResult res = MessageBox(warnStr, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
+                DialogResult res = ShowMessage(warnStr, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
                 if (res == DialogResult.No)
                 {
                     return;
@@ -928,7 +928,7 @@ namespace BelreNia
 
                 System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 
-                if (ApplyAction(ActionKind.Write) == false)
+                if (ApplyAction(ActionKind.Apply) == false)
                 {
                     receivedData.InitSettings();
                     return;
@@ -939,11 +939,11 @@ namespace BelreNia
                 InitializeSetting();
 
                 configChanged = false;
-                _messageTextBoxComment.Text = "";
+                baudRateHintLabel.Text = "";
                 parityHintLabel.Text = "";
 
                 warnStr = BelreNia.Properties.Resources.ERR_MSG_WRITESUCCESS;
-                MessageBox(
+                ShowMessage(
                     warnStr
                     , MessageBoxButtons.OK
                     , MessageBoxIcon.Information, MessageBoxDefaultButton.Button1
@@ -954,8 +954,8 @@ namespace BelreNia
             catch (Exception)
             {
                 string errMsg = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + API_CODE.EPTR_APP_UNKNOWN_ERR.ToString(), new object[0]);
-                MessageBox(errMsg, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
-                ButtonEnabled(false);
+                ShowMessage(errMsg, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                SetEnabled(false);
             }
         }
     }

@@ -11,7 +11,7 @@ namespace BelreNia
 		public void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
-			this.tabControl1 = new System.Windows.Forms.TabControl();
+			this.settingsTabControl = new System.Windows.Forms.TabControl();
 			this.generalTab = new System.Windows.Forms.TabPage();
 			this.btPanel = new System.Windows.Forms.Panel();
 			this.associationModelBox = new System.Windows.Forms.ComboBox();
@@ -50,7 +50,7 @@ namespace BelreNia
 			this.serialHintLabel = new System.Windows.Forms.Label();
 			this.inputSerialRadio = new System.Windows.Forms.RadioButton();
 			this.clearSerialRadio = new System.Windows.Forms.RadioButton();
-			this.defaultSerialRadio = new System.Windows.Forms.RadioButton();
+			this.currentSerialRadio = new System.Windows.Forms.RadioButton();
 			this.printerSerialRadio = new System.Windows.Forms.RadioButton();
 			this.inputSerialPanel = new System.Windows.Forms.Panel();
 			this.versionLabel = new System.Windows.Forms.Label();
@@ -59,6 +59,8 @@ namespace BelreNia
 			this.serialTab = new System.Windows.Forms.TabPage();
 			this.connectionPanel = new System.Windows.Forms.Panel();
 			this.parityHintLabel = new System.Windows.Forms.Label();
+			this.noteLabel = new System.Windows.Forms.Label();
+			this.deviceNameHintLabel = new System.Windows.Forms.Label();
 			this.baudRateHintLabel = new System.Windows.Forms.Label();
 			this.busyThresholdComboBox = new System.Windows.Forms.ComboBox();
 			this.busyThresholdLabel = new System.Windows.Forms.Label();
@@ -90,7 +92,7 @@ namespace BelreNia
 			this.cancelButton = new System.Windows.Forms.Button();
 			this.reloadButton = new System.Windows.Forms.Button();
 
-			this.tabControl1.SuspendLayout();
+			this.settingsTabControl.SuspendLayout();
 			this.generalTab.SuspendLayout();
 			this.btPanel.SuspendLayout();
 			this.usbTab.SuspendLayout();
@@ -104,22 +106,22 @@ namespace BelreNia
 			this.connectionPanel.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// tabControl1
+			// settingsTabControl
 			// 
-			this.tabControl1.Controls.Add(this.generalTab);
-			this.tabControl1.Controls.Add(this.usbTab);
-			this.tabControl1.Controls.Add(this.lanTab);
-			this.tabControl1.Controls.Add(this.serialTab);
-			resources.ApplyResources(this.tabControl1, ControlNames.Table.Get(3564));
-			this.tabControl1.Name = ControlNames.Table.Get(3564);
-			this.tabControl1.SelectedIndex = 0;
-			this.tabControl1.SizeMode = System.Windows.Forms.TabSizeMode.Fixed;
+			this.settingsTabControl.Controls.Add(this.generalTab);
+			this.settingsTabControl.Controls.Add(this.usbTab);
+			this.settingsTabControl.Controls.Add(this.lanTab);
+			this.settingsTabControl.Controls.Add(this.serialTab);
+			resources.ApplyResources(this.settingsTabControl, ControlNames.Strings.Get(3564));
+			this.settingsTabControl.Name = ControlNames.Strings.Get(3564);
+			this.settingsTabControl.SelectedIndex = 0;
+			this.settingsTabControl.SizeMode = System.Windows.Forms.TabSizeMode.Fixed;
 			// 
 			// generalTab
 			// 
 			this.generalTab.Controls.Add(this.btPanel);
-			resources.ApplyResources(this.generalTab, ControlNames.Table.Get(3590));
-			this.generalTab.Name = ControlNames.Table.Get(3590);
+			resources.ApplyResources(this.generalTab, ControlNames.Strings.Get(3590));
+			this.generalTab.Name = ControlNames.Strings.Get(3590);
 			this.generalTab.UseVisualStyleBackColor = true;
 			// 
 			// btPanel
@@ -141,118 +143,118 @@ namespace BelreNia
 			this.btPanel.Controls.Add(this.inquiryResponseLabel);
 			this.btPanel.Controls.Add(this.profileModeLabel);
 			this.btPanel.Controls.Add(this.btTitleLabel);
-			resources.ApplyResources(this.btPanel, ControlNames.Table.Get(3610));
-			this.btPanel.Name = ControlNames.Table.Get(3610);
+			resources.ApplyResources(this.btPanel, ControlNames.Strings.Get(3610));
+			this.btPanel.Name = ControlNames.Strings.Get(3610);
 			// 
 			// associationModelBox
 			// 
 			this.associationModelBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.associationModelBox.FormattingEnabled = true;
-			resources.ApplyResources(this.associationModelBox, ControlNames.Table.Get(3630));
-			this.associationModelBox.Name = ControlNames.Table.Get(3630);
+			resources.ApplyResources(this.associationModelBox, ControlNames.Strings.Get(3630));
+			this.associationModelBox.Name = ControlNames.Strings.Get(3630);
 			this.associationModelBox.SelectedIndexChanged += new System.EventHandler(this.OnProtocolChanged);
 			// 
 			// associationModelLabel
 			// 
-			resources.ApplyResources(this.associationModelLabel, ControlNames.Table.Get(3674));
-			this.associationModelLabel.Name = ControlNames.Table.Get(3674);
+			resources.ApplyResources(this.associationModelLabel, ControlNames.Strings.Get(3674));
+			this.associationModelLabel.Name = ControlNames.Strings.Get(3674);
 			// 
 			// securityModeBox
 			// 
 			this.securityModeBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.securityModeBox.FormattingEnabled = true;
-			resources.ApplyResources(this.securityModeBox, ControlNames.Table.Get(3718));
-			this.securityModeBox.Name = ControlNames.Table.Get(3718);
+			resources.ApplyResources(this.securityModeBox, ControlNames.Strings.Get(3718));
+			this.securityModeBox.Name = ControlNames.Strings.Get(3718);
 			this.securityModeBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged5);
 			// 
 			// securityModeLabel
 			// 
-			resources.ApplyResources(this.securityModeLabel, ControlNames.Table.Get(3754));
-			this.securityModeLabel.Name = ControlNames.Table.Get(3754);
+			resources.ApplyResources(this.securityModeLabel, ControlNames.Strings.Get(3754));
+			this.securityModeLabel.Name = ControlNames.Strings.Get(3754);
 			// 
 			// pinCodeBox
 			// 
-			resources.ApplyResources(this.pinCodeBox, ControlNames.Table.Get(3790));
-			this.pinCodeBox.Name = ControlNames.Table.Get(3790);
+			resources.ApplyResources(this.pinCodeBox, ControlNames.Strings.Get(3790));
+			this.pinCodeBox.Name = ControlNames.Strings.Get(3790);
 			this.pinCodeBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnPinCodeKeyPress);
 			// 
 			// profileModeBox
 			// 
 			this.profileModeBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.profileModeBox.FormattingEnabled = true;
-			resources.ApplyResources(this.profileModeBox, ControlNames.Table.Get(3816));
-			this.profileModeBox.Name = ControlNames.Table.Get(3816);
+			resources.ApplyResources(this.profileModeBox, ControlNames.Strings.Get(3816));
+			this.profileModeBox.Name = ControlNames.Strings.Get(3816);
 			this.profileModeBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged6);
 			// 
 			// pinCodeLabel
 			// 
-			resources.ApplyResources(this.pinCodeLabel, ControlNames.Table.Get(3850));
-			this.pinCodeLabel.Name = ControlNames.Table.Get(3850);
+			resources.ApplyResources(this.pinCodeLabel, ControlNames.Strings.Get(3850));
+			this.pinCodeLabel.Name = ControlNames.Strings.Get(3850);
 			// 
 			// deviceNameBox
 			// 
-			resources.ApplyResources(this.deviceNameBox, ControlNames.Table.Get(3876));
-			this.deviceNameBox.Name = ControlNames.Table.Get(3876);
+			resources.ApplyResources(this.deviceNameBox, ControlNames.Strings.Get(3876));
+			this.deviceNameBox.Name = ControlNames.Strings.Get(3876);
 			this.deviceNameBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnDeviceNameKeyPress);
 			// 
 			// pinCodeHintLabel
 			// 
-			resources.ApplyResources(this.pinCodeHintLabel, ControlNames.Table.Get(3914));
-			this.pinCodeHintLabel.Name = ControlNames.Table.Get(3914);
+			resources.ApplyResources(this.pinCodeHintLabel, ControlNames.Strings.Get(3914));
+			this.pinCodeHintLabel.Name = ControlNames.Strings.Get(3914);
 			// 
 			// iOSAutoConnectBox
 			// 
 			this.iOSAutoConnectBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.iOSAutoConnectBox.FormattingEnabled = true;
-			resources.ApplyResources(this.iOSAutoConnectBox, ControlNames.Table.Get(3948));
-			this.iOSAutoConnectBox.Name = ControlNames.Table.Get(3948);
+			resources.ApplyResources(this.iOSAutoConnectBox, ControlNames.Strings.Get(3948));
+			this.iOSAutoConnectBox.Name = ControlNames.Strings.Get(3948);
 			this.iOSAutoConnectBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged7);
 			// 
 			// pinCodeButton
 			// 
-			resources.ApplyResources(this.pinCodeButton, ControlNames.Table.Get(3994));
-			this.pinCodeButton.Name = ControlNames.Table.Get(3994);
+			resources.ApplyResources(this.pinCodeButton, ControlNames.Strings.Get(3994));
+			this.pinCodeButton.Name = ControlNames.Strings.Get(3994);
 			this.pinCodeButton.UseVisualStyleBackColor = true;
 			this.pinCodeButton.Click += new System.EventHandler(this.OnPinCodeClick);
 			// 
 			// deviceNameLabel
 			// 
-			resources.ApplyResources(this.deviceNameLabel, ControlNames.Table.Get(4026));
-			this.deviceNameLabel.Name = ControlNames.Table.Get(4026);
+			resources.ApplyResources(this.deviceNameLabel, ControlNames.Strings.Get(4026));
+			this.deviceNameLabel.Name = ControlNames.Strings.Get(4026);
 			// 
 			// inquiryResponseBox
 			// 
 			this.inquiryResponseBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.inquiryResponseBox.FormattingEnabled = true;
-			resources.ApplyResources(this.inquiryResponseBox, ControlNames.Table.Get(4070));
-			this.inquiryResponseBox.Name = ControlNames.Table.Get(4070);
+			resources.ApplyResources(this.inquiryResponseBox, ControlNames.Strings.Get(4070));
+			this.inquiryResponseBox.Name = ControlNames.Strings.Get(4070);
 			this.inquiryResponseBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged4);
 			// 
 			// iOSAutoConnectLabel
 			// 
-			resources.ApplyResources(this.iOSAutoConnectLabel, ControlNames.Table.Get(4112));
-			this.iOSAutoConnectLabel.Name = ControlNames.Table.Get(4112);
+			resources.ApplyResources(this.iOSAutoConnectLabel, ControlNames.Strings.Get(4112));
+			this.iOSAutoConnectLabel.Name = ControlNames.Strings.Get(4112);
 			// 
 			// inquiryResponseLabel
 			// 
-			resources.ApplyResources(this.inquiryResponseLabel, ControlNames.Table.Get(4158));
-			this.inquiryResponseLabel.Name = ControlNames.Table.Get(4158);
+			resources.ApplyResources(this.inquiryResponseLabel, ControlNames.Strings.Get(4158));
+			this.inquiryResponseLabel.Name = ControlNames.Strings.Get(4158);
 			// 
 			// profileModeLabel
 			// 
-			resources.ApplyResources(this.profileModeLabel, ControlNames.Table.Get(4200));
-			this.profileModeLabel.Name = ControlNames.Table.Get(4200);
+			resources.ApplyResources(this.profileModeLabel, ControlNames.Strings.Get(4200));
+			this.profileModeLabel.Name = ControlNames.Strings.Get(4200);
 			// 
 			// btTitleLabel
 			// 
-			resources.ApplyResources(this.btTitleLabel, ControlNames.Table.Get(4234));
-			this.btTitleLabel.Name = ControlNames.Table.Get(4234);
+			resources.ApplyResources(this.btTitleLabel, ControlNames.Strings.Get(4234));
+			this.btTitleLabel.Name = ControlNames.Strings.Get(4234);
 			// 
 			// usbTab
 			// 
 			this.usbTab.Controls.Add(this.lanPanel);
-			resources.ApplyResources(this.usbTab, ControlNames.Table.Get(4272));
-			this.usbTab.Name = ControlNames.Table.Get(4272);
+			resources.ApplyResources(this.usbTab, ControlNames.Strings.Get(4272));
+			this.usbTab.Name = ControlNames.Strings.Get(4272);
 			this.usbTab.UseVisualStyleBackColor = true;
 			// 
 			// lanPanel
@@ -266,80 +268,80 @@ namespace BelreNia
 			this.lanPanel.Controls.Add(this.saveDhcpLabel);
 			this.lanPanel.Controls.Add(this.receiveTimeoutLabel);
 			this.lanPanel.Controls.Add(this.dhcpComboBox);
-			resources.ApplyResources(this.lanPanel, ControlNames.Table.Get(4292));
-			this.lanPanel.Name = ControlNames.Table.Get(4292);
+			resources.ApplyResources(this.lanPanel, ControlNames.Strings.Get(4292));
+			this.lanPanel.Name = ControlNames.Strings.Get(4292);
 			// 
 			// clearSettingGroup
 			// 
 			this.clearSettingGroup.Controls.Add(this.lanSettingsButton);
-			resources.ApplyResources(this.clearSettingGroup, ControlNames.Table.Get(4314));
-			this.clearSettingGroup.Name = ControlNames.Table.Get(4314);
+			resources.ApplyResources(this.clearSettingGroup, ControlNames.Strings.Get(4314));
+			this.clearSettingGroup.Name = ControlNames.Strings.Get(4314);
 			this.clearSettingGroup.TabStop = false;
 			// 
 			// lanSettingsButton
 			// 
-			resources.ApplyResources(this.lanSettingsButton, ControlNames.Table.Get(4350));
-			this.lanSettingsButton.Name = ControlNames.Table.Get(4350);
+			resources.ApplyResources(this.lanSettingsButton, ControlNames.Strings.Get(4350));
+			this.lanSettingsButton.Name = ControlNames.Strings.Get(4350);
 			this.lanSettingsButton.UseVisualStyleBackColor = true;
 			this.lanSettingsButton.Click += new System.EventHandler(this.OnOpenBrowserClick);
 			// 
 			// receiveTimeoutUnitLabel
 			// 
-			resources.ApplyResources(this.receiveTimeoutUnitLabel, ControlNames.Table.Get(4386));
-			this.receiveTimeoutUnitLabel.Name = ControlNames.Table.Get(4386);
+			resources.ApplyResources(this.receiveTimeoutUnitLabel, ControlNames.Strings.Get(4386));
+			this.receiveTimeoutUnitLabel.Name = ControlNames.Strings.Get(4386);
 			// 
 			// dhcpTimeoutUnitLabel
 			// 
-			resources.ApplyResources(this.dhcpTimeoutUnitLabel, ControlNames.Table.Get(4434));
-			this.dhcpTimeoutUnitLabel.Name = ControlNames.Table.Get(4434);
+			resources.ApplyResources(this.dhcpTimeoutUnitLabel, ControlNames.Strings.Get(4434));
+			this.dhcpTimeoutUnitLabel.Name = ControlNames.Strings.Get(4434);
 			// 
 			// dhcpTimeoutBox
 			// 
-			resources.ApplyResources(this.dhcpTimeoutBox, ControlNames.Table.Get(4476));
-			this.dhcpTimeoutBox.Name = ControlNames.Table.Get(4476);
+			resources.ApplyResources(this.dhcpTimeoutBox, ControlNames.Strings.Get(4476));
+			this.dhcpTimeoutBox.Name = ControlNames.Strings.Get(4476);
 			this.dhcpTimeoutBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnDhcpTimeoutKeyPress);
 			// 
 			// dhcpTimeoutLabel
 			// 
-			resources.ApplyResources(this.dhcpTimeoutLabel, ControlNames.Table.Get(4510));
-			this.dhcpTimeoutLabel.Name = ControlNames.Table.Get(4510);
+			resources.ApplyResources(this.dhcpTimeoutLabel, ControlNames.Strings.Get(4510));
+			this.dhcpTimeoutLabel.Name = ControlNames.Strings.Get(4510);
 			// 
 			// receiveTimeoutBox
 			// 
-			resources.ApplyResources(this.receiveTimeoutBox, ControlNames.Table.Get(4544));
-			this.receiveTimeoutBox.Name = ControlNames.Table.Get(4544);
+			resources.ApplyResources(this.receiveTimeoutBox, ControlNames.Strings.Get(4544));
+			this.receiveTimeoutBox.Name = ControlNames.Strings.Get(4544);
 			this.receiveTimeoutBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnReceiveTimeoutKeyPress);
 			// 
 			// saveDhcpLabel
 			// 
-			resources.ApplyResources(this.saveDhcpLabel, ControlNames.Table.Get(4584));
-			this.saveDhcpLabel.Name = ControlNames.Table.Get(4584);
+			resources.ApplyResources(this.saveDhcpLabel, ControlNames.Strings.Get(4584));
+			this.saveDhcpLabel.Name = ControlNames.Strings.Get(4584);
 			// 
 			// receiveTimeoutLabel
 			// 
-			resources.ApplyResources(this.receiveTimeoutLabel, ControlNames.Table.Get(4620));
-			this.receiveTimeoutLabel.Name = ControlNames.Table.Get(4620);
+			resources.ApplyResources(this.receiveTimeoutLabel, ControlNames.Strings.Get(4620));
+			this.receiveTimeoutLabel.Name = ControlNames.Strings.Get(4620);
 			// 
 			// dhcpComboBox
 			// 
 			this.dhcpComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.dhcpComboBox.FormattingEnabled = true;
-			resources.ApplyResources(this.dhcpComboBox, ControlNames.Table.Get(4660));
-			this.dhcpComboBox.Name = ControlNames.Table.Get(4660);
+			resources.ApplyResources(this.dhcpComboBox, ControlNames.Strings.Get(4660));
+			this.dhcpComboBox.Name = ControlNames.Strings.Get(4660);
 			this.dhcpComboBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged8);
 			// 
 			// lanTab
 			// 
 			this.lanTab.Controls.Add(this.serialPanel);
-			resources.ApplyResources(this.lanTab, ControlNames.Table.Get(4696));
-			this.lanTab.Name = ControlNames.Table.Get(4696);
+			resources.ApplyResources(this.lanTab, ControlNames.Strings.Get(4696));
+			this.lanTab.Name = ControlNames.Strings.Get(4696);
 			this.lanTab.UseVisualStyleBackColor = true;
 			// 
 			// serialPanel
 			// 
 			this.serialPanel.Controls.Add(this.usbSerialGroup);
-			resources.ApplyResources(this.serialPanel, ControlNames.Table.Get(4716));
-			this.serialPanel.Name = ControlNames.Table.Get(4716);
+			resources.ApplyResources(this.serialPanel, ControlNames.Strings.Get(4716));
+			this.serialPanel.Name = ControlNames.Strings.Get(4716);
 			// 
 			// usbSerialGroup
 			// 
@@ -347,56 +349,56 @@ namespace BelreNia
 			this.usbSerialGroup.Controls.Add(this.serialHintLabel);
 			this.usbSerialGroup.Controls.Add(this.inputSerialRadio);
 			this.usbSerialGroup.Controls.Add(this.clearSerialRadio);
-			this.usbSerialGroup.Controls.Add(this.defaultSerialRadio);
+			this.usbSerialGroup.Controls.Add(this.currentSerialRadio);
 			this.usbSerialGroup.Controls.Add(this.printerSerialRadio);
 			this.usbSerialGroup.Controls.Add(this.inputSerialPanel);
-			resources.ApplyResources(this.usbSerialGroup, ControlNames.Table.Get(4738));
-			this.usbSerialGroup.Name = ControlNames.Table.Get(4738);
+			resources.ApplyResources(this.usbSerialGroup, ControlNames.Strings.Get(4738));
+			this.usbSerialGroup.Name = ControlNames.Strings.Get(4738);
 			this.usbSerialGroup.TabStop = false;
 			// 
 			// inputHintLabel
 			// 
-			resources.ApplyResources(this.inputHintLabel, ControlNames.Table.Get(4764));
-			this.inputHintLabel.Name = ControlNames.Table.Get(4764);
+			resources.ApplyResources(this.inputHintLabel, ControlNames.Strings.Get(4764));
+			this.inputHintLabel.Name = ControlNames.Strings.Get(4764);
 			// 
 			// serialHintLabel
 			// 
-			resources.ApplyResources(this.serialHintLabel, ControlNames.Table.Get(4820));
-			this.serialHintLabel.Name = ControlNames.Table.Get(4820);
+			resources.ApplyResources(this.serialHintLabel, ControlNames.Strings.Get(4820));
+			this.serialHintLabel.Name = ControlNames.Strings.Get(4820);
 			// 
 			// inputSerialRadio
 			// 
-			resources.ApplyResources(this.inputSerialRadio, ControlNames.Table.Get(4864));
-			this.inputSerialRadio.Name = ControlNames.Table.Get(4864);
+			resources.ApplyResources(this.inputSerialRadio, ControlNames.Strings.Get(4864));
+			this.inputSerialRadio.Name = ControlNames.Strings.Get(4864);
 			this.inputSerialRadio.TabStop = true;
-			this.inputSerialRadio.Tag = ControlNames.Table.Get(4890);
+			this.inputSerialRadio.Tag = ControlNames.Strings.Get(4890);
 			this.inputSerialRadio.UseVisualStyleBackColor = true;
 			this.inputSerialRadio.CheckedChanged += new System.EventHandler(this.OnInputSerialRadioChanged);
 			// 
 			// clearSerialRadio
 			// 
-			resources.ApplyResources(this.clearSerialRadio, ControlNames.Table.Get(4896));
-			this.clearSerialRadio.Name = ControlNames.Table.Get(4896);
+			resources.ApplyResources(this.clearSerialRadio, ControlNames.Strings.Get(4896));
+			this.clearSerialRadio.Name = ControlNames.Strings.Get(4896);
 			this.clearSerialRadio.TabStop = true;
-			this.clearSerialRadio.Tag = ControlNames.Table.Get(4922);
+			this.clearSerialRadio.Tag = ControlNames.Strings.Get(4922);
 			this.clearSerialRadio.UseVisualStyleBackColor = true;
 			this.clearSerialRadio.CheckedChanged += new System.EventHandler(this.OnOptionChanged3);
 			// 
-			// defaultSerialRadio
+			// currentSerialRadio
 			// 
-			resources.ApplyResources(this.defaultSerialRadio, ControlNames.Table.Get(4928));
-			this.defaultSerialRadio.Name = ControlNames.Table.Get(4928);
-			this.defaultSerialRadio.TabStop = true;
-			this.defaultSerialRadio.Tag = ControlNames.Table.Get(458);
-			this.defaultSerialRadio.UseVisualStyleBackColor = true;
-			this.defaultSerialRadio.CheckedChanged += new System.EventHandler(this.OnOptionChanged1);
+			resources.ApplyResources(this.currentSerialRadio, ControlNames.Strings.Get(4928));
+			this.currentSerialRadio.Name = ControlNames.Strings.Get(4928);
+			this.currentSerialRadio.TabStop = true;
+			this.currentSerialRadio.Tag = ControlNames.Strings.Get(458);
+			this.currentSerialRadio.UseVisualStyleBackColor = true;
+			this.currentSerialRadio.CheckedChanged += new System.EventHandler(this.OnOptionChanged1);
 			// 
 			// printerSerialRadio
 			// 
-			resources.ApplyResources(this.printerSerialRadio, ControlNames.Table.Get(4958));
-			this.printerSerialRadio.Name = ControlNames.Table.Get(4958);
+			resources.ApplyResources(this.printerSerialRadio, ControlNames.Strings.Get(4958));
+			this.printerSerialRadio.Name = ControlNames.Strings.Get(4958);
 			this.printerSerialRadio.TabStop = true;
-			this.printerSerialRadio.Tag = ControlNames.Table.Get(5000);
+			this.printerSerialRadio.Tag = ControlNames.Strings.Get(5000);
 			this.printerSerialRadio.UseVisualStyleBackColor = true;
 			this.printerSerialRadio.CheckedChanged += new System.EventHandler(this.OnOptionChanged2);
 			// 
@@ -405,30 +407,30 @@ namespace BelreNia
 			this.inputSerialPanel.Controls.Add(this.versionLabel);
 			this.inputSerialPanel.Controls.Add(this.modelLabel);
 			this.inputSerialPanel.Controls.Add(this.inputSerialTextBox);
-			resources.ApplyResources(this.inputSerialPanel, ControlNames.Table.Get(5006));
-			this.inputSerialPanel.Name = ControlNames.Table.Get(5006);
+			resources.ApplyResources(this.inputSerialPanel, ControlNames.Strings.Get(5006));
+			this.inputSerialPanel.Name = ControlNames.Strings.Get(5006);
 			// 
 			// versionLabel
 			// 
-			resources.ApplyResources(this.versionLabel, ControlNames.Table.Get(5060));
-			this.versionLabel.Name = ControlNames.Table.Get(5060);
+			resources.ApplyResources(this.versionLabel, ControlNames.Strings.Get(5060));
+			this.versionLabel.Name = ControlNames.Strings.Get(5060);
 			// 
 			// modelLabel
 			// 
-			resources.ApplyResources(this.modelLabel, ControlNames.Table.Get(5092));
-			this.modelLabel.Name = ControlNames.Table.Get(5092);
+			resources.ApplyResources(this.modelLabel, ControlNames.Strings.Get(5092));
+			this.modelLabel.Name = ControlNames.Strings.Get(5092);
 			// 
 			// inputSerialTextBox
 			// 
-			resources.ApplyResources(this.inputSerialTextBox, ControlNames.Table.Get(5110));
-			this.inputSerialTextBox.Name = ControlNames.Table.Get(5110);
+			resources.ApplyResources(this.inputSerialTextBox, ControlNames.Strings.Get(5110));
+			this.inputSerialTextBox.Name = ControlNames.Strings.Get(5110);
 			this.inputSerialTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnInputSerialKeyPress);
 			// 
 			// serialTab
 			// 
 			this.serialTab.Controls.Add(this.connectionPanel);
-			resources.ApplyResources(this.serialTab, ControlNames.Table.Get(5160));
-			this.serialTab.Name = ControlNames.Table.Get(5160);
+			resources.ApplyResources(this.serialTab, ControlNames.Strings.Get(5160));
+			this.serialTab.Name = ControlNames.Strings.Get(5160);
 			this.serialTab.UseVisualStyleBackColor = true;
 			// 
 			// connectionPanel
@@ -451,225 +453,225 @@ namespace BelreNia
 			this.connectionPanel.Controls.Add(this.flowControlComboBox);
 			this.connectionPanel.Controls.Add(this.breakLabel);
 			this.connectionPanel.Controls.Add(this.parityLabel);
-			resources.ApplyResources(this.connectionPanel, ControlNames.Table.Get(5180));
-			this.connectionPanel.Name = ControlNames.Table.Get(5180);
+			resources.ApplyResources(this.connectionPanel, ControlNames.Strings.Get(5180));
+			this.connectionPanel.Name = ControlNames.Strings.Get(5180);
 			// 
 			// parityHintLabel
 			// 
-			resources.ApplyResources(this.parityHintLabel, ControlNames.Table.Get(5208));
-			this.parityHintLabel.Name = ControlNames.Table.Get(5208);
+			resources.ApplyResources(this.parityHintLabel, ControlNames.Strings.Get(5208));
+			this.parityHintLabel.Name = ControlNames.Strings.Get(5208);
 			// 
 			// baudRateHintLabel
 			// 
-			resources.ApplyResources(this.baudRateHintLabel, ControlNames.Table.Get(5244));
-			this.baudRateHintLabel.Name = ControlNames.Table.Get(5244);
+			resources.ApplyResources(this.baudRateHintLabel, ControlNames.Strings.Get(5244));
+			this.baudRateHintLabel.Name = ControlNames.Strings.Get(5244);
 			// 
 			// busyThresholdComboBox
 			// 
 			this.busyThresholdComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.busyThresholdComboBox.FormattingEnabled = true;
-			resources.ApplyResources(this.busyThresholdComboBox, ControlNames.Table.Get(5284));
-			this.busyThresholdComboBox.Name = ControlNames.Table.Get(5284);
+			resources.ApplyResources(this.busyThresholdComboBox, ControlNames.Strings.Get(5284));
+			this.busyThresholdComboBox.Name = ControlNames.Strings.Get(5284);
 			this.busyThresholdComboBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged14);
 			// 
 			// busyThresholdLabel
 			// 
-			resources.ApplyResources(this.busyThresholdLabel, ControlNames.Table.Get(5322));
-			this.busyThresholdLabel.Name = ControlNames.Table.Get(5322);
+			resources.ApplyResources(this.busyThresholdLabel, ControlNames.Strings.Get(5322));
+			this.busyThresholdLabel.Name = ControlNames.Strings.Get(5322);
 			// 
 			// busyConditionsComboBox
 			// 
 			this.busyConditionsComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.busyConditionsComboBox.FormattingEnabled = true;
-			resources.ApplyResources(this.busyConditionsComboBox, ControlNames.Table.Get(5360));
-			this.busyConditionsComboBox.Name = ControlNames.Table.Get(5360);
+			resources.ApplyResources(this.busyConditionsComboBox, ControlNames.Strings.Get(5360));
+			this.busyConditionsComboBox.Name = ControlNames.Strings.Get(5360);
 			this.busyConditionsComboBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged9);
 			// 
 			// parityComboBox
 			// 
 			this.parityComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.parityComboBox.FormattingEnabled = true;
-			resources.ApplyResources(this.parityComboBox, ControlNames.Table.Get(5400));
-			this.parityComboBox.Name = ControlNames.Table.Get(5400);
+			resources.ApplyResources(this.parityComboBox, ControlNames.Strings.Get(5400));
+			this.parityComboBox.Name = ControlNames.Strings.Get(5400);
 			this.parityComboBox.SelectedIndexChanged += new System.EventHandler(this.OnParityChanged);
 			// 
 			// baudRateLabel
 			// 
-			resources.ApplyResources(this.baudRateLabel, ControlNames.Table.Get(5424));
-			this.baudRateLabel.Name = ControlNames.Table.Get(5424);
+			resources.ApplyResources(this.baudRateLabel, ControlNames.Strings.Get(5424));
+			this.baudRateLabel.Name = ControlNames.Strings.Get(5424);
 			// 
 			// baudRateComboBox
 			// 
 			this.baudRateComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.baudRateComboBox.FormattingEnabled = true;
-			resources.ApplyResources(this.baudRateComboBox, ControlNames.Table.Get(5452));
-			this.baudRateComboBox.Name = ControlNames.Table.Get(5452);
+			resources.ApplyResources(this.baudRateComboBox, ControlNames.Strings.Get(5452));
+			this.baudRateComboBox.Name = ControlNames.Strings.Get(5452);
 			this.baudRateComboBox.SelectedIndexChanged += new System.EventHandler(this.OnBaudRateChanged);
 			// 
 			// busyConditionsLabel
 			// 
-			resources.ApplyResources(this.busyConditionsLabel, ControlNames.Table.Get(5480));
-			this.busyConditionsLabel.Name = ControlNames.Table.Get(5480);
+			resources.ApplyResources(this.busyConditionsLabel, ControlNames.Strings.Get(5480));
+			this.busyConditionsLabel.Name = ControlNames.Strings.Get(5480);
 			// 
 			// breakComboBox
 			// 
 			this.breakComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.breakComboBox.FormattingEnabled = true;
-			resources.ApplyResources(this.breakComboBox, ControlNames.Table.Get(5520));
-			this.breakComboBox.Name = ControlNames.Table.Get(5520);
+			resources.ApplyResources(this.breakComboBox, ControlNames.Strings.Get(5520));
+			this.breakComboBox.Name = ControlNames.Strings.Get(5520);
 			this.breakComboBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged13);
 			// 
 			// flowControlLabel
 			// 
-			resources.ApplyResources(this.flowControlLabel, ControlNames.Table.Get(5542));
-			this.flowControlLabel.Name = ControlNames.Table.Get(5542);
+			resources.ApplyResources(this.flowControlLabel, ControlNames.Strings.Get(5542));
+			this.flowControlLabel.Name = ControlNames.Strings.Get(5542);
 			// 
 			// hostBusyComboBox
 			// 
 			this.hostBusyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.hostBusyComboBox.FormattingEnabled = true;
-			resources.ApplyResources(this.hostBusyComboBox, ControlNames.Table.Get(5576));
-			this.hostBusyComboBox.Name = ControlNames.Table.Get(5576);
+			resources.ApplyResources(this.hostBusyComboBox, ControlNames.Strings.Get(5576));
+			this.hostBusyComboBox.Name = ControlNames.Strings.Get(5576);
 			this.hostBusyComboBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged12);
 			// 
 			// printerBusyLabel
 			// 
-			resources.ApplyResources(this.printerBusyLabel, ControlNames.Table.Get(5604));
-			this.printerBusyLabel.Name = ControlNames.Table.Get(5604);
+			resources.ApplyResources(this.printerBusyLabel, ControlNames.Strings.Get(5604));
+			this.printerBusyLabel.Name = ControlNames.Strings.Get(5604);
 			// 
 			// printerBusyComboBox
 			// 
 			this.printerBusyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.printerBusyComboBox.FormattingEnabled = true;
-			resources.ApplyResources(this.printerBusyComboBox, ControlNames.Table.Get(5638));
-			this.printerBusyComboBox.Name = ControlNames.Table.Get(5638);
+			resources.ApplyResources(this.printerBusyComboBox, ControlNames.Strings.Get(5638));
+			this.printerBusyComboBox.Name = ControlNames.Strings.Get(5638);
 			this.printerBusyComboBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged11);
 			// 
 			// hostBusyLabel
 			// 
-			resources.ApplyResources(this.hostBusyLabel, ControlNames.Table.Get(5672));
-			this.hostBusyLabel.Name = ControlNames.Table.Get(5672);
+			resources.ApplyResources(this.hostBusyLabel, ControlNames.Strings.Get(5672));
+			this.hostBusyLabel.Name = ControlNames.Strings.Get(5672);
 			// 
 			// flowControlComboBox
 			// 
 			this.flowControlComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.flowControlComboBox.FormattingEnabled = true;
-			resources.ApplyResources(this.flowControlComboBox, ControlNames.Table.Get(5700));
-			this.flowControlComboBox.Name = ControlNames.Table.Get(5700);
+			resources.ApplyResources(this.flowControlComboBox, ControlNames.Strings.Get(5700));
+			this.flowControlComboBox.Name = ControlNames.Strings.Get(5700);
 			this.flowControlComboBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged10);
 			// 
 			// breakLabel
 			// 
-			resources.ApplyResources(this.breakLabel, ControlNames.Table.Get(5734));
-			this.breakLabel.Name = ControlNames.Table.Get(5734);
+			resources.ApplyResources(this.breakLabel, ControlNames.Strings.Get(5734));
+			this.breakLabel.Name = ControlNames.Strings.Get(5734);
 			// 
 			// parityLabel
 			// 
-			resources.ApplyResources(this.parityLabel, ControlNames.Table.Get(5756));
-			this.parityLabel.Name = ControlNames.Table.Get(5756);
+			resources.ApplyResources(this.parityLabel, ControlNames.Strings.Get(5756));
+			this.parityLabel.Name = ControlNames.Strings.Get(5756);
 			// 
 			// settingsButton
 			// 
-			resources.ApplyResources(this.settingsButton, ControlNames.Table.Get(5780));
-			this.settingsButton.Name = ControlNames.Table.Get(5780);
+			resources.ApplyResources(this.settingsButton, ControlNames.Strings.Get(5780));
+			this.settingsButton.Name = ControlNames.Strings.Get(5780);
 			this.settingsButton.UseVisualStyleBackColor = true;
 			this.settingsButton.Click += new System.EventHandler(this.OnLoadSettingsClick);
 			// 
 			// refreshButton
 			// 
-			resources.ApplyResources(this.refreshButton, ControlNames.Table.Get(5802));
-			this.refreshButton.Name = ControlNames.Table.Get(5802);
+			resources.ApplyResources(this.refreshButton, ControlNames.Strings.Get(5802));
+			this.refreshButton.Name = ControlNames.Strings.Get(5802);
 			this.refreshButton.UseVisualStyleBackColor = true;
 			this.refreshButton.Click += new System.EventHandler(this.OnOpenHelpClick);
 			// 
 			// connectButton
 			// 
-			resources.ApplyResources(this.connectButton, ControlNames.Table.Get(5828));
-			this.connectButton.Name = ControlNames.Table.Get(5828);
+			resources.ApplyResources(this.connectButton, ControlNames.Strings.Get(5828));
+			this.connectButton.Name = ControlNames.Strings.Get(5828);
 			this.connectButton.UseVisualStyleBackColor = true;
 			this.connectButton.Click += new System.EventHandler(this.OnSaveSettingsClick);
 			// 
 			// helpMenu
 			// 
-			this.helpMenu.Name = ControlNames.Table.Get(5848);
-			resources.ApplyResources(this.helpMenu, ControlNames.Table.Get(5848));
+			this.helpMenu.Name = ControlNames.Strings.Get(5848);
+			resources.ApplyResources(this.helpMenu, ControlNames.Strings.Get(5848));
 			// 
 			// exitMenu
 			// 
-			this.exitMenu.Name = ControlNames.Table.Get(5894);
-			resources.ApplyResources(this.exitMenu, ControlNames.Table.Get(5894));
+			this.exitMenu.Name = ControlNames.Strings.Get(5894);
+			resources.ApplyResources(this.exitMenu, ControlNames.Strings.Get(5894));
 			// 
 			// aboutMenu
 			// 
-			this.aboutMenu.Name = ControlNames.Table.Get(5952);
-			resources.ApplyResources(this.aboutMenu, ControlNames.Table.Get(5952));
+			this.aboutMenu.Name = ControlNames.Strings.Get(5952);
+			resources.ApplyResources(this.aboutMenu, ControlNames.Strings.Get(5952));
 			// 
 			// languageMenu
 			// 
-			this.languageMenu.Name = ControlNames.Table.Get(5998);
-			resources.ApplyResources(this.languageMenu, ControlNames.Table.Get(5998));
+			this.languageMenu.Name = ControlNames.Strings.Get(5998);
+			resources.ApplyResources(this.languageMenu, ControlNames.Strings.Get(5998));
 			// 
 			// fileMenu
 			// 
-			this.fileMenu.Name = ControlNames.Table.Get(6044);
-			resources.ApplyResources(this.fileMenu, ControlNames.Table.Get(6044));
+			this.fileMenu.Name = ControlNames.Strings.Get(6044);
+			resources.ApplyResources(this.fileMenu, ControlNames.Strings.Get(6044));
 			// 
 			// portComboBox
 			// 
 			this.portComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.portComboBox.DropDownWidth = 400;
 			this.portComboBox.FormattingEnabled = true;
-			resources.ApplyResources(this.portComboBox, ControlNames.Table.Get(6092));
-			this.portComboBox.Name = ControlNames.Table.Get(6092);
+			resources.ApplyResources(this.portComboBox, ControlNames.Strings.Get(6092));
+			this.portComboBox.Name = ControlNames.Strings.Get(6092);
 			this.portComboBox.SelectedIndexChanged += new System.EventHandler(this.OnPortChanged);
 			// 
 			// serialNumberLabel
 			// 
-			resources.ApplyResources(this.serialNumberLabel, ControlNames.Table.Get(6120));
-			this.serialNumberLabel.Name = ControlNames.Table.Get(6120);
+			resources.ApplyResources(this.serialNumberLabel, ControlNames.Strings.Get(6120));
+			this.serialNumberLabel.Name = ControlNames.Strings.Get(6120);
 			// 
 			// applyButton
 			// 
-			resources.ApplyResources(this.applyButton, ControlNames.Table.Get(6172));
-			this.applyButton.Name = ControlNames.Table.Get(6172);
+			resources.ApplyResources(this.applyButton, ControlNames.Strings.Get(6172));
+			this.applyButton.Name = ControlNames.Strings.Get(6172);
 			this.applyButton.UseVisualStyleBackColor = true;
 			this.applyButton.Click += new System.EventHandler(this.OnOpenFileClick);
 			// 
 			// cancelButton
 			// 
-			resources.ApplyResources(this.cancelButton, ControlNames.Table.Get(6200));
-			this.cancelButton.Name = ControlNames.Table.Get(6200);
+			resources.ApplyResources(this.cancelButton, ControlNames.Strings.Get(6200));
+			this.cancelButton.Name = ControlNames.Strings.Get(6200);
 			this.cancelButton.UseVisualStyleBackColor = true;
 			this.cancelButton.Click += new System.EventHandler(this.OnCancelClick);
 			// 
 			// reloadButton
 			// 
-			resources.ApplyResources(this.reloadButton, ControlNames.Table.Get(6228));
-			this.reloadButton.Name = ControlNames.Table.Get(6228);
+			resources.ApplyResources(this.reloadButton, ControlNames.Strings.Get(6228));
+			this.reloadButton.Name = ControlNames.Strings.Get(6228);
 			this.reloadButton.UseVisualStyleBackColor = true;
 			this.reloadButton.Click += new System.EventHandler(this.OnReloadClick);
 
 			// 
 			// MainForm
 			// 
-			resources.ApplyResources(this, ControlNames.Table.Get(6254));
+			resources.ApplyResources(this, ControlNames.Strings.Get(6254));
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
 			this.BackColor = System.Drawing.Color.White;
 			this.Controls.Add(this.reloadButton);
 			this.Controls.Add(this.cancelButton);
 			this.Controls.Add(this.applyButton);
 			this.Controls.Add(this.settingsButton);
-			this.Controls.Add(this.tabControl1);
+			this.Controls.Add(this.settingsTabControl);
 			this.Controls.Add(this.refreshButton);
 			this.Controls.Add(this.serialNumberLabel);
 			this.Controls.Add(this.connectButton);
 			this.Controls.Add(this.portComboBox);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 			this.MaximizeBox = false;
-			this.Name = ControlNames.Table.Get(6268);
+			this.Name = ControlNames.Strings.Get(6268);
 			this.Load += new System.EventHandler(this.OnFormLoad);
 			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosing);
-			this.tabControl1.ResumeLayout(false);
+			this.settingsTabControl.ResumeLayout(false);
 			this.generalTab.ResumeLayout(false);
 			this.btPanel.ResumeLayout(false);
 			this.btPanel.PerformLayout();
