@@ -30,7 +30,7 @@ run_tests() {
   rm -f out/TestResults.xml
   set +e
   SLPRTAPI_CONFIG="$PWD/tests/printers.conf" xvfb-run -a -s "-screen 0 1280x1024x24" \
-    bash -c 'matchbox-window-manager -use_titlebar no & wm=$!; mono "$0" out/Tests.dll -noshadow -parallel none -xml out/TestResults.xml; rc=$?; kill $wm; exit $rc' "$runner"
+    bash -c 'matchbox-window-manager -use_titlebar no & wm=$!; mono "$0" out/Tests.exe -noshadow -parallel none -xml out/TestResults.xml; rc=$?; kill $wm; exit $rc' "$runner"
   local rc=$?
   set -e
   if [ ! -f out/TestResults.xml ]; then echo "0 passed, 1 failed"; return 1; fi

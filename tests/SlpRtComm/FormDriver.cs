@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Tests.SlpRtCommTests
+{
+    // Test helper: drives SlpRtComm's MainForm in this process and answers its message boxes.
+    internal sealed class FormDriver : IDisposable
+    {
+        private static readonly Assembly App = Assembly.Load("SlpRtComm");
+        private readonly Timer timer = new Timer { Interval = 50 };
+        public readonly Form Form;
+        public readonly List<string> Messages = new List<string>();
+        public DialogResult Answer = DialogResult.OK;
+
+        public FormDriver()
+        {
+            Start();
+            timer.Tick += (s, e) => AnswerMessageBoxes(Messages, Answer);
+            timer.Start();
+            Form = (Form)Activator.CreateInstance(App.GetType("BelreNia.MainForm"));
+            Form.Show();
+            Application.DoEvents();
+        }
+
+        // what Main does before anything reads a string
+        public static void Start()
+        {
+            App.GetType("Placeholders.Placeholder").GetMethod("Execute").Invoke(null, null);
+        }
+
+        public static void AnswerMessageBoxes(List<string> messages, DialogResult answer)
+        {
+            foreach (Form open in new List<Form>(EnumerateForms()))
+            {
+                FieldInfo text = open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                if (text != null && open.Visible)
+                {
+                    messages.Add((string)text.GetValue(open));
+                    open.DialogResult = answer;
+                    open.Close();
+                }
+            }
+        }
+
+        private static IEnumerable<Form> EnumerateForms()
+        {
+            foreach (Form f in Application.OpenForms)
+            {
+                yield return f;
+            }
+        }
+
+        public T Get<T>(string field)
+        {
+            return (T)Form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
+        }
+
+        public void Set(string field, object value)
+        {
+            Form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Form, value);
+        }
+
+        public object Call(string method, params object[] args)
+        {
+            return Form.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(Form, args);
+        }
+
+        public List<string> Ports()
+        {
+            List<string> ports = new List<string>();
+            foreach (KeyValuePair<string, int> item in Get<ComboBox>("portComboBox").Items)
+            {
+                ports.Add(item.Key);
+            }
+            return ports;
+        }
+
+        public void SelectPort(string port)
+        {
+            ComboBox box = Get<ComboBox>("portComboBox");
+            for (int i = 0; i < box.Items.Count; i++)
+            {
+                if (((KeyValuePair<string, int>)box.Items[i]).Key.StartsWith(port + "\t"))
+                {
+                    box.SelectedIndex = i;
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            Set("deviceSelected", false);
+            Form.Close();
+            Form.Dispose();
+            timer.Dispose();
+        }
+    }
+}
