@@ -13,11 +13,18 @@ namespace Tests.SlpRtCommTests
         public readonly Form Form;
         public readonly List<string> Messages = new List<string>();
         public DialogResult Answer = DialogResult.OK;
+        // file the next Save/Open dialog takes, and the name the dialog suggested
+        public string FilePath;
+        public string SuggestedName;
 
         public FormDriver()
         {
             Start();
-            timer.Tick += (s, e) => AnswerMessageBoxes(Messages, Answer);
+            timer.Tick += (s, e) =>
+            {
+                AnswerMessageBoxes(Messages, Answer);
+                AnswerFileDialog();
+            };
             timer.Start();
             Form = (Form)Activator.CreateInstance(App.GetType("BelreNia.MainForm"));
             Form.Show();
@@ -41,6 +48,38 @@ namespace Tests.SlpRtCommTests
                     open.DialogResult = answer;
                     open.Close();
                 }
+            }
+        }
+
+        // Mono's file dialog: a form with a file-name box and a Save or Open button
+        private void AnswerFileDialog()
+        {
+            foreach (Form open in new List<Form>(EnumerateForms()))
+            {
+                if (!open.Visible || !open.GetType().FullName.EndsWith("DialogForm"))
+                {
+                    continue;
+                }
+                ComboBox name = null;
+                Button accept = null;
+                foreach (Control c in open.Controls)
+                {
+                    if (c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
+                    {
+                        name = (ComboBox)c;
+                    }
+                    if (c is Button && (c.Text == "Save" || c.Text == "Open"))
+                    {
+                        accept = (Button)c;
+                    }
+                }
+                if (accept == null)
+                {
+                    continue;
+                }
+                SuggestedName = name.Text;
+                name.Text = FilePath;
+                accept.PerformClick();
             }
         }
 

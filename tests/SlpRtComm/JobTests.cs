@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Tests.SlpRtCommTests
+{
+    // SlpRtComm's jobs through its buttons, on the stand-in printers of tests/printers.conf.
+    public class JobTests : IDisposable
+    {
+        private readonly FormDriver app = new FormDriver();
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "SlpRtCommJobTests");
+
+        public JobTests()
+        {
+            Directory.CreateDirectory(folder);
+        }
+
+        public void Dispose()
+        {
+            app.Dispose();
+        }
+
+        private void Click(string button)
+        {
+            app.Get<Button>(button).PerformClick();
+            Application.DoEvents();
+        }
+
+        private void Read(string port)
+        {
+            app.SelectPort(port);
+            Click("connectButton");
+        }
+
+        private string Setting(string control)
+        {
+            return app.Get<Control>(control).Text;
+        }
+
+        [Fact]
+        public void ReadShowsThePrinterSettingsAndModel()
+        {
+            Read("USB1");
+            Assert.Empty(app.Messages);
+            Assert.Contains(" - MP-B30L", app.Form.Text);
+            Assert.Equal("MP-B30L", Setting("deviceNameBox"));
+            Assert.Equal("B2000001", Setting("serialHintLabel"));
+            Assert.Equal(app.Get<ComboBox>("iOSAutoConnectBox").Items[1], app.Get<ComboBox>("iOSAutoConnectBox").SelectedItem);
+            Assert.True(app.Get<Button>("settingsButton").Enabled);
+        }
+
+        [Fact]
+        public void ApplySendsTheSettingsAndDefaultShowsThePrinterDefaults()
+        {
+            Read("USB2");
+            app.Get<TextBox>("deviceNameBox").Text = "Shelf-7";
+            app.Answer = DialogResult.Yes;
+            Click("settingsButton");
+            Assert.Contains("The settings were applied to the printer.", app.Messages);
+
+            Read("USB2");
+            Assert.Equal("Shelf-7", Setting("deviceNameBox"));
+            Click("refreshButton");
+            Assert.Equal("MP-B30L", Setting("deviceNameBox"));
+            app.Get<TabControl>("settingsTabControl").SelectedIndex = 0;
+            Click("pinCodeButton");
+            Assert.Equal("0000", Setting("pinCodeBox"));
+        }
+
+        [Fact]
+        public void SaveWritesTheSettingsFileAndLoadShowsIt()
+        {
+            Read("USB1");
+            app.Get<TextBox>("deviceNameBox").Text = "Saved-1";
+            app.FilePath = Path.Combine(folder, Guid.NewGuid() + ".bin");
+            Click("cancelButton");
+            Assert.Equal("slprtcomm_mpb30l_usb_bt", app.SuggestedName);
+            Assert.Equal(390, new FileInfo(app.FilePath).Length);
+
+            Read("USB1");
+            Click("applyButton");
+            Assert.Equal("Saved-1", Setting("deviceNameBox"));
+            Assert.Contains("Loaded the settings file for MP-B30L(USB, Bluetooth).", app.Messages);
+        }
+    }
+}
