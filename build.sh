@@ -22,6 +22,9 @@ install() {
 build() {
   make -s -C stubs
   dotnet build SlpRt.slnx -nologo -v q
+  # Mono names a process by its executable: a copy of the runtime named SlpRtComm runs SlpRtComm.exe
+  # as the process "SlpRtComm", so that a second start finds the first (see README)
+  cp "$(readlink -f "$(command -v mono)")" out/SlpRtComm
 }
 
 run_tests() {

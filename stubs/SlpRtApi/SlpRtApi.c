@@ -570,6 +570,7 @@ int DirectIOEx(int h, uint32_t cbCmd, const unsigned char *cmd, uint32_t *cbData
 	(void)timeout; (void)option;
 	if (!answers(p)) LEAVE(ERR_OFFLINE);
 	NOT_LOCKED_BY_OTHER(h);
+	handles[h].in_len = 0;   /* a new command: replies nobody read are dropped */
 	if (cmd && cbCmd) process(h, p, cmd, cbCmd);
 	if (readFlag && data && *cbData) {
 		if (handles[h].in_len == 0) { *cbData = 0; LEAVE(ERR_TIMEOUT); }
@@ -584,7 +585,11 @@ int DirectInput(int h, uint32_t *cbRead, unsigned char *data, unsigned char filt
 {
 	ENTER(h);
 	(void)filter;
-	*cbRead = data ? (uint32_t)take(h, data, *cbRead) : 0;
+	/* the printer sends its replies one after the other: one reply frame (up to its 0x00) a call */
+	size_t end = 0;
+	while (end < handles[h].in_len && handles[h].in[end] != 0) end++;
+	if (end < handles[h].in_len) end++;
+	*cbRead = data ? (uint32_t)take(h, data, end < *cbRead ? end : *cbRead) : 0;
 	LEAVE(SUCCESS);
 }
 

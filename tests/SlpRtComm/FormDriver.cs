@@ -17,7 +17,7 @@ namespace Tests.SlpRtCommTests
         public string FilePath;
         public string SuggestedName;
 
-        public FormDriver()
+        public FormDriver(bool show = true)
         {
             Start();
             timer.Tick += (s, e) =>
@@ -27,8 +27,11 @@ namespace Tests.SlpRtCommTests
             };
             timer.Start();
             Form = (Form)Activator.CreateInstance(App.GetType("BelreNia.MainForm"));
-            Form.Show();
-            Application.DoEvents();
+            if (show)
+            {
+                Form.Show();
+                Application.DoEvents();
+            }
         }
 
         // what Main does before anything reads a string
