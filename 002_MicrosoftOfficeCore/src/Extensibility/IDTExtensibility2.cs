@@ -8,7 +8,6 @@ namespace Extensibility {
 
     [ComImport]
     [Guid("B65AD801-ABAF-11D0-BB8B-00A0C90F2744")]
-    [TypeIdentifier]
     public interface IDTExtensibility2
     {
         [DispId(1)]

@@ -6,7 +6,7 @@ namespace Microsoft.Office.Core {
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeIdentifier, ComImport, Guid("000C0304-0000-0000-C000-000000000046")]
+    [ComImport, Guid("000C0304-0000-0000-C000-000000000046")]
     public interface CommandBar : _IMsoOleAccDispObj, IAccessible
     {
         CommandBarControls Controls {

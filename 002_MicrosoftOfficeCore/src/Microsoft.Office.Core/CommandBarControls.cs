@@ -7,7 +7,7 @@ namespace Microsoft.Office.Core {
     using System.Collections;
     using System.Runtime.InteropServices;
 
-    [TypeIdentifier, Guid("000C0306-0000-0000-C000-000000000046"), ComImport]
+    [Guid("000C0306-0000-0000-C000-000000000046"), ComImport]
     public interface CommandBarControls : _IMsoDispObj, IEnumerable
     {
         [return: MarshalAs(UnmanagedType.Interface)]

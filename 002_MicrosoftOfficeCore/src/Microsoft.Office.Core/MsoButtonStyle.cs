@@ -4,8 +4,6 @@ using System.Runtime.CompilerServices;
 #pragma warning disable CS1573
 namespace Microsoft.Office.Core {
     using System.Runtime.InteropServices;
-
-    [TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoButtonStyle")]
     public enum MsoButtonStyle
     {
         msoButtonAutomatic = 0,

@@ -6,7 +6,7 @@ namespace Microsoft.Office.Core {
     using System;
     using System.Runtime.InteropServices;
 
-    [ComImport, Guid("000C030E-0000-0000-C000-000000000046"), TypeIdentifier]
+    [ComImport, Guid("000C030E-0000-0000-C000-000000000046")]
     public interface _CommandBarButton : CommandBarControl, _IMsoOleAccDispObj, IAccessible
     {
         string Caption {

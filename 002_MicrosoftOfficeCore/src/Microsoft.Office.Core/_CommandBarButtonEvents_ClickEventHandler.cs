@@ -4,7 +4,5 @@ using System.Runtime.CompilerServices;
 #pragma warning disable CS1573
 namespace Microsoft.Office.Core {
     using System.Runtime.InteropServices;
-
-    [TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core._CommandBarButtonEvents_ClickEventHandler")]
     public delegate void _CommandBarButtonEvents_ClickEventHandler([MarshalAs(UnmanagedType.Interface), In] CommandBarButton Ctrl, [In, Out] ref bool CancelDefault);
 }
