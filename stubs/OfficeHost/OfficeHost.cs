@@ -94,7 +94,7 @@ namespace OfficeHost
         {
             if (Document.SelectionLength == 0)
             {
-                Clipboard.SetDataObject(new DataObject(), true);
+                Clipboard.SetDataObject(new DataObject("OfficeHost.NoSelection", ""), true);
                 return;
             }
             string text = Document.SelectedText.Replace("\r\n", "\n").Replace("\n", "\r\n");
