@@ -201,18 +201,18 @@ namespace BelreNia
             }
 
             TextBox textBox = null;
-            Label textLabel = null;
+            string name = null;
             if (IsInterfaceEnabled(0))
             {
                 if (baseInfo.btInfo.deviceName.itemEnabled && !InRange(deviceNameBox.Text.Length, baseInfo.BTDeviceNameChrMin, baseInfo.BTDeviceNameChrMax))
                 {
                     textBox = deviceNameBox;
-                    textLabel = deviceNameLabel;
+                    name = deviceNameLabel.Text;
                 }
                 else if (baseInfo.btInfo.pinCode.itemEnabled && pinCodeBox.Text.Length != 0 && !InRange(pinCodeBox.Text.Length, baseInfo.pinCodeChrMin, baseInfo.pinCodeChrMax))
                 {
                     textBox = pinCodeBox;
-                    textLabel = pinCodeLabel;
+                    name = pinCodeLabel.Text;
                 }
             }
             if (textBox == null && IsInterfaceEnabled(1))
@@ -220,22 +220,21 @@ namespace BelreNia
                 if (baseInfo.lanInfo.DHCPTimeout.itemEnabled && !IsNumberInRange(dhcpTimeoutBox.Text, baseInfo.DHCPTimeValMin, baseInfo.DHCPTimeValMax))
                 {
                     textBox = dhcpTimeoutBox;
-                    textLabel = dhcpTimeoutLabel;
+                    name = dhcpTimeoutLabel.Text;
                 }
                 else if (baseInfo.lanInfo.receiveTimeout.itemEnabled && !IsNumberInRange(receiveTimeoutBox.Text, baseInfo.ReceiveTimeoutValMin, baseInfo.ReceiveTimeoutValMax))
                 {
                     textBox = receiveTimeoutBox;
-                    textLabel = receiveTimeoutLabel;
+                    name = receiveTimeoutLabel.Text;
                 }
             }
             if (textBox == null && IsInterfaceEnabled(2) && inputSerialRadio.Checked && inputSerialTextBox.Text.Length == 0)
             {
                 textBox = inputSerialTextBox;
-                textLabel = serialHintLabel;
+                name = Resources.LABEL_ISERIAL;
             }
             if (textBox != null)
             {
-                string name = textLabel == serialHintLabel ? Resources.LABEL_ISERIAL : textLabel.Text;
                 return InvalidInput(showMessage, name, GetTabIndexForTextBox(textBox), textBox);
             }
             return true;

@@ -626,13 +626,13 @@ int DirectSendReadW(int h, const uint16_t *send, const uint16_t *term, uint32_t 
 int SendDataFileW(int h, const uint16_t *path)
 {
 	ENTER(h);
+	if (!answers(p)) LEAVE(ERR_OFFLINE);
+	NOT_LOCKED_BY_OTHER(h);
 	char *f = utf8(path);
 	size_t len;
 	unsigned char *data = read_file(f, &len);
 	free(f);
 	if (!data) LEAVE(ERR_NOT_FOUND);
-	if (!answers(p)) { free(data); LEAVE(ERR_OFFLINE); }
-	if (p->lock_owner && p->lock_owner != h) { free(data); LEAVE(ERR_LOCKED); }
 	process(h, p, data, len);
 	free(data);
 	LEAVE(SUCCESS);
@@ -671,9 +671,8 @@ int SelectSmartLabelFileW(int h, const uint16_t *path)
 	LEAVE(fp ? SUCCESS : ERR_NOT_FOUND);
 }
 
-static int replace_check(int h, printer_t *p, int index)
+static int replace_check(printer_t *p, int index)
 {
-	(void)h;
 	if (!p->label[0]) return ERR_NOT_READY;
 	if (index < 0) return ERR_PARAM;
 	return SUCCESS;
@@ -683,20 +682,20 @@ int ReplaceSmartLabelTextDataW(int h, int index, const uint16_t *text)
 {
 	ENTER(h);
 	(void)text;
-	LEAVE(replace_check(h, p, index));
+	LEAVE(replace_check(p, index));
 }
 
 int ReplaceSmartLabelBarcodeDataW(int h, int index, const uint16_t *data)
 {
 	ENTER(h);
 	if (!data || !data[0]) LEAVE(ERR_PARAM);
-	LEAVE(replace_check(h, p, index));
+	LEAVE(replace_check(p, index));
 }
 
 int ReplaceSmartLabelImageDataW(int h, int index, const uint16_t *path)
 {
 	ENTER(h);
-	int r = replace_check(h, p, index);
+	int r = replace_check(p, index);
 	if (r != SUCCESS) LEAVE(r);
 	char *f = utf8(path);
 	FILE *fp = fopen(f, "rb");

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -42,7 +43,7 @@ namespace Tests.SlpRtCommTests
 
         public static void AnswerMessageBoxes(List<string> messages, DialogResult answer)
         {
-            foreach (Form open in new List<Form>(EnumerateForms()))
+            foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
             {
                 FieldInfo text = open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                 if (text != null && open.Visible)
@@ -57,7 +58,7 @@ namespace Tests.SlpRtCommTests
         // Mono's file dialog: a form with a file-name box and a Save or Open button
         private void AnswerFileDialog()
         {
-            foreach (Form open in new List<Form>(EnumerateForms()))
+            foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
             {
                 if (!open.Visible || !open.GetType().FullName.EndsWith("DialogForm"))
                 {
@@ -83,14 +84,6 @@ namespace Tests.SlpRtCommTests
                 SuggestedName = name.Text;
                 name.Text = FilePath;
                 accept.PerformClick();
-            }
-        }
-
-        private static IEnumerable<Form> EnumerateForms()
-        {
-            foreach (Form f in Application.OpenForms)
-            {
-                yield return f;
             }
         }
 
