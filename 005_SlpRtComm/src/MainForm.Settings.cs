@@ -309,7 +309,7 @@ namespace BelreNia
         }
 
         /// <summary>
-        /// USBデバイスパスのインターフェースをPCのデバイス情報から取得する
+        /// USBデバイスパスからインターフェースを取得する(PCに登録されていないデバイスはfalse)
         /// </summary>
         private bool GetUsbModelCode(string devicePath, ref BaseInfo.API_CONN modelCode)
         {
@@ -319,13 +319,13 @@ namespace BelreNia
             {
                 return false;
             }
-            string hardwareId = GetDevicePropertyString(parts[0] + "\\" + parts[1] + "\\" + parts[2]);
-            if (hardwareId == "")
+            if (GetDevicePropertyString(parts[0] + "\\" + parts[1] + "\\" + parts[2]) == "")
             {
                 return false;
             }
-            int mi = hardwareId.IndexOf("&MI_", StringComparison.OrdinalIgnoreCase);
-            int code = mi < 0 ? (int)BaseInfo.API_CONN.USB : Convert.ToInt32(hardwareId.Substring(mi + 4, 2), 16);
+            // 複合デバイスの機能番号(&MI_xx)はパスの2番目の部分にある
+            int mi = parts[1].IndexOf("&MI_", StringComparison.OrdinalIgnoreCase);
+            int code = mi < 0 ? (int)BaseInfo.API_CONN.USB : Convert.ToInt32(parts[1].Substring(mi + 4, 2), 16);
             if (!Enum.IsDefined(typeof(BaseInfo.API_CONN), code))
             {
                 return false;

@@ -94,12 +94,16 @@ static void parse_settings(setting_t *tab, int width, char *p)
 			if (q) *q = 0;
 			s->deflen = (int)strlen(eq);
 			memcpy(s->def, eq, s->deflen);
-		} else {
-			long v = strtol(eq, NULL, 0);
+			memcpy(s->cur, s->def, sizeof s->cur);
+		} else {                /* DEFAULT or DEFAULT/CURRENT */
+			char *end;
+			long v = strtol(eq, &end, 0), c = *end == '/' ? strtol(end + 1, NULL, 0) : v;
 			s->deflen = width;
-			for (int i = 0; i < width; i++) s->def[i] = (unsigned char)(v >> (8 * i));
+			for (int i = 0; i < width; i++) {
+				s->def[i] = (unsigned char)(v >> (8 * i));
+				s->cur[i] = (unsigned char)(c >> (8 * i));
+			}
 		}
-		memcpy(s->cur, s->def, sizeof s->cur);
 		s->curlen = s->deflen;
 	}
 }

@@ -8,6 +8,9 @@ namespace Tests.SlpRtCommTests
     // SlpRtComm's jobs through its buttons, on the stand-in printers of tests/printers.conf.
     public class JobTests : IDisposable
     {
+        // functions of one USB printer, as Windows names them (&MI_03 serial, &MI_00 Bluetooth)
+        internal const string SerialFunction = @"\\?\USB#VID_0619&PID_0123&MI_03#6&1a2b3c&0&0003#{28d78fad-5a12-11d1-ae5b-0000f803a8c2}";
+        internal const string BluetoothFunction = @"\\?\USB#VID_0619&PID_0123&MI_00#6&1a2b3c&0&0000#{28d78fad-5a12-11d1-ae5b-0000f803a8c2}";
         private readonly FormDriver app = new FormDriver();
         private readonly string folder = Path.Combine(Path.GetTempPath(), "SlpRtCommJobTests");
 
@@ -82,6 +85,34 @@ namespace Tests.SlpRtCommTests
             Click("applyButton");
             Assert.Equal("Saved-1", Setting("deviceNameBox"));
             Assert.Contains("Loaded the settings file for MP-B30L(USB, Bluetooth).", app.Messages);
+        }
+
+        [Fact]
+        public void ReadShowsTheSerialSettingsOfAUsbSerialFunctionAndApplyChangesThem()
+        {
+            Read(SerialFunction);
+            Assert.Empty(app.Messages);
+            Assert.Equal("Serial", app.Get<TabControl>("settingsTabControl").SelectedTab.Text);
+            Assert.Equal("Hardware (DTR/DSR)", Setting("flowControlComboBox"));
+            Assert.Equal("3840 / 3712 bytes", Setting("busyThresholdComboBox"));
+            Assert.Equal("DIP switch: 38400 bps", Setting("baudRateHintLabel"));
+
+            // this model's baud rate follows its DIP switch; flow control is set by the tool
+            app.Get<ComboBox>("flowControlComboBox").SelectedIndex = 0;
+            app.Answer = DialogResult.Yes;
+            Click("settingsButton");
+            Read(SerialFunction);
+            Assert.Equal("XON/XOFF", Setting("flowControlComboBox"));
+        }
+
+        [Fact]
+        public void ReadShowsTheBluetoothSettingsOfAUsbBluetoothFunction()
+        {
+            Read(BluetoothFunction);
+            Assert.Empty(app.Messages);
+            Assert.Equal("Bluetooth", app.Get<TabControl>("settingsTabControl").SelectedTab.Text);
+            Assert.Equal("PIN code", Setting("securityModeBox"));
+            Assert.Equal("Numeric Comparison", Setting("associationModelBox"));
         }
     }
 }
