@@ -20,11 +20,6 @@ namespace Tests.OfficeAddInsTests
         {
             File.Delete(log);
             Environment.SetEnvironmentVariable("SLP_STUB_LOG", log);
-            foreach (Process running in Process.GetProcessesByName("SlpApp"))
-            {
-                running.Kill();
-                running.WaitForExit();
-            }
         }
 
         public void Dispose()
@@ -138,6 +133,9 @@ namespace Tests.OfficeAddInsTests
         [Fact]
         public void SlpAppThatCannotBeStartedIsLoggedAndTheHostGoesOn()
         {
+            // the add-ins look SlpApp up by name: this test needs none running, and ends none it did not start
+            Process[] running = Process.GetProcessesByName("SlpApp");
+            Assert.True(running.Length == 0, "An SlpApp this test did not start is running (process " + string.Join(", ", running.Select(p => p.Id)) + "); the add-ins would find it, so this test needs none running. End it and run the test again.");
             HostButton button = Start("SlpImDB_Access.dll", "Access", "15.0", false);
             Click(button, "1\tApple");
             Assert.Contains(Log(), line => line.StartsWith("Slp6log ERR software=7 [8001] Failed to Launch App"));

@@ -99,7 +99,7 @@ namespace Tests.SlpRtCommTests
             ProcessStartInfo info = new ProcessStartInfo(Path.Combine(dir, "SlpRtComm"), "SlpRtComm.exe") { WorkingDirectory = dir, UseShellExecute = false };
             using (Process first = Process.Start(info))
             {
-                for (int i = 0; i < 100 && Process.GetProcessesByName("SlpRtComm").Length == 0; i++)
+                for (int i = 0; i < 100 && Process.GetProcessById(first.Id).ProcessName != "SlpRtComm"; i++)
                 {
                     System.Threading.Thread.Sleep(100);
                 }
