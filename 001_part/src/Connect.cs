@@ -232,7 +232,7 @@ namespace SlpImDB
 
                     // アプリ起動待ち
                     p.WaitForInputIdle();
-                    while (p.MainWindowHandle == System.IntPtr.Zero && p.HasExited == false || p.MainWindowTitle == ConstDefine.BLANK)
+                    while ((p.MainWindowHandle == System.IntPtr.Zero || p.MainWindowTitle == ConstDefine.BLANK) && p.HasExited == false)
                     {
                         System.Windows.Forms.Application.DoEvents();   // ハンドル値がとれるまで（起動完了まで）ここで待機
                         System.Threading.Thread.Sleep(1000);
@@ -247,12 +247,14 @@ namespace SlpImDB
                     string s = ex.StackTrace;
                     string[] sTmp = s.Split(' ');    //空白で分割し、末尾を行番号とする
                     int intCounter = sTmp.GetLength(0);
-                    int errLine = int.Parse(sTmp[intCounter - 1]);
+                    int errLine;
+                    int.TryParse(sTmp[intCounter - 1], out errLine);
 
                     SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinEXCEL,
                                                 "[8001] Failed to Launch App", ""
                                                 , ConstDefine.LOG_FILE, errLine, 0
                                                 , false, false, true);
+                    return;
                 }
 
 
@@ -307,7 +309,7 @@ namespace SlpImDB
                                                                                                 BindingFlags.GetProperty, null,
                                                                                                 this.applicationObject,
                                                                                                 null);
-            if (!double.TryParse(propertyAccessor.ToString(), out version))
+            if (!double.TryParse(propertyAccessor.ToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out version))
             {
                 return OfficeVersion.None;
             }

@@ -102,6 +102,15 @@ namespace Tests.OfficeAddInsTests
         }
 
         [Fact]
+        public void WordSavesItsTemplateWhenItsButtonIsGoneAtShutdown()
+        {
+            HostButton button = Start("SlpImDB_Word.dll", "Word", "15.0", false);
+            button.Delete(System.Reflection.Missing.Value);
+            host.Close();
+            Assert.True(host.OfficeApplication.NormalTemplateSaved);
+        }
+
+        [Fact]
         public void AccessHandsTheCopiedRecordsToSlpAppAsCsv()
         {
             HostButton button = Start("SlpImDB_Access.dll", "Access", "15.0", true);
@@ -130,15 +139,18 @@ namespace Tests.OfficeAddInsTests
             Assert.Contains(Log(), line => line.StartsWith("Slp6log ERR software=5 [8002]"));
         }
 
-        [Fact]
-        public void SlpAppThatCannotBeStartedIsLoggedAndTheHostGoesOn()
+        [Theory]
+        [InlineData("SlpImDB_Access.dll", "Access", "7")]
+        [InlineData("SlpImDB_Excel.dll", "Excel", "6")]
+        public void SlpAppThatCannotBeStartedIsLoggedAndTheHostGoesOn(string addIn, string kind, string software)
         {
             // the add-ins look SlpApp up by name: this test needs none running, and ends none it did not start
             Process[] running = Process.GetProcessesByName("SlpApp");
             Assert.True(running.Length == 0, "An SlpApp this test did not start is running (process " + string.Join(", ", running.Select(p => p.Id)) + "); the add-ins would find it, so this test needs none running. End it and run the test again.");
-            HostButton button = Start("SlpImDB_Access.dll", "Access", "15.0", false);
+            HostButton button = Start(addIn, kind, "15.0", false);
             Click(button, "1\tApple");
-            Assert.Contains(Log(), line => line.StartsWith("Slp6log ERR software=7 [8001] Failed to Launch App"));
+            Assert.Contains(Log(), line => line.StartsWith("Slp6log ERR software=" + software + " [8001] Failed to Launch App"));
+            Assert.DoesNotContain(Log(), line => line.Contains("PostMessage"));
             Assert.False(host.IsDisposed);
             Assert.True(host.Visible);
         }

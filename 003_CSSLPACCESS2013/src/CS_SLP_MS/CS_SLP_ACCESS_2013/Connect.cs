@@ -134,7 +134,7 @@ namespace SlpImDB
         {
             double dVersion;
             object objAppVersion = this.applicationObject.GetType().InvokeMember("Version", BindingFlags.GetProperty, null, applicationObject, null);
-            if (!double.TryParse(objAppVersion.ToString(), out dVersion))
+            if (!double.TryParse(objAppVersion.ToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dVersion))
                 return OfficeVersion.None;
 
             if (dVersion >= 15.0)
@@ -265,7 +265,7 @@ namespace SlpImDB
                 proc.Start();
                 proc.WaitForInputIdle();
 
-                while(proc.MainWindowHandle == IntPtr.Zero && !proc.HasExited || proc.MainWindowTitle == "")
+                while((proc.MainWindowHandle == IntPtr.Zero || proc.MainWindowTitle == "") && !proc.HasExited)
                 {
                     System.Windows.Forms.Application.DoEvents();
                     Thread.Sleep(1000);
@@ -281,6 +281,7 @@ namespace SlpImDB
                 int getLineNumberFromString;
                 int.TryParse(getLineNumberStringFromException[stackTraceEndNumber - 1], out getLineNumberFromString);
                 SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinACCESS, "[8001] Failed to Launch App", "", "Connect.cs", getLineNumberFromString, 0, false, false, true);
+                return;
             }
 
             IntPtr hWnd = proc.MainWindowHandle;

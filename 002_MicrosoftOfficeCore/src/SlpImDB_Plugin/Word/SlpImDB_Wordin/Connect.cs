@@ -142,7 +142,10 @@ namespace SlpImDB
 
             // Deletes the CommandBarButton  object(drag off the toolbar).
 
-            MyButton.Delete(System.Reflection.Missing.Value);
+            if (MyButton != null)
+            {
+                MyButton.Delete(System.Reflection.Missing.Value);
+            }
             MyButton = null;
             
             // Saves the Normal template.
@@ -216,7 +219,7 @@ namespace SlpImDB
                     myProcess.WaitForInputIdle();
 
                     // Waits for SlpApp to complete the start.
-                    while (myProcess.MainWindowHandle == (System.IntPtr)0 && !myProcess.HasExited || myProcess.MainWindowTitle == "")
+                    while ((myProcess.MainWindowHandle == (System.IntPtr)0 || myProcess.MainWindowTitle == "") && !myProcess.HasExited)
                     {
                         System.Windows.Forms.Application.DoEvents();
                         System.Threading.Thread.Sleep(1000);
@@ -288,7 +291,7 @@ namespace SlpImDB
             applicationObject.GetType().InvokeMember("Version",
                 (BindingFlags)System.Reflection.BindingFlags.GetProperty,
                 null, applicationObject, null);
-            if (double.TryParse(objApplicationVersion.ToString(), out ApplicationVersion) == false)
+            if (double.TryParse(objApplicationVersion.ToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out ApplicationVersion) == false)
             {
                 return OfficeVersion.None;
             }
