@@ -132,7 +132,11 @@ namespace ALVIRIO.SDK.SlpRt
         {
             if (name != null)
             {
-                this.clientName = string.Copy(name);
+                if (this.printerHandle == 0)
+                {
+                    // a second request keeps the client name of the open session
+                    this.clientName = string.Copy(name);
+                }
                 this.LogEnter("", type, name);
             }
             else
@@ -219,7 +223,10 @@ namespace ALVIRIO.SDK.SlpRt
             {
                 this.lastError = result;
                 
-                this.clientName = string.Copy("");
+                if (this.printerHandle == 0)
+                {
+                    this.clientName = string.Copy("");
+                }
             }
 
             return result;
@@ -1513,13 +1520,14 @@ namespace ALVIRIO.SDK.SlpRt
         {
             this.LogData("", status);
 
-            if (this.StatusCallback != null)
+            StatusCallbackHandler statusCallback = this.StatusCallback;
+            if (statusCallback != null)
             {
                 if(this.EventMask == false)
                 {
                     this.EventMask = true;
                 }
-                this.StatusCallback (ConvertDirectStatus(status));
+                statusCallback (ConvertDirectStatus(status));
             }
             else
             {

@@ -1,6 +1,7 @@
 // STAND-IN for System.Management (Windows Management Instrumentation), which Mono lacks.
 // Only what SlpRtComm's GetDevicePropertyString calls. It answers
-//   Select * from Win32_PnPEntity Where PNPDeviceID = '<enumerator>\<device>\<instance>'
+//   Select * from Win32_PnPEntity Where PNPDeviceID = '<enumerator>\\<device>\\<instance>'
+// (a WQL string: a backslash takes the next character as it is)
 // from the stand-in printer's configuration (SLPRTAPI_CONFIG, else SlpRtApi.conf beside this
 // assembly): the device is there when a configured port is named by its device path
 // \\?\<enumerator>#<device>#<instance>#{interface class}. Its HardwareID is a string array, as in
@@ -29,7 +30,7 @@ namespace System.Management
                 throw new ArgumentException("Invalid query: " + query);
             }
             start += Prefix.Length;
-            string deviceId = query.Substring(start, query.Length - 1 - start).Replace("\\'", "'");
+            string deviceId = Text.RegularExpressions.Regex.Replace(query.Substring(start, query.Length - 1 - start), @"\\(.)", "$1");
 
             var found = new List<ManagementObject>();
             string[] id = deviceId.Split('\\');

@@ -11,6 +11,8 @@ namespace Tests.SlpRtCommTests
         // functions of one USB printer, as Windows names them (&MI_03 serial, &MI_00 Bluetooth)
         internal const string SerialFunction = @"\\?\USB#VID_0619&PID_0123&MI_03#6&1a2b3c&0&0003#{28d78fad-5a12-11d1-ae5b-0000f803a8c2}";
         internal const string BluetoothFunction = @"\\?\USB#VID_0619&PID_0123&MI_00#6&1a2b3c&0&0000#{28d78fad-5a12-11d1-ae5b-0000f803a8c2}";
+        // the serial function of a second printer, an MP-A40J
+        internal const string SerialPrinter = @"\\?\USB#VID_0619&PID_0124&MI_03#6&2b3c4d&0&0003#{28d78fad-5a12-11d1-ae5b-0000f803a8c2}";
         private readonly FormDriver app = new FormDriver();
         private readonly string folder = Path.Combine(Path.GetTempPath(), "SlpRtCommJobTests");
 
@@ -103,6 +105,14 @@ namespace Tests.SlpRtCommTests
             Click("settingsButton");
             Read(SerialFunction);
             Assert.Equal("XON/XOFF", Setting("flowControlComboBox"));
+        }
+
+        [Fact]
+        public void ReadShowsTheDipSwitchBaudRateOfAUsbSerialPrinter()
+        {
+            Read(SerialPrinter);
+            Assert.Empty(app.Messages);
+            Assert.Equal("DIP switch: 38400 bps", Setting("baudRateHintLabel"));
         }
 
         [Fact]

@@ -32,7 +32,7 @@ namespace Tests.SlpRtCommTests
         {
             using (FormDriver driver = new FormDriver())
             {
-                Assert.Equal(new[] { "COM1\tCOM1", "COM9\tCOM9", "LPT9\tLPT9", "USB1\tCOM3", "USB2\tCOM4", "USB5\tCOM5", "USB7\tCOM7", "OFF1\tCOM8", "LAN_127.0.0.1\tLPT1", "LAN2_127.0.0.1\tLPT2", JobTests.SerialFunction + "\tUSB001", JobTests.BluetoothFunction + "\tUSB002" }, driver.Ports().ToArray());
+                Assert.Equal(new[] { "COM1\tCOM1", "COM9\tCOM9", "LPT9\tLPT9", "USB1\tCOM3", "USB2\tCOM4", "USB5\tCOM5", "USB7\tCOM7", "OFF1\tCOM8", "LAN_127.0.0.1\tLPT1", "LAN2_127.0.0.1\tLPT2", JobTests.SerialFunction + "\tUSB001", JobTests.BluetoothFunction + "\tUSB002", JobTests.SerialPrinter + "\tUSB003" }, driver.Ports().ToArray());
                 TabControl tabs = driver.Get<TabControl>("settingsTabControl");
                 Assert.Equal(new[] { "Bluetooth", "LAN", "USB", "Serial" }, new[] { tabs.TabPages[0].Text, tabs.TabPages[1].Text, tabs.TabPages[2].Text, tabs.TabPages[3].Text });
             }

@@ -92,8 +92,15 @@ namespace SingleInstance
             {
                 if (wp.Id != wPS.Id)
                 {
-                    if (string.Compare(wp.MainModule.FileName, wPS.MainModule.FileName, ignoreCase: true) == 0)
-                        return wp;
+                    try
+                    {
+                        if (string.Compare(wp.MainModule.FileName, wPS.MainModule.FileName, ignoreCase: true) == 0)
+                            return wp;
+                    }
+                    catch (System.ComponentModel.Win32Exception)
+                    {
+                        // Its module cannot be read (another user or bitness): skip that process
+                    }
                 }
             }
 

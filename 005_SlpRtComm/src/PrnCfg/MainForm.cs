@@ -185,7 +185,7 @@ namespace BelreNia
                     //アイドル状態になるのを待つ
                     if (!WaitForIdle(30000))
                     {
-                        msg = String.Format(Resources.CHECK_GET_SETTING, Resources.ERR_MSG_NORESPONSE, Resources.ERR_MSG_OFFLINE);
+                        msg = String.Format(Resources.ERR_MSG_NORESPONSE + GUI_NAME.ERR_SEP + Resources.ERR_MSG_OFFLINE + Resources.CHECK_GET_SETTING);
                         ShowMessage(msg, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error, System.Windows.Forms.MessageBoxDefaultButton.Button1);
                         return false;
                     }
@@ -336,6 +336,8 @@ namespace BelreNia
                 }
                 respCode = result;
             }
+            gchInBuf.Free();
+            gchOutBuf.Free();
             outgoingBytes.Clear();
             if (bResult != true)
             {

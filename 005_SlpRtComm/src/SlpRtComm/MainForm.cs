@@ -658,7 +658,7 @@ namespace BelreNia
             try
             {
                 WMIquery =
-                    string.Format("Select * from Win32_PnPEntity Where PNPDeviceID = '{0}'", (inDeviceID ?? string.Empty).Replace("'", "\\'"));
+                    string.Format("Select * from Win32_PnPEntity Where PNPDeviceID = '{0}'", (inDeviceID ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'"));
 
                 ms = new ManagementObjectSearcher(WMIquery);
                 moc = ms.Get();

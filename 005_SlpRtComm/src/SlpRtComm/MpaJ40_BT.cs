@@ -136,12 +136,12 @@ namespace SerialPrinterProfiles
 
 				{
 					131,
-					Properties.Resources.BAUDRATE_19200
+					Properties.Resources.BAUDRATE_38400
 				},
 
 				{
 					132,
-					Properties.Resources.BAUDRATE_38400
+					Properties.Resources.BAUDRATE_19200
 				},
 
 				{

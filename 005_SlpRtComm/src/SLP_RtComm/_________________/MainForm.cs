@@ -45,6 +45,7 @@ namespace BelreNia
 					WriteSettingsFile(saveFileDialog.FileName);
 					InitializeSetting();
 				}
+				saveFileDialog.Dispose();
 			}
 			catch (Exception)
 			{
