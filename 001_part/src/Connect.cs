@@ -158,9 +158,9 @@ namespace SlpImDB
         /// <seealso class='IDTExtensibility2' />
         public void OnBeginShutdown(ref System.Array custom)
         {
-            object Missing = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
 
-            MyButton.Delete(Missing);
+            MyButton.Delete(missing);
             MyButton = null;
         }
 
@@ -174,10 +174,10 @@ namespace SlpImDB
 
             IDataObject objData;
             objData = Clipboard.GetDataObject();
-            String tempStr;
-            tempStr = (String)objData.GetData(DataFormats.Text);
+            String copiedText;
+            copiedText = (String)objData.GetData(DataFormats.Text);
 
-            if (tempStr == null)
+            if (copiedText == null)
             {
                 SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinEXCEL,
                                             ConstDefine.LOG_CODE + " Fail to Get String"
@@ -209,13 +209,13 @@ namespace SlpImDB
             string folderPath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 
             // アプリケーション:SlpAppのハンドル取得
-            System.Diagnostics.Process[] process = System.Diagnostics.Process.GetProcessesByName("SlpApp");
+            System.Diagnostics.Process[] processes = System.Diagnostics.Process.GetProcessesByName("SlpApp");
 
             HandleRef h;
 
-            if (process.Length != 0)
+            if (processes.Length != 0)
             {
-                h = new HandleRef(process[0], process[0].MainWindowHandle);
+                h = new HandleRef(processes[0], processes[0].MainWindowHandle);
             }
             else
             {
@@ -244,11 +244,10 @@ namespace SlpImDB
 
                     ex.ToString();
 
-                    string s = ex.StackTrace;
-                    string[] sTmp = s.Split(' ');    //空白で分割し、末尾を行番号とする
-                    int intCounter = sTmp.GetLength(0);
+                    string[] stackTraceWords = ex.StackTrace.Split(' ');    //空白で分割し、末尾を行番号とする
+                    int wordCount = stackTraceWords.GetLength(0);
                     int errLine;
-                    int.TryParse(sTmp[intCounter - 1], out errLine);
+                    int.TryParse(stackTraceWords[wordCount - 1], out errLine);
 
                     SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinEXCEL,
                                                 "[8001] Failed to Launch App", ""
@@ -261,9 +260,7 @@ namespace SlpImDB
                 h = new HandleRef(p, p.MainWindowHandle);
             }
 
-            IntPtr hParam_2 = new IntPtr(0);
-            IntPtr hParam_3 = new IntPtr(0);
-            PostMessage(h, WM_USER, hParam_2, hParam_3);
+            PostMessage(h, WM_USER, IntPtr.Zero, IntPtr.Zero);
         }
 
 
@@ -305,26 +302,26 @@ namespace SlpImDB
         public OfficeVersion GetOfficeVersion()
         {
             double version;
-            var propertyAccessor = this.applicationObject.GetType().InvokeMember("Version",
+            var versionValue = this.applicationObject.GetType().InvokeMember("Version",
                                                                                                 BindingFlags.GetProperty, null,
                                                                                                 this.applicationObject,
                                                                                                 null);
-            if (!double.TryParse(propertyAccessor.ToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out version))
+            if (!double.TryParse(versionValue.ToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out version))
             {
                 return OfficeVersion.None;
             }
 
-            if (version >= (double)ConstDefine.VERSION_2013)
+            if (version >= ConstDefine.VERSION_2013)
             {
                 return OfficeVersion.Office2013;
             }
 
-            if (version >= (double)ConstDefine.VERSION_2010)
+            if (version >= ConstDefine.VERSION_2010)
             {
                 return OfficeVersion.Office2010;
             }
 
-            if (version >= (double)ConstDefine.VERSION_2007)
+            if (version >= ConstDefine.VERSION_2007)
             {
                 return OfficeVersion.Office2007;
             }
