@@ -137,8 +137,6 @@ namespace OfficeHost
             get { return commandBars; }
         }
 
-        public object CustomizationContext { get; set; }
-
         public Word.Template NormalTemplate
         {
             get { return this; }

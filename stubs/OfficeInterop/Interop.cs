@@ -8,7 +8,6 @@ namespace Microsoft.Office.Interop.Word
     {
         Application Application { get; }
         CommandBars CommandBars { get; }
-        object CustomizationContext { get; set; }
         Template NormalTemplate { get; }
     }
 

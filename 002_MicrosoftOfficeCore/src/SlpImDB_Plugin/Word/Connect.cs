@@ -128,10 +128,6 @@ namespace SlpImDB
             // Gets the Word application object.
             Word.Application WordApplication = (Word.Application)this.applicationObject.GetType().InvokeMember("Application", BindingFlags.GetProperty, null, this.applicationObject, null);
 
-            // We don't have to keep reference to the custom application context 
-            // (template, document).
-            object Core_WordApplication = WordApplication.CustomizationContext;
-
             // Gets a collection of CommandBar objects.
             CommandBars  commandBars = WordApplication.CommandBars;
 
@@ -164,7 +160,7 @@ namespace SlpImDB
 
             // Copies the selection of the Microsoft Word.
             SendKeys.SendWait("^c");
-            // Executes the sent diagram.
+            // Processes the sent keystrokes.
             SendKeys.Flush();
 
             // Gets the copied data object.
@@ -186,18 +182,16 @@ namespace SlpImDB
 
             string wordPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             // When SlpApp is started, it is searched and starting operation is performed.
-            Process[] localProcess = System.Diagnostics.Process.GetProcessesByName("SlpApp");
-            int count = localProcess.Length;
+            Process[] processes = System.Diagnostics.Process.GetProcessesByName("SlpApp");
 
-            if (count != 0)
+            if (processes.Length != 0)
             {
                 // When SlpApp is started, the main window handle of SlpApp is retrieved.
-                IntPtr wHandle = localProcess[0].MainWindowHandle;
-                HandleRef href = new HandleRef(localProcess[0], localProcess[0].MainWindowHandle);
+                HandleRef href = new HandleRef(processes[0], processes[0].MainWindowHandle);
                 
                 // Sends WM_USER to SlpApp(main window handle).
                 IntPtr wParam = new IntPtr(3);
-                IntPtr lParam = new System.IntPtr(0);
+                IntPtr lParam = IntPtr.Zero;
                 PostMessage(href, Connect.WM_USER, wParam, lParam);
             }
             else
@@ -219,7 +213,7 @@ namespace SlpImDB
                     myProcess.WaitForInputIdle();
 
                     // Waits for SlpApp to complete the start.
-                    while ((myProcess.MainWindowHandle == (System.IntPtr)0 || myProcess.MainWindowTitle == "") && !myProcess.HasExited)
+                    while ((myProcess.MainWindowHandle == IntPtr.Zero || myProcess.MainWindowTitle == "") && !myProcess.HasExited)
                     {
                         System.Windows.Forms.Application.DoEvents();
                         System.Threading.Thread.Sleep(1000);
@@ -231,20 +225,19 @@ namespace SlpImDB
                 catch (System.Exception exception)
                 {
                     exception.ToString();
-                    string tempStackTrace = exception.StackTrace ?? "";
-                    string[] tempArray = tempStackTrace.Split(new char[] { ' ' });
-                    int tempUBoundArray = tempArray.GetLength(0);
-                    int localNumber;
-                    int.TryParse(tempArray[tempUBoundArray - 1], out localNumber);
-                    SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinWORD, "[8001] Failed to Launch App", "", "Connect.cs", localNumber, 0, false, false, true);
+                    string stackTrace = exception.StackTrace ?? "";
+                    string[] stackTraceWords = stackTrace.Split(new char[] { ' ' });
+                    int wordCount = stackTraceWords.GetLength(0);
+                    int errLine;
+                    int.TryParse(stackTraceWords[wordCount - 1], out errLine);
+                    SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinWORD, "[8001] Failed to Launch App", "", "Connect.cs", errLine, 0, false, false, true);
                     return;
                 }
                 // Gets the main window handle of SlpApp.
-                IntPtr wHandle = myProcess.MainWindowHandle;
                 HandleRef href = new HandleRef(myProcess, myProcess.MainWindowHandle);
                 // Sends WM_USER to SlpApp(main window handle).
                 IntPtr wParam = new IntPtr(3);
-                IntPtr lParam = new System.IntPtr(0);
+                IntPtr lParam = IntPtr.Zero;
                 PostMessage(href, Connect.WM_USER, wParam, lParam);
             }
         }
@@ -289,7 +282,7 @@ namespace SlpImDB
             System.Object objApplicationVersion =
 
             applicationObject.GetType().InvokeMember("Version",
-                (BindingFlags)System.Reflection.BindingFlags.GetProperty,
+                BindingFlags.GetProperty,
                 null, applicationObject, null);
             if (double.TryParse(objApplicationVersion.ToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out ApplicationVersion) == false)
             {
