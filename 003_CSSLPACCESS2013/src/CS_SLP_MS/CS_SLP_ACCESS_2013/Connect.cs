@@ -220,9 +220,7 @@ namespace SlpImDB
           
               System.Windows.Forms.IDataObject iData = Clipboard.GetDataObject();
 
-         var strObject = iData.GetData(DataFormats.Text);
-
-         String selectString = (String)strObject;
+         String selectString = (String)iData.GetData(DataFormats.Text);
          if( selectString == null ) {
              SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinACCESS, "[8000] Fail to Get String", "", "Connect.cs", 0, 0, false, false, true);
              return;
@@ -246,13 +244,12 @@ namespace SlpImDB
 
          string strModuleDir = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
-        HandleRef   moveToHWND;
+        HandleRef   slpAppWindow;
      
-        Process[] p = Process.GetProcessesByName("SlpApp");
-        if( p.Length !=0 )
+        Process[] processes = Process.GetProcessesByName("SlpApp");
+        if( processes.Length !=0 )
         {
-            IntPtr hWnd = p[0].MainWindowHandle;                 
-            moveToHWND  = new HandleRef(p[0], p[0].MainWindowHandle);
+            slpAppWindow  = new HandleRef(processes[0], processes[0].MainWindowHandle);
         }
         else {
 
@@ -275,23 +272,22 @@ namespace SlpImDB
             catch(Exception e2)
             {
                 e2.ToString();
-            	string[] getLineNumberStringFromException;
-                getLineNumberStringFromException = e2.StackTrace.Split(' ');
-                int stackTraceEndNumber = getLineNumberStringFromException.GetLength(0);
-                int getLineNumberFromString;
-                int.TryParse(getLineNumberStringFromException[stackTraceEndNumber - 1], out getLineNumberFromString);
-                SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinACCESS, "[8001] Failed to Launch App", "", "Connect.cs", getLineNumberFromString, 0, false, false, true);
+            	string[] stackTraceWords;
+                stackTraceWords = e2.StackTrace.Split(' ');
+                int wordCount = stackTraceWords.GetLength(0);
+                int errLine;
+                int.TryParse(stackTraceWords[wordCount - 1], out errLine);
+                SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinACCESS, "[8001] Failed to Launch App", "", "Connect.cs", errLine, 0, false, false, true);
                 return;
             }
 
-            IntPtr hWnd = proc.MainWindowHandle;
-            moveToHWND  = new HandleRef( proc, proc.MainWindowHandle );
+            slpAppWindow  = new HandleRef( proc, proc.MainWindowHandle );
 
         }
 
         IntPtr wParam = new IntPtr(2);
-        IntPtr lParam = new IntPtr(0);
-        PostMessage( moveToHWND, WM_USER, wParam, lParam );
+        IntPtr lParam = IntPtr.Zero;
+        PostMessage( slpAppWindow, WM_USER, wParam, lParam );
 	}
     }
 }
