@@ -23,7 +23,7 @@ namespace ALVIRIO.SDK.SlpRt
         internal ErrorCode lastError;
         internal int printerHandle;
         private string clientName;
-        private FncCbStatus StatusCallybackDelegate;
+        private FncCbStatus StatusCallbackDelegate;
         private object MonitorLockObj;
         private List<int> monitorLockContainer;
         private bool EventMask;
@@ -47,10 +47,10 @@ namespace ALVIRIO.SDK.SlpRt
                 // set InstanceGuid of StatusAPI
                 this.uuid = System.Guid.NewGuid();
 
-                SlpRtNativeApi.ProcessStringArgument("");
-                SlpRtNativeApi.ProcessStringArgumentAlt("");
+                SlpRtNativeApi.OpenLog("");
+                SlpRtNativeApi.OpenLogAlt("");
 
-                this.StatusCallybackDelegate = this.StatusCallbackProc;
+                this.StatusCallbackDelegate = this.StatusCallbackProc;
             }
             catch
             {
@@ -538,12 +538,12 @@ namespace ALVIRIO.SDK.SlpRt
             
             if (this.StatusCallback != null)
             {
-                if (this.StatusCallybackDelegate != null)
+                if (this.StatusCallbackDelegate != null)
                 {
                     try 
                     {
                         this.LogCall("", this.printerHandle);
-                        result = (ErrorCode)SlpRtNativeApi.SetStatusBackFunction(this.printerHandle, this.StatusCallybackDelegate);
+                        result = (ErrorCode)SlpRtNativeApi.SetStatusBackFunction(this.printerHandle, this.StatusCallbackDelegate);
                     }
                     catch (Exception ex)
                     {
@@ -1706,7 +1706,7 @@ namespace ALVIRIO.SDK.SlpRt
                 string idString = string.Format("", this.uuid.GetHashCode());
                 string message = "" + this.clientName + "" + idString + " " + methodparam;
 
-                SlpRtNativeApi.ConfigureStringJob((uint)debugMask, null, who, file, line, (uint)pid, (uint)tid, string.Format(message, args));
+                SlpRtNativeApi.WriteLog(debugMask, null, who, file, line, (uint)pid, (uint)tid, string.Format(message, args));
             }
             catch
             {
@@ -1727,7 +1727,7 @@ namespace ALVIRIO.SDK.SlpRt
                 string idString = string.Format("", this.uuid.GetHashCode());
                 string message = "" + this.clientName + "" + idString + " " + methodparam;
 
-                SlpRtNativeApi.ConfigureStringJob((uint)debugMask, null, who, file, line, (uint)pid, (uint)tid, string.Format(message, args));
+                SlpRtNativeApi.WriteLog(debugMask, null, who, file, line, (uint)pid, (uint)tid, string.Format(message, args));
             }
             catch
             {
@@ -1748,7 +1748,7 @@ namespace ALVIRIO.SDK.SlpRt
                 string idString = string.Format("", this.uuid.GetHashCode());
                 string message = "" + this.clientName + "" + idString + " " + methodparam;
 
-                SlpRtNativeApi.ConfigureStringJob((uint)debugMask, null, who, file, line, (uint)pid, (uint)tid, string.Format(message, args));
+                SlpRtNativeApi.WriteLog(debugMask, null, who, file, line, (uint)pid, (uint)tid, string.Format(message, args));
             }
             catch
             {
@@ -1769,7 +1769,7 @@ namespace ALVIRIO.SDK.SlpRt
                 string idString = string.Format("", this.uuid.GetHashCode());
                 string message = "" + this.clientName + "" + idString + " " + methodparam;
 
-                SlpRtNativeApi.ConfigureStringJob((uint)debugMask, null, who, file, line, (uint)pid, (uint)tid, string.Format(message, args));
+                SlpRtNativeApi.WriteLog(debugMask, null, who, file, line, (uint)pid, (uint)tid, string.Format(message, args));
             }
             catch
             {
@@ -1791,7 +1791,7 @@ namespace ALVIRIO.SDK.SlpRt
                 string idString = string.Format("", this.uuid.GetHashCode());
                 string message = "" + this.clientName + "" + idString + " " + methodparam;
 
-                SlpRtNativeApi.ConfigureStringJob((uint)debugMask, null, who, file, line, (uint)pid, (uint)tid, string.Format(message, args));
+                SlpRtNativeApi.WriteLog(debugMask, null, who, file, line, (uint)pid, (uint)tid, string.Format(message, args));
             }
             catch
             {
@@ -1812,7 +1812,7 @@ namespace ALVIRIO.SDK.SlpRt
                 string idString = string.Format("", this.uuid.GetHashCode());
                 string message = "" + this.clientName + "" + idString + " " + methodparam;
 
-                SlpRtNativeApi.ConfigureStringJob((uint)debugMask, null, who, file, line, (uint)pid, (uint)tid, string.Format(message, args));
+                SlpRtNativeApi.WriteLog(debugMask, null, who, file, line, (uint)pid, (uint)tid, string.Format(message, args));
             }
             catch
             {
@@ -1833,7 +1833,7 @@ namespace ALVIRIO.SDK.SlpRt
                 string idString = string.Format("", this.uuid.GetHashCode());
                 string message = "" + this.clientName + "" + idString + " " + methodparam;
 
-                SlpRtNativeApi.ConfigureStringJob((uint)debugMask, null, who, file, line, (uint)pid, (uint)tid, string.Format(message, args));
+                SlpRtNativeApi.WriteLog(debugMask, null, who, file, line, (uint)pid, (uint)tid, string.Format(message, args));
             }
             catch
             {

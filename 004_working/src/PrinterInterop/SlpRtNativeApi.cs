@@ -19,7 +19,7 @@ namespace PrinterInterop
 		public static extern int UnlockPrinter(int handle);
 
 		[DllImport("SlpRtApi.dll", EntryPoint = "DirectIOEx")]
-		public static extern int DirectIOEx(int handle, uint command, IntPtr writeBuffer, ref uint writeSize, IntPtr readBuffer, uint readSize, bool wait, byte option);
+		public static extern int DirectIOEx(int handle, uint commandSize, IntPtr commandBuffer, ref uint dataSize, IntPtr dataBuffer, uint timeout, bool readFlag, byte option);
 
 		[DllImport("SlpRtApi.dll", EntryPoint = "Reset")]
 		public static extern int Reset(int handle);
@@ -61,10 +61,10 @@ namespace PrinterInterop
 		public static extern int DirectSendReadW(int handle, string sendData, string terminator, ref uint readSize, IntPtr readBuffer, uint timeout, bool wait);
 
 		[DllImport("SlpRtApi.dll", EntryPoint = "GetProperty")]
-		public static extern int GetProperty(int handle, IntPtr propertyName, byte propertyType, IntPtr value, ref uint size);
+		public static extern int GetProperty(int handle, IntPtr devmode, byte propertyId, IntPtr value, ref uint size);
 
 		[DllImport("SlpRtApi.dll", EntryPoint = "SetProperty")]
-		public static extern int SetProperty(int handle, IntPtr propertyName, byte propertyType, IntPtr value, ref uint size);
+		public static extern int SetProperty(int handle, IntPtr devmode, byte propertyId, IntPtr value, ref uint size);
 
 		[DllImport("SlpRtApi.dll", EntryPoint = "SelectSmartLabelFileW", CharSet = CharSet.Unicode)]
 		public static extern int SelectSmartLabelFileW(int handle, string filePath);
@@ -82,10 +82,10 @@ namespace PrinterInterop
 		public static extern int PrintSmartLabelImageData(int handle, int copies, byte option);
 
 		[DllImport("SlpRtApi.dll", EntryPoint = "#40", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-		public static extern bool ProcessStringArgument(string value);
+		public static extern bool OpenLog(string name);
 
 		[DllImport("SlpRtApi.dll", EntryPoint = "#41", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-		public static extern bool ProcessStringArgumentAlt(string value);
+		public static extern bool OpenLogAlt(string name);
 
 		[DllImport("SlpRtApi.dll", EntryPoint = "#42")]
 		public static extern void SetThreeUintValues(uint first, uint second, uint third);
@@ -94,7 +94,7 @@ namespace PrinterInterop
 		public static extern string ReadStringResult();
 
 		[DllImport("SlpRtApi.dll", EntryPoint = "#44", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-		public static extern void ConfigureStringJob(uint code, string text1, string text2, string text3, int number, uint value1, uint value2, string text4);
+		public static extern void WriteLog(uint debugMask, string text, string who, string file, int line, uint pid, uint tid, string message);
 
 		[DllImport("SlpRtApi.dll", EntryPoint = "#45", CharSet = CharSet.Unicode)]
 		public static extern void ReadBinaryBlock(string path, ref byte[] buffer, long length);
