@@ -296,17 +296,17 @@ namespace BelreNia
                 if (datasource.Count < 1)
                 {
                     SetEnabled(false);
-                    connectButton.Enabled = false;
-                    refreshButton.Enabled = false;
-                    applyButton.Enabled = false;
+                    readButton.Enabled = false;
+                    defaultsButton.Enabled = false;
+                    loadButton.Enabled = false;
                     string message = string.Format(Properties.Resources.ERR_MSG_NO_PORT);
                     ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                     return false;
                 }
 
-                connectButton.Enabled = true;
-                refreshButton.Enabled = true;
-                applyButton.Enabled = true;
+                readButton.Enabled = true;
+                defaultsButton.Enabled = true;
+                loadButton.Enabled = true;
 
                 portComboBox.DataSource = new BindingSource(datasource, null);
                 portComboBox.DisplayMember = "Key";
@@ -342,9 +342,9 @@ namespace BelreNia
             catch
             {
                 SetEnabled(false);
-                connectButton.Enabled = false;
-                refreshButton.Enabled = false;
-                applyButton.Enabled = false;
+                readButton.Enabled = false;
+                defaultsButton.Enabled = false;
+                loadButton.Enabled = false;
                 string message = string.Format((Properties.Resources.ERR_MSG_UNKNOWN) + "1", "");
                 ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;

@@ -78,9 +78,9 @@ namespace BelreNia
 			this.flowControlComboBox = new System.Windows.Forms.ComboBox();
 			this.breakLabel = new System.Windows.Forms.Label();
 			this.parityLabel = new System.Windows.Forms.Label();
-			this.settingsButton = new System.Windows.Forms.Button();
-			this.refreshButton = new System.Windows.Forms.Button();
-			this.connectButton = new System.Windows.Forms.Button();
+			this.applyButton = new System.Windows.Forms.Button();
+			this.defaultsButton = new System.Windows.Forms.Button();
+			this.readButton = new System.Windows.Forms.Button();
 			this.helpMenu = new System.Windows.Forms.ToolStripMenuItem();
 			this.exitMenu = new System.Windows.Forms.ToolStripMenuItem();
 			this.aboutMenu = new System.Windows.Forms.ToolStripMenuItem();
@@ -88,8 +88,8 @@ namespace BelreNia
 			this.fileMenu = new System.Windows.Forms.ToolStripMenuItem();
 			this.portComboBox = new System.Windows.Forms.ComboBox();
 			this.serialNumberLabel = new System.Windows.Forms.Label();
-			this.applyButton = new System.Windows.Forms.Button();
-			this.cancelButton = new System.Windows.Forms.Button();
+			this.loadButton = new System.Windows.Forms.Button();
+			this.saveButton = new System.Windows.Forms.Button();
 			this.reloadButton = new System.Windows.Forms.Button();
 
 			this.settingsTabControl.SuspendLayout();
@@ -570,26 +570,26 @@ namespace BelreNia
 			resources.ApplyResources(this.parityLabel, ControlNames.Strings.Get(5756));
 			this.parityLabel.Name = ControlNames.Strings.Get(5756);
 			// 
-			// settingsButton
+			// applyButton
 			// 
-			resources.ApplyResources(this.settingsButton, ControlNames.Strings.Get(5780));
-			this.settingsButton.Name = ControlNames.Strings.Get(5780);
-			this.settingsButton.UseVisualStyleBackColor = true;
-			this.settingsButton.Click += new System.EventHandler(this.OnLoadSettingsClick);
+			resources.ApplyResources(this.applyButton, ControlNames.Strings.Get(5780));
+			this.applyButton.Name = ControlNames.Strings.Get(5780);
+			this.applyButton.UseVisualStyleBackColor = true;
+			this.applyButton.Click += new System.EventHandler(this.OnApplyClick);
 			// 
-			// refreshButton
+			// defaultsButton
 			// 
-			resources.ApplyResources(this.refreshButton, ControlNames.Strings.Get(5802));
-			this.refreshButton.Name = ControlNames.Strings.Get(5802);
-			this.refreshButton.UseVisualStyleBackColor = true;
-			this.refreshButton.Click += new System.EventHandler(this.OnOpenHelpClick);
+			resources.ApplyResources(this.defaultsButton, ControlNames.Strings.Get(5802));
+			this.defaultsButton.Name = ControlNames.Strings.Get(5802);
+			this.defaultsButton.UseVisualStyleBackColor = true;
+			this.defaultsButton.Click += new System.EventHandler(this.OnDefaultsClick);
 			// 
-			// connectButton
+			// readButton
 			// 
-			resources.ApplyResources(this.connectButton, ControlNames.Strings.Get(5828));
-			this.connectButton.Name = ControlNames.Strings.Get(5828);
-			this.connectButton.UseVisualStyleBackColor = true;
-			this.connectButton.Click += new System.EventHandler(this.OnSaveSettingsClick);
+			resources.ApplyResources(this.readButton, ControlNames.Strings.Get(5828));
+			this.readButton.Name = ControlNames.Strings.Get(5828);
+			this.readButton.UseVisualStyleBackColor = true;
+			this.readButton.Click += new System.EventHandler(this.OnReadClick);
 			// 
 			// helpMenu
 			// 
@@ -630,19 +630,19 @@ namespace BelreNia
 			resources.ApplyResources(this.serialNumberLabel, ControlNames.Strings.Get(6120));
 			this.serialNumberLabel.Name = ControlNames.Strings.Get(6120);
 			// 
-			// applyButton
+			// loadButton
 			// 
-			resources.ApplyResources(this.applyButton, ControlNames.Strings.Get(6172));
-			this.applyButton.Name = ControlNames.Strings.Get(6172);
-			this.applyButton.UseVisualStyleBackColor = true;
-			this.applyButton.Click += new System.EventHandler(this.OnOpenFileClick);
+			resources.ApplyResources(this.loadButton, ControlNames.Strings.Get(6172));
+			this.loadButton.Name = ControlNames.Strings.Get(6172);
+			this.loadButton.UseVisualStyleBackColor = true;
+			this.loadButton.Click += new System.EventHandler(this.OnLoadClick);
 			// 
-			// cancelButton
+			// saveButton
 			// 
-			resources.ApplyResources(this.cancelButton, ControlNames.Strings.Get(6200));
-			this.cancelButton.Name = ControlNames.Strings.Get(6200);
-			this.cancelButton.UseVisualStyleBackColor = true;
-			this.cancelButton.Click += new System.EventHandler(this.OnCancelClick);
+			resources.ApplyResources(this.saveButton, ControlNames.Strings.Get(6200));
+			this.saveButton.Name = ControlNames.Strings.Get(6200);
+			this.saveButton.UseVisualStyleBackColor = true;
+			this.saveButton.Click += new System.EventHandler(this.OnSaveClick);
 			// 
 			// reloadButton
 			// 
@@ -658,13 +658,13 @@ namespace BelreNia
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
 			this.BackColor = System.Drawing.Color.White;
 			this.Controls.Add(this.reloadButton);
-			this.Controls.Add(this.cancelButton);
+			this.Controls.Add(this.saveButton);
+			this.Controls.Add(this.loadButton);
 			this.Controls.Add(this.applyButton);
-			this.Controls.Add(this.settingsButton);
 			this.Controls.Add(this.settingsTabControl);
-			this.Controls.Add(this.refreshButton);
+			this.Controls.Add(this.defaultsButton);
 			this.Controls.Add(this.serialNumberLabel);
-			this.Controls.Add(this.connectButton);
+			this.Controls.Add(this.readButton);
 			this.Controls.Add(this.portComboBox);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 			this.MaximizeBox = false;

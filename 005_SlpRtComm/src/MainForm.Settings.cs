@@ -26,8 +26,8 @@ namespace BelreNia
         private void SetEnabled(bool enabled)
         {
             settingsTabControl.Enabled = enabled;
-            settingsButton.Enabled = enabled;
-            cancelButton.Enabled = enabled;
+            applyButton.Enabled = enabled;
+            saveButton.Enabled = enabled;
         }
 
         /// <summary>
@@ -399,7 +399,7 @@ namespace BelreNia
             }
         }
 
-        private void OnCancelClick(object sender, EventArgs e)
+        private void OnSaveClick(object sender, EventArgs e)
         {
             SaveSettingsAs();
         }

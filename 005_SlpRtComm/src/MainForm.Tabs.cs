@@ -708,7 +708,7 @@ namespace BelreNia
             deviceSelected = true;
         }
 
-        private void OnOpenHelpClick(object sender, EventArgs e)
+        private void OnDefaultsClick(object sender, EventArgs e)
         {
             ConnectAndLoadSettings(ApplyMode.DefaultValues);
         }
@@ -723,17 +723,17 @@ namespace BelreNia
             }
         }
 
-        private void OnSaveSettingsClick(object sender, EventArgs e)
+        private void OnReadClick(object sender, EventArgs e)
         {
             ReadSettingsFromDevice();
         }
 
-        private void OnLoadSettingsClick(object sender, EventArgs e)
+        private void OnApplyClick(object sender, EventArgs e)
         {
             ApplySettingsToDevice();
         }
 
-        private void OnOpenFileClick(object sender, EventArgs e)
+        private void OnLoadClick(object sender, EventArgs e)
         {
             try
             {

@@ -62,11 +62,11 @@ namespace BelreNia
 
         #endregion
         #region コントロール宣言
-        private Button refreshButton;
-        private Button connectButton;
-        private Button settingsButton;
+        private Button defaultsButton;
+        private Button readButton;
         private Button applyButton;
-        private Button cancelButton;
+        private Button loadButton;
+        private Button saveButton;
         private ComboBox portComboBox;
         private ComboBox dhcpComboBox;
         private Label serialNumberLabel;

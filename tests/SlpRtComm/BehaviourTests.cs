@@ -26,7 +26,7 @@ namespace Tests.SlpRtCommTests
         private void Read(string port)
         {
             app.SelectPort(port);
-            app.Get<Button>("connectButton").PerformClick();
+            app.Get<Button>("readButton").PerformClick();
         }
 
         private bool Type(string box, char key)
@@ -125,9 +125,9 @@ namespace Tests.SlpRtCommTests
             Assert.Equal("MOBILE_PRO_L_BT", app.Get<object>("activeSettings").ToString());
 
             app.FilePath = Path.Combine(folder, Guid.NewGuid() + ".bin");
-            app.Get<Button>("cancelButton").PerformClick();
+            app.Get<Button>("saveButton").PerformClick();
             Read("LAN_127.0.0.1");
-            app.Get<Button>("applyButton").PerformClick();
+            app.Get<Button>("loadButton").PerformClick();
             Assert.Equal("MOBILE_PRO_L_BT", app.Get<object>("activeSettings").ToString());
         }
     }

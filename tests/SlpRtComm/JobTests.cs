@@ -35,7 +35,7 @@ namespace Tests.SlpRtCommTests
         private void Read(string port)
         {
             app.SelectPort(port);
-            Click("connectButton");
+            Click("readButton");
         }
 
         private string Setting(string control)
@@ -52,7 +52,7 @@ namespace Tests.SlpRtCommTests
             Assert.Equal("MP-B30L", Setting("deviceNameBox"));
             Assert.Equal("B2000001", Setting("serialHintLabel"));
             Assert.Equal(app.Get<ComboBox>("iOSAutoConnectBox").Items[1], app.Get<ComboBox>("iOSAutoConnectBox").SelectedItem);
-            Assert.True(app.Get<Button>("settingsButton").Enabled);
+            Assert.True(app.Get<Button>("applyButton").Enabled);
         }
 
         [Fact]
@@ -61,12 +61,12 @@ namespace Tests.SlpRtCommTests
             Read("USB2");
             app.Get<TextBox>("deviceNameBox").Text = "Shelf-7";
             app.Answer = DialogResult.Yes;
-            Click("settingsButton");
+            Click("applyButton");
             Assert.Contains("The settings were applied to the printer.", app.Messages);
 
             Read("USB2");
             Assert.Equal("Shelf-7", Setting("deviceNameBox"));
-            Click("refreshButton");
+            Click("defaultsButton");
             Assert.Equal("MP-B30L", Setting("deviceNameBox"));
             app.Get<TabControl>("settingsTabControl").SelectedIndex = 0;
             Click("pinCodeButton");
@@ -79,12 +79,12 @@ namespace Tests.SlpRtCommTests
             Read("USB1");
             app.Get<TextBox>("deviceNameBox").Text = "Saved-1";
             app.FilePath = Path.Combine(folder, Guid.NewGuid() + ".bin");
-            Click("cancelButton");
+            Click("saveButton");
             Assert.Equal("slprtcomm_mpb30l_usb_bt", app.SuggestedName);
             Assert.Equal(390, new FileInfo(app.FilePath).Length);
 
             Read("USB1");
-            Click("applyButton");
+            Click("loadButton");
             Assert.Equal("Saved-1", Setting("deviceNameBox"));
             Assert.Contains("Loaded the settings file for MP-B30L(USB, Bluetooth).", app.Messages);
         }
@@ -102,7 +102,7 @@ namespace Tests.SlpRtCommTests
             // this model's baud rate follows its DIP switch; flow control is set by the tool
             app.Get<ComboBox>("flowControlComboBox").SelectedIndex = 0;
             app.Answer = DialogResult.Yes;
-            Click("settingsButton");
+            Click("applyButton");
             Read(SerialFunction);
             Assert.Equal("XON/XOFF", Setting("flowControlComboBox"));
         }
