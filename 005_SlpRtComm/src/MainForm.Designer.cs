@@ -152,7 +152,7 @@ namespace BelreNia
 			this.associationModelBox.FormattingEnabled = true;
 			resources.ApplyResources(this.associationModelBox, ControlNames.Strings.Get(3630));
 			this.associationModelBox.Name = ControlNames.Strings.Get(3630);
-			this.associationModelBox.SelectedIndexChanged += new System.EventHandler(this.OnProtocolChanged);
+			this.associationModelBox.SelectedIndexChanged += new System.EventHandler(this.OnAssociationModelChanged);
 			// 
 			// associationModelLabel
 			// 
@@ -165,7 +165,7 @@ namespace BelreNia
 			this.securityModeBox.FormattingEnabled = true;
 			resources.ApplyResources(this.securityModeBox, ControlNames.Strings.Get(3718));
 			this.securityModeBox.Name = ControlNames.Strings.Get(3718);
-			this.securityModeBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged5);
+			this.securityModeBox.SelectedIndexChanged += new System.EventHandler(this.OnSecurityModeChanged);
 			// 
 			// securityModeLabel
 			// 
@@ -184,7 +184,7 @@ namespace BelreNia
 			this.profileModeBox.FormattingEnabled = true;
 			resources.ApplyResources(this.profileModeBox, ControlNames.Strings.Get(3816));
 			this.profileModeBox.Name = ControlNames.Strings.Get(3816);
-			this.profileModeBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged6);
+			this.profileModeBox.SelectedIndexChanged += new System.EventHandler(this.OnProfileModeChanged);
 			// 
 			// pinCodeLabel
 			// 
@@ -208,7 +208,7 @@ namespace BelreNia
 			this.iOSAutoConnectBox.FormattingEnabled = true;
 			resources.ApplyResources(this.iOSAutoConnectBox, ControlNames.Strings.Get(3948));
 			this.iOSAutoConnectBox.Name = ControlNames.Strings.Get(3948);
-			this.iOSAutoConnectBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged7);
+			this.iOSAutoConnectBox.SelectedIndexChanged += new System.EventHandler(this.OnIOSAutoConnectChanged);
 			// 
 			// pinCodeButton
 			// 
@@ -228,7 +228,7 @@ namespace BelreNia
 			this.inquiryResponseBox.FormattingEnabled = true;
 			resources.ApplyResources(this.inquiryResponseBox, ControlNames.Strings.Get(4070));
 			this.inquiryResponseBox.Name = ControlNames.Strings.Get(4070);
-			this.inquiryResponseBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged4);
+			this.inquiryResponseBox.SelectedIndexChanged += new System.EventHandler(this.OnInquiryResponseChanged);
 			// 
 			// iOSAutoConnectLabel
 			// 
@@ -328,7 +328,7 @@ namespace BelreNia
 			this.dhcpComboBox.FormattingEnabled = true;
 			resources.ApplyResources(this.dhcpComboBox, ControlNames.Strings.Get(4660));
 			this.dhcpComboBox.Name = ControlNames.Strings.Get(4660);
-			this.dhcpComboBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged8);
+			this.dhcpComboBox.SelectedIndexChanged += new System.EventHandler(this.OnDhcpChanged);
 			// 
 			// lanTab
 			// 
@@ -382,7 +382,7 @@ namespace BelreNia
 			this.clearSerialRadio.TabStop = true;
 			this.clearSerialRadio.Tag = ControlNames.Strings.Get(4922);
 			this.clearSerialRadio.UseVisualStyleBackColor = true;
-			this.clearSerialRadio.CheckedChanged += new System.EventHandler(this.OnOptionChanged3);
+			this.clearSerialRadio.CheckedChanged += new System.EventHandler(this.OnClearSerialRadioChanged);
 			// 
 			// currentSerialRadio
 			// 
@@ -391,7 +391,7 @@ namespace BelreNia
 			this.currentSerialRadio.TabStop = true;
 			this.currentSerialRadio.Tag = ControlNames.Strings.Get(458);
 			this.currentSerialRadio.UseVisualStyleBackColor = true;
-			this.currentSerialRadio.CheckedChanged += new System.EventHandler(this.OnOptionChanged1);
+			this.currentSerialRadio.CheckedChanged += new System.EventHandler(this.OnCurrentSerialRadioChanged);
 			// 
 			// printerSerialRadio
 			// 
@@ -400,7 +400,7 @@ namespace BelreNia
 			this.printerSerialRadio.TabStop = true;
 			this.printerSerialRadio.Tag = ControlNames.Strings.Get(5000);
 			this.printerSerialRadio.UseVisualStyleBackColor = true;
-			this.printerSerialRadio.CheckedChanged += new System.EventHandler(this.OnOptionChanged2);
+			this.printerSerialRadio.CheckedChanged += new System.EventHandler(this.OnPrinterSerialRadioChanged);
 			// 
 			// inputSerialPanel
 			// 
@@ -472,7 +472,7 @@ namespace BelreNia
 			this.busyThresholdComboBox.FormattingEnabled = true;
 			resources.ApplyResources(this.busyThresholdComboBox, ControlNames.Strings.Get(5284));
 			this.busyThresholdComboBox.Name = ControlNames.Strings.Get(5284);
-			this.busyThresholdComboBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged14);
+			this.busyThresholdComboBox.SelectedIndexChanged += new System.EventHandler(this.OnBusyThresholdChanged);
 			// 
 			// busyThresholdLabel
 			// 
@@ -485,7 +485,7 @@ namespace BelreNia
 			this.busyConditionsComboBox.FormattingEnabled = true;
 			resources.ApplyResources(this.busyConditionsComboBox, ControlNames.Strings.Get(5360));
 			this.busyConditionsComboBox.Name = ControlNames.Strings.Get(5360);
-			this.busyConditionsComboBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged9);
+			this.busyConditionsComboBox.SelectedIndexChanged += new System.EventHandler(this.OnBusyConditionsChanged);
 			// 
 			// parityComboBox
 			// 
@@ -519,7 +519,7 @@ namespace BelreNia
 			this.breakComboBox.FormattingEnabled = true;
 			resources.ApplyResources(this.breakComboBox, ControlNames.Strings.Get(5520));
 			this.breakComboBox.Name = ControlNames.Strings.Get(5520);
-			this.breakComboBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged13);
+			this.breakComboBox.SelectedIndexChanged += new System.EventHandler(this.OnBreakChanged);
 			// 
 			// flowControlLabel
 			// 
@@ -532,7 +532,7 @@ namespace BelreNia
 			this.hostBusyComboBox.FormattingEnabled = true;
 			resources.ApplyResources(this.hostBusyComboBox, ControlNames.Strings.Get(5576));
 			this.hostBusyComboBox.Name = ControlNames.Strings.Get(5576);
-			this.hostBusyComboBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged12);
+			this.hostBusyComboBox.SelectedIndexChanged += new System.EventHandler(this.OnHostBusyChanged);
 			// 
 			// printerBusyLabel
 			// 
@@ -545,7 +545,7 @@ namespace BelreNia
 			this.printerBusyComboBox.FormattingEnabled = true;
 			resources.ApplyResources(this.printerBusyComboBox, ControlNames.Strings.Get(5638));
 			this.printerBusyComboBox.Name = ControlNames.Strings.Get(5638);
-			this.printerBusyComboBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged11);
+			this.printerBusyComboBox.SelectedIndexChanged += new System.EventHandler(this.OnPrinterBusyChanged);
 			// 
 			// hostBusyLabel
 			// 
@@ -558,7 +558,7 @@ namespace BelreNia
 			this.flowControlComboBox.FormattingEnabled = true;
 			resources.ApplyResources(this.flowControlComboBox, ControlNames.Strings.Get(5700));
 			this.flowControlComboBox.Name = ControlNames.Strings.Get(5700);
-			this.flowControlComboBox.SelectedIndexChanged += new System.EventHandler(this.OnOptionChanged10);
+			this.flowControlComboBox.SelectedIndexChanged += new System.EventHandler(this.OnFlowControlChanged);
 			// 
 			// breakLabel
 			// 

@@ -585,12 +585,12 @@ namespace BelreNia
             }
         }
 
-        private void OnOptionChanged1(object sender, EventArgs e)
+        private void OnCurrentSerialRadioChanged(object sender, EventArgs e)
         {
             deviceSelected = true;
         }
 
-        private void OnOptionChanged2(object sender, EventArgs e)
+        private void OnPrinterSerialRadioChanged(object sender, EventArgs e)
         {
             deviceSelected = true;
         }
@@ -608,32 +608,32 @@ namespace BelreNia
             deviceSelected = true;
         }
 
-        private void OnOptionChanged3(object sender, EventArgs e)
+        private void OnClearSerialRadioChanged(object sender, EventArgs e)
         {
             deviceSelected = true;
         }
 
-        private void OnOptionChanged4(object sender, EventArgs e)
+        private void OnInquiryResponseChanged(object sender, EventArgs e)
         {
             deviceSelected = true;
         }
 
-        private void OnOptionChanged5(object sender, EventArgs e)
+        private void OnSecurityModeChanged(object sender, EventArgs e)
         {
             deviceSelected = true;
         }
 
-        private void OnOptionChanged6(object sender, EventArgs e)
+        private void OnProfileModeChanged(object sender, EventArgs e)
         {
             deviceSelected = true;
         }
 
-        private void OnOptionChanged7(object sender, EventArgs e)
+        private void OnIOSAutoConnectChanged(object sender, EventArgs e)
         {
             deviceSelected = true;
         }
 
-        private void OnProtocolChanged(object sender, EventArgs e)
+        private void OnAssociationModelChanged(object sender, EventArgs e)
         {
             deviceSelected = true;
             if (associationModelBox.SelectedIndex == 0 && associationOverride == 1)
@@ -646,7 +646,7 @@ namespace BelreNia
             }
         }
 
-        private void OnOptionChanged8(object sender, EventArgs e)
+        private void OnDhcpChanged(object sender, EventArgs e)
         {
             deviceSelected = true;
         }
@@ -678,32 +678,32 @@ namespace BelreNia
 
         }
 
-        private void OnOptionChanged9(object sender, EventArgs e)
+        private void OnBusyConditionsChanged(object sender, EventArgs e)
         {
             deviceSelected = true;
         }
 
-        private void OnOptionChanged10(object sender, EventArgs e)
+        private void OnFlowControlChanged(object sender, EventArgs e)
         {
             deviceSelected = true;
         }
 
-        private void OnOptionChanged11(object sender, EventArgs e)
+        private void OnPrinterBusyChanged(object sender, EventArgs e)
         {
             deviceSelected = true;
         }
 
-        private void OnOptionChanged12(object sender, EventArgs e)
+        private void OnHostBusyChanged(object sender, EventArgs e)
         {
             deviceSelected = true;
         }
 
-        private void OnOptionChanged13(object sender, EventArgs e)
+        private void OnBreakChanged(object sender, EventArgs e)
         {
             deviceSelected = true;
         }
 
-        private void OnOptionChanged14(object sender, EventArgs e)
+        private void OnBusyThresholdChanged(object sender, EventArgs e)
         {
             deviceSelected = true;
         }
