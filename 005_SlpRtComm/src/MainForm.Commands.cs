@@ -68,8 +68,8 @@ namespace BelreNia
                     if (ActionKind.Apply == process)
                     {
                         nowConnectionType = activeMode;
-                        portName = activePortName;
-                        deviceModel = activeDeviceKey;
+                        currentPrinterId = activePrinterId;
+                        currentTypeId = activeTypeId;
                         activeSettings = activeRequestMode;
                     }
                     return false;
@@ -81,8 +81,8 @@ namespace BelreNia
                     if (ActionKind.Apply == process)
                     {
                         nowConnectionType = activeMode;
-                        portName = activePortName;
-                        deviceModel = activeDeviceKey;
+                        currentPrinterId = activePrinterId;
+                        currentTypeId = activeTypeId;
                         activeSettings = activeRequestMode;
 
                         msg = string.Format(Resources.ERR_MSG_CANNOT_APPLY);
@@ -90,7 +90,7 @@ namespace BelreNia
                         return false;
                     }
 
-                    configChanged = false;
+                    defaultsRead = false;
                     baseInfo = CreateModelInfo(activeSettings);
                     if (baseInfo == null)
                     {
@@ -100,8 +100,8 @@ namespace BelreNia
                     }
                 }
                 //現在の設定を保存
-                activePortName = portName;
-                activeDeviceKey = deviceModel;
+                activePrinterId = currentPrinterId;
+                activeTypeId = currentTypeId;
                 activeMode = nowConnectionType;
                 activeRequestMode = activeSettings;
 
@@ -114,7 +114,7 @@ namespace BelreNia
                         bool asbResult = SendAllSettings();
                         if (!asbResult)
                             return false;
-                        if (!configChanged)
+                        if (!defaultsRead)
                         {
                             InitValueCommon();
                         }
@@ -382,7 +382,7 @@ namespace BelreNia
                         switch (pendingFields[iAnalizeStepNum++])
                         {
                             case PortEntry.DM_ID_DEVS_QRPRO_PRINTER_SERIAL_NUMBER:
-                                if (portName != strTemp)
+                                if (currentPrinterId != strTemp)
                                 {
                                     bResult = false;
                                 }
@@ -416,31 +416,31 @@ namespace BelreNia
                                 break;
                             case PortEntry.DM_ID_INFO_BT_DEVICE_NAME_CURRENT:
                                 baseInfo.btInfo.deviceName.defaultVal = strTemp;
-                                configChanged = true;
+                                defaultsRead = true;
                                 break;
                             case PortEntry.DM_ID_INFO_BT_SECURITY_MODE_CURRENT:
                                 baseInfo.btInfo.securityMode.defaultVal = strTemp;
-                                configChanged = true;
+                                defaultsRead = true;
                                 break;
                             case PortEntry.DM_ID_INFO_BT_INQUIRY_RESPONSE_MODE_CURRENT:
                                 baseInfo.btInfo.inquiryResponse.defaultVal = strTemp;
-                                configChanged = true;
+                                defaultsRead = true;
                                 break;
                             case PortEntry.DM_ID_INFO_BT_ASSOCIATION_MODE_CURRENT:
                                 baseInfo.btInfo.associationModel.defaultVal = strTemp;
-                                configChanged = true;
+                                defaultsRead = true;
                                 break;
                             case PortEntry.DM_ID_INFO_BT_IOS_AUTO_CONNECT_CURRENT:
                                 baseInfo.btInfo.iOSAutoConnection.defaultVal = strTemp;
-                                configChanged = true;
+                                defaultsRead = true;
                                 break;
                             case PortEntry.DM_ID_INFO_BT_PROFILE_MODE_CURRENT:
                                 baseInfo.btInfo.profileMode.defaultVal = strTemp;
-                                configChanged = true;
+                                defaultsRead = true;
                                 break;
                             case PortEntry.DM_ID_INFO_BT_PIN_CODE_CURRENT:
                                 baseInfo.btInfo.pinCode.defaultVal = strTemp;
-                                configChanged = true;
+                                defaultsRead = true;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRETH_DHCP_TIMEOUT:
                                 receivedData.DHCPTimeout = strTemp;
@@ -453,15 +453,15 @@ namespace BelreNia
                                 break;
                             case PortEntry.DM_ID_INFO_ETH_DHCP_TIMEOUT_CURRENT:
                                 baseInfo.lanInfo.DHCPTimeout.defaultVal = strTemp;
-                                configChanged = true;
+                                defaultsRead = true;
                                 break;
                             case PortEntry.DM_ID_INFO_ETH_UNKNOWN4_CURRENT:
                                 baseInfo.lanInfo.receiveTimeout.defaultVal = strTemp;
-                                configChanged = true;
+                                defaultsRead = true;
                                 break;
                             case PortEntry.DM_ID_INFO_ETH_SAVE_OPT_CURRENT:
                                 baseInfo.lanInfo.saveDHCPinfo.defaultVal = strTemp;
-                                configChanged = true;
+                                defaultsRead = true;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRCOMMON_PRODUCT_SERIAL_NUMBER:
                                 receivedData.printerSerialNumber = strTemp;
@@ -471,7 +471,7 @@ namespace BelreNia
                                 break;
                             case PortEntry.DM_ID_INFO_USB_INTERFACE_CURRENT:
                                 baseInfo.usbInfo.settingInput.defaultVal = strTemp;
-                                configChanged = true;
+                                defaultsRead = true;
                                 break;
                             case PortEntry.DM_ID_DEVS_QRSER_BAUDRATE:
                                 receivedData.baudrate = strTemp;
@@ -555,7 +555,7 @@ namespace BelreNia
                                 baseInfo.serialInfo.baudRate.defaultVal = ((buf[82] & 7)).ToString();
                                 int iTemp3 = ((buf[82] & 128) >> 3) + ((buf[83] & 1) << 3);
                                 baseInfo.serialInfo.parity.defaultVal = iTemp3.ToString();
-                                configChanged = true;
+                                defaultsRead = true;
                                 break;
                             default:
                                 bResult = false;
@@ -674,8 +674,8 @@ namespace BelreNia
                     break;
                 }
             }
-            deviceRecord = new TabVisibilityManager(settingsTabControl);
-            deviceRecord.SetTabPageVisible(tabIndex, false);
+            tabVisibility = new TabVisibilityManager(settingsTabControl);
+            tabVisibility.SetTabPageVisible(tabIndex, false);
         }
 
         protected override void Dispose(bool disposing)

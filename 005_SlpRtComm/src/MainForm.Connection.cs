@@ -226,7 +226,7 @@ namespace BelreNia
             }
 
             // Get Printer List
-            resetFlag = configChanged;
+            resetFlag = defaultsRead;
             Dictionary<string, int> datasource = new Dictionary<string, int>();
             IntPtr printerPointer = GetPortNameListEx();
             try
@@ -337,7 +337,7 @@ namespace BelreNia
                     newIndex = 0;
                 }
                 portComboBox.SelectedIndex = newIndex;
-                configChanged = resetFlag;
+                defaultsRead = resetFlag;
             }
             catch
             {
@@ -634,8 +634,8 @@ namespace BelreNia
                 }
 
                 // Save in member variables
-                portName = printerID;
-                deviceModel = typeID;
+                currentPrinterId = printerID;
+                currentTypeId = typeID;
 
                 return true;
             }

@@ -109,11 +109,11 @@ namespace BelreNia
             try
             {
                 System.Reflection.AssemblyProductAttribute assemblyProductAttrib = (System.Reflection.AssemblyProductAttribute)Attribute.GetCustomAttribute(System.Reflection.Assembly.GetExecutingAssembly(), typeof(System.Reflection.AssemblyProductAttribute));
-                expectedPrinterName = assemblyProductAttrib.Product;
+                productName = assemblyProductAttrib.Product;
                 System.Reflection.Assembly myAssembly = System.Reflection.Assembly.GetExecutingAssembly();
                 System.Version ver = myAssembly.GetName().Version;
                 System.Version verV3 = new System.Version(ver.Major, ver.Minor, ver.Build);
-                return string.Format(expectedPrinterName + GUI_NAME.ABOUT_MAIN_VER + verV3.ToString(), new object[0]);
+                return string.Format(productName + GUI_NAME.ABOUT_MAIN_VER + verV3.ToString(), new object[0]);
             }
             catch
             {
@@ -590,7 +590,7 @@ namespace BelreNia
                 title = GUI_NAME.MAIN_NAME_SEP + subTitle;
             }
 
-            this.Text = deviceId + title;
+            this.Text = productVersionText + title;
         }
 
         private string GetConnectionTypeName(int extensionMode)
@@ -835,7 +835,7 @@ namespace BelreNia
         {
             try
             {
-                if (!configChanged)
+                if (!defaultsRead)
                 {
                     String warnMsg = string.Format(BelreNia.Properties.Resources.WARN_MSG_DEFAULTCONTINUE_FROM_PRINTER + GUI_NAME.ERR_SEP + BelreNia.Properties.Resources.ERR_MSG_OFFLINE, new object[0]);
 
@@ -938,7 +938,7 @@ namespace BelreNia
                 SetPrinterDataFromDisplay();
                 InitializeSetting();
 
-                configChanged = false;
+                defaultsRead = false;
                 baudRateHintLabel.Text = "";
                 parityHintLabel.Text = "";
 

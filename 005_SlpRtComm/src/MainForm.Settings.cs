@@ -35,12 +35,12 @@ namespace BelreNia
         /// </summary>
         private void InitializeSetting()
         {
-            deviceSelected = false;
+            settingsChanged = false;
         }
 
         private bool IsDifference()
         {
-            return deviceSelected;
+            return settingsChanged;
         }
 
         private void LoadSelectionLists()
@@ -336,7 +336,7 @@ namespace BelreNia
 
         private void ShowPrinterId()
         {
-            SetWindowTitle(portName + "-" + deviceModel);
+            SetWindowTitle(currentPrinterId + "-" + currentTypeId);
         }
 
         private void OnDeviceNameKeyPress(object sender, KeyPressEventArgs e)
@@ -369,7 +369,7 @@ namespace BelreNia
             e.Handled = !accepted;
             if (accepted)
             {
-                deviceSelected = true;
+                settingsChanged = true;
             }
         }
 

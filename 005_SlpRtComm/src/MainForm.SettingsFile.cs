@@ -67,8 +67,8 @@ namespace BelreNia
 		{
 			EncodeNibbles(16, ref fileData.fileVer);
 			EncodeNibbles(390, ref fileData.fileSize);
-			EncodeNibbles(Convert.ToByte(portName), ref fileData.printerId);
-			EncodeNibbles(Convert.ToByte(deviceModel), ref fileData.typeId);
+			EncodeNibbles(Convert.ToByte(currentPrinterId), ref fileData.printerId);
+			EncodeNibbles(Convert.ToByte(currentTypeId), ref fileData.typeId);
 			List<byte> list = new List<byte>();
 			list.Add((byte)nowConnectionType);
 			list.CopyTo(fileData.connectType);
@@ -124,7 +124,7 @@ namespace BelreNia
 				int num4 = DecodeNibbles(fileData.typeId);
 				if (!TrySelectItemByCode(num3, num4))
 				{
-					string message2 = string.Format(BelreNia.Properties.Resources.ERR_MSG_FILE_PRNID1 + expectedPrinterName + BelreNia.Properties.Resources.ERR_MSG_FILE_PRNID2);
+					string message2 = string.Format(BelreNia.Properties.Resources.ERR_MSG_FILE_PRNID1 + productName + BelreNia.Properties.Resources.ERR_MSG_FILE_PRNID2);
 					ShowMessage(message2, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					bool result = false;
 					return result;
@@ -169,11 +169,11 @@ namespace BelreNia
 						activeSettings = Printer.ConnectionDefaults.ConnectionSettings.MOBILE_PRO_L_BT;
 					}
 				}
-				portName = num3.ToString();
-				deviceModel = num4.ToString();
+				currentPrinterId = num3.ToString();
+				currentTypeId = num4.ToString();
 				if (!IsCurrentConnection())
 				{
-					configChanged = false;
+					defaultsRead = false;
 					baseInfo = CreateModelInfo(activeSettings);
 					if (baseInfo == null)
 					{
@@ -225,8 +225,8 @@ namespace BelreNia
 					bool result = false;
 					return result;
 				}
-				activePortName = portName;
-				activeDeviceKey = deviceModel;
+				activePrinterId = currentPrinterId;
+				activeTypeId = currentTypeId;
 				activeMode = num5;
 				activeRequestMode = activeSettings;
 				receivedData.connectType = num5;

@@ -587,12 +587,12 @@ namespace BelreNia
 
         private void OnCurrentSerialRadioChanged(object sender, EventArgs e)
         {
-            deviceSelected = true;
+            settingsChanged = true;
         }
 
         private void OnPrinterSerialRadioChanged(object sender, EventArgs e)
         {
-            deviceSelected = true;
+            settingsChanged = true;
         }
 
         private void OnInputSerialRadioChanged(object sender, EventArgs e)
@@ -605,37 +605,37 @@ namespace BelreNia
             {
                 inputSerialPanel.Enabled = false;
             }
-            deviceSelected = true;
+            settingsChanged = true;
         }
 
         private void OnClearSerialRadioChanged(object sender, EventArgs e)
         {
-            deviceSelected = true;
+            settingsChanged = true;
         }
 
         private void OnInquiryResponseChanged(object sender, EventArgs e)
         {
-            deviceSelected = true;
+            settingsChanged = true;
         }
 
         private void OnSecurityModeChanged(object sender, EventArgs e)
         {
-            deviceSelected = true;
+            settingsChanged = true;
         }
 
         private void OnProfileModeChanged(object sender, EventArgs e)
         {
-            deviceSelected = true;
+            settingsChanged = true;
         }
 
         private void OnIOSAutoConnectChanged(object sender, EventArgs e)
         {
-            deviceSelected = true;
+            settingsChanged = true;
         }
 
         private void OnAssociationModelChanged(object sender, EventArgs e)
         {
-            deviceSelected = true;
+            settingsChanged = true;
             if (associationModelBox.SelectedIndex == 0 && associationOverride == 1)
             {
                 isConnected = true;
@@ -648,12 +648,12 @@ namespace BelreNia
 
         private void OnDhcpChanged(object sender, EventArgs e)
         {
-            deviceSelected = true;
+            settingsChanged = true;
         }
 
         private void OnBaudRateChanged(object sender, EventArgs e)
         {
-            deviceSelected = true;
+            settingsChanged = true;
             if (baudRateComboBox.SelectedIndex == 0 & baudRateHintLabel.Text != "")
             {
                 baudRateHintLabel.Visible = true;
@@ -666,7 +666,7 @@ namespace BelreNia
 
         private void OnParityChanged(object sender, EventArgs e)
         {
-            deviceSelected = true;
+            settingsChanged = true;
             if (parityComboBox.SelectedIndex == 0 & parityHintLabel.Text != "")
             {
                 parityHintLabel.Visible = true;
@@ -680,32 +680,32 @@ namespace BelreNia
 
         private void OnBusyConditionsChanged(object sender, EventArgs e)
         {
-            deviceSelected = true;
+            settingsChanged = true;
         }
 
         private void OnFlowControlChanged(object sender, EventArgs e)
         {
-            deviceSelected = true;
+            settingsChanged = true;
         }
 
         private void OnPrinterBusyChanged(object sender, EventArgs e)
         {
-            deviceSelected = true;
+            settingsChanged = true;
         }
 
         private void OnHostBusyChanged(object sender, EventArgs e)
         {
-            deviceSelected = true;
+            settingsChanged = true;
         }
 
         private void OnBreakChanged(object sender, EventArgs e)
         {
-            deviceSelected = true;
+            settingsChanged = true;
         }
 
         private void OnBusyThresholdChanged(object sender, EventArgs e)
         {
-            deviceSelected = true;
+            settingsChanged = true;
         }
 
         private void OnDefaultsClick(object sender, EventArgs e)

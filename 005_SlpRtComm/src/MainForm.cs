@@ -18,18 +18,18 @@ namespace BelreNia
     {
         private string loadedFileName = string.Empty;
         private int baseOffset;
-        private string portName = string.Empty;
-        private string deviceModel = string.Empty;
+        private string currentPrinterId = string.Empty;
+        private string currentTypeId = string.Empty;
         private ConnectionDefaults.ConnectionSettings activeSettings;
-        private string activePortName = string.Empty;
-        private string activeDeviceKey = string.Empty;
+        private string activePrinterId = string.Empty;
+        private string activeTypeId = string.Empty;
         private int activeMode = 99;
         private ConnectionDefaults.ConnectionSettings activeRequestMode;
         private uint sessionHandle;
-        private bool deviceSelected;
-        private bool configChanged;
-        private string deviceId = string.Empty;
-        private string expectedPrinterName = string.Empty;
+        private bool settingsChanged;
+        private bool defaultsRead;
+        private string productVersionText = string.Empty;
+        private string productName = string.Empty;
         // ツールチップ
         private ToolTip buttonHints = new ToolTip();
         private List<int> tabPageIndices = new List<int>();
@@ -47,7 +47,7 @@ namespace BelreNia
         private Label serialLabel;
         private Label timeoutLabel;
         private ReceivedData receivedData;
-        private TabVisibilityManager deviceRecord;
+        private TabVisibilityManager tabVisibility;
         private KeyValuePair<string, int> selectedPort;
         private BaseInfo baseInfo;
         private FileStruct fileData;
@@ -257,7 +257,7 @@ namespace BelreNia
                     }
                 }
 
-                deviceId = GetProductVersionText();
+                productVersionText = GetProductVersionText();
                 SetWindowTitle("");
                 AddLabelForUnspported();
 
@@ -312,7 +312,7 @@ namespace BelreNia
 
         private void ShowNotInstalled(string detail)
         {
-            string message = string.Format(expectedPrinterName + Properties.Resources.ERR_MSG_NOT_INSTALLED + detail);
+            string message = string.Format(productName + Properties.Resources.ERR_MSG_NOT_INSTALLED + detail);
             ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
             Environment.Exit(0);
         }
@@ -344,7 +344,7 @@ namespace BelreNia
                             portComboBox.SelectedIndex = portComboBox.FindStringExact(item.Key.ToString());
                             portComboBox.Enabled = false;
                             ReadSettingsFromDevice();
-                            deviceSelected = false;
+                            settingsChanged = false;
                             return;
                         }
                     }
@@ -353,7 +353,7 @@ namespace BelreNia
                 if (portComboBox.Items.Count == 1)
                 {
                     ReadSettingsFromDevice();
-                    deviceSelected = false;
+                    settingsChanged = false;
                 }
                 this.ActiveControl = portComboBox;
             }

@@ -47,7 +47,7 @@ namespace Tests.SlpRtCommTests
                 Assert.StartsWith("USB5\t", next.Get<ComboBox>("portComboBox").Text);
             }
 
-            app.Set("deviceSelected", true);
+            app.Set("settingsChanged", true);
             app.Answer = DialogResult.No;
             app.Get<Button>("reloadButton").PerformClick();
             Assert.Equal(new[] { "The settings have changed. Refresh the port list anyway?" }, app.Messages.ToArray());

@@ -31,7 +31,7 @@ namespace Tests.SlpRtCommTests
                         ComboBox box = (ComboBox)port.GetValue(f);
                         Console.WriteLine("title: " + f.Text);
                         Console.WriteLine("port: " + box.Text.Split('\t')[0] + (box.Enabled ? "" : " (fixed)"));
-                        f.GetType().GetField("deviceSelected", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(f, false);
+                        f.GetType().GetField("settingsChanged", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(f, false);
                         f.Close();
                         return;
                     }

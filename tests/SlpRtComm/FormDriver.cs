@@ -126,7 +126,7 @@ namespace Tests.SlpRtCommTests
 
         public void Dispose()
         {
-            Set("deviceSelected", false);
+            Set("settingsChanged", false);
             Form.Close();
             Form.Dispose();
             timer.Dispose();
