@@ -110,39 +110,37 @@ namespace BelreNia
 		{
 			try
 			{
-				int num = 0;
+				int offset = 0;
 				receivedData = new ReceivedData();
-				int num2 = DecodeNibbles(fileData.fileVer);
-				if ((num2 & 16) != 16)
+				int fileVersion = DecodeNibbles(fileData.fileVer);
+				if ((fileVersion & 16) != 16)
 				{
 					string message = BelreNia.Properties.Resources.ERR_MSG_FILE_DATA_INVALID;
 					ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
-					bool result = false;
-					return result;
+					return false;
 				}
-				int num3 = DecodeNibbles(fileData.printerId);
-				int num4 = DecodeNibbles(fileData.typeId);
-				if (!TrySelectItemByCode(num3, num4))
+				int printerId = DecodeNibbles(fileData.printerId);
+				int typeId = DecodeNibbles(fileData.typeId);
+				if (!TrySelectItemByCode(printerId, typeId))
 				{
-					string message2 = string.Format(BelreNia.Properties.Resources.ERR_MSG_FILE_PRNID1 + productName + BelreNia.Properties.Resources.ERR_MSG_FILE_PRNID2);
-					ShowMessage(message2, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
-					bool result = false;
-					return result;
+					string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_FILE_PRNID1 + productName + BelreNia.Properties.Resources.ERR_MSG_FILE_PRNID2);
+					ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+					return false;
 				}
 				if (activeSettings == Printer.ConnectionDefaults.ConnectionSettings.MOBILE_PRO && DecodeNibbles(fileData.connectType) == 1)
 				{
-					bool flag = true;
+					bool receiveTimeoutEmpty = true;
 					byte[] array = fileData.receiveTimeout;
 					for (int i = 0; i < array.Length; i++)
 					{
 						byte b = array[i];
 						if (b != 0)
 						{
-							flag = false;
+							receiveTimeoutEmpty = false;
 							break;
 						}
 					}
-					if (flag)
+					if (receiveTimeoutEmpty)
 					{
 						activeSettings = Printer.ConnectionDefaults.ConnectionSettings.MOBILE_PRO_L_WL;
 					}
@@ -153,93 +151,90 @@ namespace BelreNia
 				}
 				else if (activeSettings == Printer.ConnectionDefaults.ConnectionSettings.MOBILE_PRO && DecodeNibbles(fileData.connectType) == 2)
 				{
-					bool flag2 = true;
+					bool autoConnectEmpty = true;
 					byte[] array = fileData.iOSAutConnection;
 					for (int i = 0; i < array.Length; i++)
 					{
 						byte b = array[i];
 						if (b != 0)
 						{
-							flag2 = false;
+							autoConnectEmpty = false;
 							break;
 						}
 					}
-					if (!flag2)
+					if (!autoConnectEmpty)
 					{
 						activeSettings = Printer.ConnectionDefaults.ConnectionSettings.MOBILE_PRO_L_BT;
 					}
 				}
-				currentPrinterId = num3.ToString();
-				currentTypeId = num4.ToString();
+				currentPrinterId = printerId.ToString();
+				currentTypeId = typeId.ToString();
 				if (!IsCurrentConnection())
 				{
 					defaultsRead = false;
 					baseInfo = CreateModelInfo(activeSettings);
 					if (baseInfo == null)
 					{
-						string message3 = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + ControlNames.Strings.Get(1660));
-						ShowMessage(message3, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
-						bool result = false;
-						return result;
+						string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + ControlNames.Strings.Get(1660));
+						ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+						return false;
 					}
 				}
-				int num5 = Convert.ToInt32(fileData.connectType[0]);
-				bool flag3 = true;
-				int num6 = num5;
-				if (num6 == 0)
+				int connectType = Convert.ToInt32(fileData.connectType[0]);
+				bool interfaceSupported = true;
+				if (connectType == 0)
 				{
 					if (!baseInfo.btInfo.IFSupported)
 					{
-						flag3 = false;
+						interfaceSupported = false;
 					}
 				}
-				else if (num6 == 1)
+				else if (connectType == 1)
 				{
 					if (!baseInfo.lanInfo.IFSupported)
 					{
-						flag3 = false;
+						interfaceSupported = false;
 					}
 				}
-				else if (num6 == 2)
+				else if (connectType == 2)
 				{
 					if (!baseInfo.usbInfo.IFSupported)
 					{
-						flag3 = false;
+						interfaceSupported = false;
 					}
 				}
-				else if (num6 == 3)
+				else if (connectType == 3)
 				{
 					if (!baseInfo.serialInfo.IFSupported)
 					{
-						flag3 = false;
+						interfaceSupported = false;
 					}
 				}
 				else
 				{
-					flag3 = false;
+					interfaceSupported = false;
 				}
-				if (!flag3)
+				if (!interfaceSupported)
 				{
-					string message4 = BelreNia.Properties.Resources.ERR_MSG_FILE_DATA_INVALID;
-					ShowMessage(message4, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
-					bool result = false;
-					return result;
+					string message = BelreNia.Properties.Resources.ERR_MSG_FILE_DATA_INVALID;
+					ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+					return false;
 				}
 				activePrinterId = currentPrinterId;
 				activeTypeId = currentTypeId;
-				activeMode = num5;
+				activeMode = connectType;
 				activeRequestMode = activeSettings;
-				receivedData.connectType = num5;
-				nowConnectionType = num5;
-				int num7 = Convert.ToInt32(fileData.btDeviceName[6] - 2);
-				if (num7 > 0)
+				receivedData.connectType = connectType;
+				nowConnectionType = connectType;
+				int dataLength = Convert.ToInt32(fileData.btDeviceName[6] - 2);
+				if (dataLength > 0)
 				{
 					List<byte> list = new List<byte>();
-					num = 12;
-					for (int i = 0; i <= num7 - 1; i++)
+					offset = 12;
+					for (int i = 0; i <= dataLength - 1; i++)
 					{
-						list.Add(fileData.btDeviceName[num]);
-						num++;
+						list.Add(fileData.btDeviceName[offset]);
+						offset++;
 					}
 					receivedData.deviceName = Encoding.GetEncoding(ControlNames.Strings.Get(1704)).GetString(list.ToArray());
 				}
@@ -250,27 +245,27 @@ namespace BelreNia
 				receivedData.inquiryReponse = fileData.inquiryResponse[fileData.inquiryResponse.Length - 1].ToString();
 				receivedData.iOSAutoConnect = fileData.iOSAutConnection[fileData.iOSAutConnection.Length - 1].ToString();
 				receivedData.saveDHCPInfo = fileData.saveDHCP[fileData.saveDHCP.Length - 1].ToString();
-				num7 = Convert.ToInt32(fileData.DHCPTimeout[6] - 2);
-				if (num7 > 0)
+				dataLength = Convert.ToInt32(fileData.DHCPTimeout[6] - 2);
+				if (dataLength > 0)
 				{
 					List<byte> list2 = new List<byte>();
-					num = 12;
-					for (int i = 0; i <= num7 - 1; i++)
+					offset = 12;
+					for (int i = 0; i <= dataLength - 1; i++)
 					{
-						list2.Add(fileData.DHCPTimeout[num]);
-						num++;
+						list2.Add(fileData.DHCPTimeout[offset]);
+						offset++;
 					}
 					receivedData.DHCPTimeout = BitConverter.ToUInt16(list2.ToArray(), 0).ToString(ControlNames.Strings.Get(1726));
 				}
-				num7 = Convert.ToInt32(fileData.receiveTimeout[6] - 2);
-				if (num7 > 0)
+				dataLength = Convert.ToInt32(fileData.receiveTimeout[6] - 2);
+				if (dataLength > 0)
 				{
 					List<byte> list3 = new List<byte>();
-					num = 12;
-					for (int i = 0; i <= num7 - 1; i++)
+					offset = 12;
+					for (int i = 0; i <= dataLength - 1; i++)
 					{
-						list3.Add(fileData.receiveTimeout[num]);
-						num++;
+						list3.Add(fileData.receiveTimeout[offset]);
+						offset++;
 					}
 					receivedData.receiveTimeout = BitConverter.ToUInt16(list3.ToArray(), 0).ToString(ControlNames.Strings.Get(1726));
 				}
@@ -316,8 +311,8 @@ namespace BelreNia
 			}
 			catch
 			{
-				string message5 = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + ControlNames.Strings.Get(1738));
-				ShowMessage(message5, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+				string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + ControlNames.Strings.Get(1738));
+				ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 			}
 			return false;
 		}
@@ -361,35 +356,32 @@ namespace BelreNia
 			BinaryReader binaryReader = null;
 			try
 			{
-				int num = 0;
+				int totalLength = 0;
 				fileStream = File.Open(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 				binaryReader = new BinaryReader(fileStream);
 				Type type = typeof(FileStruct);
 				FieldInfo[] fields = type.GetFields();
-				FieldInfo[] array = fields;
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < fields.Length; i++)
 				{
-					FieldInfo fieldInfo = array[i];
-					byte[] array2 = (byte[])fieldInfo.GetValue(fileData);
-					byte[] readBytes = binaryReader.ReadBytes(array2.Length);
+					FieldInfo fieldInfo = fields[i];
+					byte[] field = (byte[])fieldInfo.GetValue(fileData);
+					byte[] readBytes = binaryReader.ReadBytes(field.Length);
 					fieldInfo.SetValue(fileData, readBytes);
-					num += readBytes.Length;
+					totalLength += readBytes.Length;
 				}
-				if (num != 390)
+				if (totalLength != 390)
 				{
 					string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_FILE_READ_SIZE);
 					ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
-					bool result = false;
-					return result;
+					return false;
 				}
 				return true;
 			}
 			catch (Exception)
 			{
-				string message2 = string.Format(BelreNia.Properties.Resources.ERR_MSG_FILE_OPEN);
-				ShowMessage(message2, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
-				bool result = false;
-				return result;
+				string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_FILE_OPEN);
+				ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+				return false;
 			}
 			finally
 			{
@@ -420,10 +412,9 @@ namespace BelreNia
 					type = typeof(FileStruct);
 					fields = type.GetFields();
 					list = new List<byte>();
-					FieldInfo[] array = fields;
-					for (int i = 0; i < array.Length; i++)
+					for (int i = 0; i < fields.Length; i++)
 					{
-						FieldInfo fieldInfo = array[i];
+						FieldInfo fieldInfo = fields[i];
 						byte[] collection = (byte[])fieldInfo.GetValue(fileData);
 						list.AddRange(collection);
 					}
@@ -452,10 +443,10 @@ namespace BelreNia
 
 		private ulong ParseNibbleValue(byte[] buff)
 		{
-			int num = 0;
-			ulong num2 = 0uL;
-			int num3 = buff.Length;
-			if (num3 % 2 != 0)
+			int index = 0;
+			ulong value = 0uL;
+			int length = buff.Length;
+			if (length % 2 != 0)
 			{
 				return 0uL;
 			}
@@ -463,13 +454,13 @@ namespace BelreNia
 			{
 				return 0uL;
 			}
-			while (num * 2 < num3)
+			while (index * 2 < length)
 			{
-				ulong num4 = (ulong)(buff[num * 2] & 15);
-				num4 += (ulong)((buff[num * 2 + 1] & 15) << 4);
-				num2 += num4 << 8 * num++;
+				ulong byteValue = (ulong)(buff[index * 2] & 15);
+				byteValue += (ulong)((buff[index * 2 + 1] & 15) << 4);
+				value += byteValue << 8 * index++;
 			}
-			return num2;
+			return value;
 		}
 
 		private void CollectUiValues()
@@ -489,33 +480,30 @@ namespace BelreNia
 				if (baseInfo.btInfo.securityMode.itemEnabled)
 				{
 					KeyValuePair<int, string> keyValuePair = (KeyValuePair<int, string>)securityModeBox.SelectedItem;
-					byte[] array = new byte[1]
+					byte[] bytes = new byte[1]
 					{
 						(byte)keyValuePair.Key
 					};
-					byte[] bytes = array;
 					List<byte> list = BuildBluetoothCommand(1, 33, bytes);
 					list.CopyTo(fileData.securityMode);
 				}
 				if (baseInfo.btInfo.associationModel.itemEnabled)
 				{
 					KeyValuePair<int, string> keyValuePair = (KeyValuePair<int, string>)associationModelBox.SelectedItem;
-					byte[] array = new byte[1]
+					byte[] bytes = new byte[1]
 					{
 						(byte)keyValuePair.Key
 					};
-					byte[] bytes = array;
 					List<byte> list = BuildBluetoothCommand(1, 37, bytes);
 					list.CopyTo(fileData.associationModel);
 				}
 				if (baseInfo.btInfo.profileMode.itemEnabled)
 				{
 					KeyValuePair<int, string> keyValuePair = (KeyValuePair<int, string>)profileModeBox.SelectedItem;
-					byte[] array = new byte[1]
+					byte[] bytes = new byte[1]
 					{
 						(byte)keyValuePair.Key
 					};
-					byte[] bytes = array;
 					List<byte> list = BuildBluetoothCommand(1, 36, bytes);
 					list.CopyTo(fileData.profileMode);
 				}
@@ -528,22 +516,20 @@ namespace BelreNia
 				if (baseInfo.btInfo.inquiryResponse.itemEnabled)
 				{
 					KeyValuePair<int, string> keyValuePair = (KeyValuePair<int, string>)inquiryResponseBox.SelectedItem;
-					byte[] array = new byte[1]
+					byte[] bytes = new byte[1]
 					{
 						(byte)keyValuePair.Key
 					};
-					byte[] bytes = array;
 					List<byte> list = BuildBluetoothCommand(1, 34, bytes);
 					list.CopyTo(fileData.inquiryResponse);
 				}
 				if (baseInfo.btInfo.iOSAutoConnection.itemEnabled)
 				{
 					KeyValuePair<int, string> keyValuePair = (KeyValuePair<int, string>)iOSAutoConnectBox.SelectedItem;
-					byte[] array = new byte[1]
+					byte[] bytes = new byte[1]
 					{
 						(byte)keyValuePair.Key
 					};
-					byte[] bytes = array;
 					List<byte> list = BuildBluetoothCommand(1, 32, bytes);
 					list.CopyTo(fileData.iOSAutConnection);
 				}
@@ -638,10 +624,9 @@ namespace BelreNia
 			}
 		}
 
-		private bool IsInterfaceEnabled(int ConnType)
+		private bool IsInterfaceEnabled(int connectionType)
 		{
-			int num = ConnType;
-			switch (num)
+			switch (connectionType)
 			{
 			case 0:
 				if (!baseInfo.btInfo.IFSupported)
@@ -671,7 +656,7 @@ namespace BelreNia
 				return false;
 			}
 			bool result = false;
-			if (nowConnectionType != ConnType)
+			if (nowConnectionType != connectionType)
 			{
 				if (!baseInfo.hasOtherConnection)
 				{
@@ -679,7 +664,7 @@ namespace BelreNia
 				}
 				foreach (int i in baseInfo.availableConnections)
 				{
-					if (i != nowConnectionType && i == ConnType)
+					if (i != nowConnectionType && i == connectionType)
 					{
 						result = true;
 						break;
