@@ -475,8 +475,8 @@ namespace BelreNia
                                 break;
                             case PortEntry.DM_ID_DEVS_QRSER_BAUDRATE:
                                 receivedData.baudrate = strTemp;
-                                int iTemp = Convert.ToInt32(receivedData.baudrate);
-                                if (iTemp > 128)
+                                int baudRateCode = Convert.ToInt32(receivedData.baudrate);
+                                if (baudRateCode > 128)
                                 {
                                     baudRateHintLabel.Visible = true;
                                     foreach (KeyValuePair<int, string> item in baseInfo.serialInfo.baudRate.items)
@@ -488,7 +488,7 @@ namespace BelreNia
                                     }
                                     foreach (KeyValuePair<int, string> item in baseInfo.serialInfo.HwdipBaudrate.items)
                                     {
-                                        if (item.Key == iTemp)
+                                        if (item.Key == baudRateCode)
                                         {
                                             baudRateHintLabel.Text = Resources.DIP_SWITCH + item.Value;
                                         }
@@ -502,8 +502,8 @@ namespace BelreNia
                                 break;
                             case PortEntry.DM_ID_DEVS_QRSER_PARITY:
                                 receivedData.parity = strTemp;
-                                int iTemp2 = Convert.ToInt32(receivedData.parity);
-                                if (iTemp2 > 127)
+                                int parityCode = Convert.ToInt32(receivedData.parity);
+                                if (parityCode > 127)
                                 {
                                     parityHintLabel.Visible = true;
                                     foreach (KeyValuePair<int, string> item in baseInfo.serialInfo.parity.items)
@@ -515,7 +515,7 @@ namespace BelreNia
                                     }
                                     foreach (KeyValuePair<int, string> item in baseInfo.serialInfo.HwdipParity.items)
                                     {
-                                        if (item.Key == iTemp2)
+                                        if (item.Key == parityCode)
                                         {
                                             parityHintLabel.Text = Resources.DIP_SWITCH + item.Value;
                                         }
@@ -553,8 +553,8 @@ namespace BelreNia
                                 baseInfo.serialInfo.hostBusy.defaultVal = ((buf[81] & 4) >> 2).ToString();
                                 baseInfo.serialInfo.Break.defaultVal = ((buf[81] & 8) >> 3).ToString();
                                 baseInfo.serialInfo.baudRate.defaultVal = ((buf[82] & 7)).ToString();
-                                int iTemp3 = ((buf[82] & 128) >> 3) + ((buf[83] & 1) << 3);
-                                baseInfo.serialInfo.parity.defaultVal = iTemp3.ToString();
+                                int defaultParityCode = ((buf[82] & 128) >> 3) + ((buf[83] & 1) << 3);
+                                baseInfo.serialInfo.parity.defaultVal = defaultParityCode.ToString();
                                 defaultsRead = true;
                                 break;
                             default:

@@ -593,11 +593,9 @@ namespace BelreNia
             this.Text = productVersionText + title;
         }
 
-        private string GetConnectionTypeName(int extensionMode)
+        private string GetConnectionTypeName(int connectionType)
         {
-            int tmp = extensionMode;
-
-            switch (tmp)
+            switch (connectionType)
             {
                 case 0:
                     return GUI_NAME.APP_MODE_0;
@@ -613,33 +611,33 @@ namespace BelreNia
 
         private string GetConnectionNames()
         {
-            string tmpStr = "";
-            string tmpStr2 = "";
+            string label = "";
+            string names = "";
 
             if (baseInfo.hasOtherConnection)
             {
                 int resCnt = 0;
                 foreach (int resCode in baseInfo.availableConnections)
                 {
-                    if (ConnectionDefaults.optionLabels.TryGetValue(resCode, out tmpStr) == true)
+                    if (ConnectionDefaults.optionLabels.TryGetValue(resCode, out label) == true)
                     {
                         if (resCnt > 0)
                         {
-                            tmpStr2 += GUI_NAME.ABOUT_SUPP_CONN_SEP;
+                            names += GUI_NAME.ABOUT_SUPP_CONN_SEP;
                         }
-                        tmpStr2 += tmpStr;
+                        names += label;
                         resCnt++;
                     }
                 }
             }
             else
             {
-                if (ConnectionDefaults.optionLabels.TryGetValue(nowConnectionType, out tmpStr) == true)
+                if (ConnectionDefaults.optionLabels.TryGetValue(nowConnectionType, out label) == true)
                 {
-                    tmpStr2 = tmpStr;
+                    names = label;
                 }
             }
-            return tmpStr2;
+            return names;
         }
 
         private BaseInfo CreateModelInfo(ConnectionDefaults.ConnectionSettings prnID)
@@ -685,9 +683,9 @@ namespace BelreNia
             }
         }
 
-        private string ParsePortName(string FromRemote)
+        private string ParsePortName(string portEntry)
         {
-            string[] strSpl = FromRemote.Split(fieldSeparators);
+            string[] strSpl = portEntry.Split(fieldSeparators);
             string strTmp = strSpl[0];
             if (strTmp.StartsWith("#USBPRT")   && strTmp.EndsWith("_R#"))
             {
@@ -706,17 +704,17 @@ namespace BelreNia
             return true;
         }
 
-        private bool TrySelectItemByCode(int deviceClass, int mSense)
+        private bool TrySelectItemByCode(int printerId, int typeId)
         {
-            bool rtnFalg = false;
+            bool found = false;
 
             foreach (ConnectionDefaults.ConnectionEntry rb in ConnectionDefaults.connectionEntries)
             {
-                if (rb.Label == deviceClass.ToString(StrCon.FormatNum))
+                if (rb.Label == printerId.ToString(StrCon.FormatNum))
                 {
                     if (rb.Category == ConnectionDefaults.ItemKind.BtSense)
                     {
-                        if ((mSense & 0x40) == 0)
+                        if ((typeId & 0x40) == 0)
                         {
                             continue;
                         }
@@ -724,18 +722,18 @@ namespace BelreNia
 
                     if (rb.Category == ConnectionDefaults.ItemKind.Buzzer)
                     {
-                        if ((mSense & 0x40) != 0)
+                        if ((typeId & 0x40) != 0)
                         {
                             continue;
                         }
                     }
                     activeSettings = rb.ConnectionType;
-                    rtnFalg = true;
+                    found = true;
                     break;
                 }
             }
 
-            return rtnFalg;
+            return found;
         }
 
         private void ClearReadOutputs(bool flag)
@@ -747,18 +745,18 @@ namespace BelreNia
             }
         }
 
-        private string DecodeResponseText(byte[] infoSplitRaw, byte spritRawType)
+        private string DecodeResponseText(byte[] data, byte dataType)
         {
 
             string rtnStr = null;
 
-            switch (spritRawType)
+            switch (dataType)
             {
                 case 2:
-                    rtnStr = Encoding.GetEncoding(StrCon.Iso88591).GetString(infoSplitRaw);
+                    rtnStr = Encoding.GetEncoding(StrCon.Iso88591).GetString(data);
                     break;
                 case 14:
-                    rtnStr = ParseNibbleValue(infoSplitRaw).ToString(StrCon.FormatNum);
+                    rtnStr = ParseNibbleValue(data).ToString(StrCon.FormatNum);
                     break;
                 default:
                     rtnStr = "";
@@ -831,7 +829,7 @@ namespace BelreNia
         /// <summary>
         /// Initialization processing
         /// </summary>
-        private void ConnectAndLoadSettings(ApplyMode LowLevel)
+        private void ConnectAndLoadSettings(ApplyMode mode)
         {
             try
             {
@@ -882,7 +880,7 @@ namespace BelreNia
                     loadedFileName = "";
                 }
 
-                RefreshSettingControls(LowLevel);
+                RefreshSettingControls(mode);
 
                 receivedData.InitSettings();
                 InitializeSetting();

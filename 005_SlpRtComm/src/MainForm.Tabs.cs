@@ -189,8 +189,8 @@ namespace BelreNia
 
         private void LoadUsbSettings()
         {
-            string text = "";
-            string text2 = "";
+            string printerSerialText = "";
+            string currentSerialText = "";
             try
             {
                 if (!this.IsInterfaceEnabled(2))
@@ -243,32 +243,32 @@ namespace BelreNia
                     }
                     if (this.receivedData.currentiSerialNumber == "")
                     {
-                        text2 = Resources.UNDEFINED;
+                        currentSerialText = Resources.UNDEFINED;
                     }
                     else
                     {
-                        text2 = this.receivedData.currentiSerialNumber;
+                        currentSerialText = this.receivedData.currentiSerialNumber;
                     }
-                    this.serialHintLabel.Text = text2;
+                    this.serialHintLabel.Text = currentSerialText;
                     if (this.receivedData.printerSerialNumber == "")
                     {
                         if (this.baseInfo.usbInfo.settingUsePrinterSerialNum.itemEnabled)
                         {
-                            text = Resources.UNDEFINED;
+                            printerSerialText = Resources.UNDEFINED;
                         }
                     }
                     else
                     {
-                        text = this.receivedData.printerSerialNumber;
+                        printerSerialText = this.receivedData.printerSerialNumber;
                     }
-                    this.inputHintLabel.Text = text;
+                    this.inputHintLabel.Text = printerSerialText;
                     this.inputSerialTextBox.Text = this.receivedData.inputiSerialNumber;
                 }
             }
             catch
             {
-                string text3 = string.Format(Resources.ERR_MSG_UNKNOWN + @"ﾄｿ･6;ﾏﾐ9eｩ&gQmûｨ", new object[0]);
-                this.ShowMessage(text3, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                string message = string.Format(Resources.ERR_MSG_UNKNOWN + @"ﾄｿ･6;ﾏﾐ9eｩ&gQmûｨ", new object[0]);
+                this.ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
             }
         }
 
