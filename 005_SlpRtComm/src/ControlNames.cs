@@ -22,9 +22,9 @@ internal static class ControlNames
 namespace Placeholders
 {
 	/// <summary>Start-up step: makes the string table ready before anything reads it.</summary>
-	internal static class Placeholder
+	internal static class StringTable
 	{
-		public static void Execute()
+		public static void Load()
 		{
 			if (ControlNames.Strings.table != null)
 			{

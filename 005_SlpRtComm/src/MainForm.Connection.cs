@@ -206,12 +206,12 @@ namespace BelreNia
         }
 
         /***** Device Name Setting*****/
-        private bool SetDevicename()
+        private bool LoadPortList()
         {
             isFirstRun = false;
             portComboBox.Enabled = false;
 
-            string toString = "";
+            string selectedName = "";
             KeyValuePair<string, int> keyVal;
             string[] box;
             bool resetFlag;
@@ -222,7 +222,7 @@ namespace BelreNia
                 keyVal = (KeyValuePair<string, int>)portComboBox.SelectedItem;
                 string tmpKey = keyVal.Key.ToString();
                 box = tmpKey.Split('(');
-                toString = box[0];
+                selectedName = box[0];
             }
 
             // Get Printer List
@@ -232,27 +232,27 @@ namespace BelreNia
             try
             {
                 int count = 0;
-                string ANSIstr = "";
+                string portEntry = "";
                 while (true)
                 {
                     IntPtr p = new IntPtr(printerPointer.ToInt64() + count * 2);
-                    ANSIstr = Marshal.PtrToStringUni(p);
+                    portEntry = Marshal.PtrToStringUni(p);
 
-                    if (ANSIstr == null)
+                    if (portEntry == null)
                     {
                         break;
                     }
-                    count = count + ANSIstr.Length + 1;
+                    count = count + portEntry.Length + 1;
 
                     // End of the list
-                    if (ANSIstr == "")
+                    if (portEntry == "")
                     {
                         break;
                     }
 
                     int typeValue = -1;
-                    string[] printerInf = ANSIstr.Split(fieldSeparators);
-                    string portDevice = ParsePortName(ANSIstr);
+                    string[] printerInf = portEntry.Split(fieldSeparators);
+                    string portDevice = ParsePortName(portEntry);
 
                     if (portDevice.StartsWith(@"\\?\USB"))
                     {
@@ -287,7 +287,7 @@ namespace BelreNia
                     // Add only supported port types
                     if (tabPageIndices.Contains(typeValue))
                     {
-                        datasource.Add(ANSIstr, typeValue);
+                        datasource.Add(portEntry, typeValue);
                     }
                 }
 
@@ -314,9 +314,9 @@ namespace BelreNia
                 int newIndex = 0;
                 resetFlag = false;
                 // PC device name on forms
-                if (toString.Length != 0)
+                if (selectedName.Length != 0)
                 {
-                    newIndex = portComboBox.FindString(toString);
+                    newIndex = portComboBox.FindString(selectedName);
                     if (newIndex >= 0)
                     {
                         resetFlag = true;
@@ -361,7 +361,7 @@ namespace BelreNia
         }
 
         /***** Not supported label mark *****/
-        private void AddLabelForUnspported()
+        private void AddLabelForUnsupported()
         {
             statusLabel = new Label();
             statusLabel.Text = Properties.Resources.NOT_SUPPORT_IF;
@@ -465,7 +465,7 @@ namespace BelreNia
             {
                 if (sessionHandle != 0)
                 {
-                    OpenPortClose();
+                    ClosePort();
                     sessionHandle = 0;
                 }
 
@@ -478,7 +478,7 @@ namespace BelreNia
                 {
                     string message = string.Format((Properties.Resources.ERR_MSG_OPENPRINTER) + "2", ret);
                     ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                    OpenPortClose();
+                    ClosePort();
                     return false;
                 }
                 return true;
@@ -492,7 +492,7 @@ namespace BelreNia
         }
 
         /***** Port close *****/
-        private void OpenPortClose()
+        private void ClosePort()
         {
             try
             {

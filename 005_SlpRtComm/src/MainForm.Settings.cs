@@ -388,7 +388,7 @@ namespace BelreNia
                     return;
                 }
             }
-            SetDevicename();
+            LoadPortList();
         }
 
         private void OnPortChanged(object sender, EventArgs e)
@@ -415,7 +415,7 @@ namespace BelreNia
                     return;
                 }
             }
-            OpenPortClose();
+            ClosePort();
         }
     }
 }

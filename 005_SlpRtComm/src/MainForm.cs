@@ -259,7 +259,7 @@ namespace BelreNia
 
                 productVersionText = GetProductVersionText();
                 SetWindowTitle("");
-                AddLabelForUnspported();
+                AddLabelForUnsupported();
 
                 int imageWidth = reloadButton.Size.Width - 8;
                 int imageHeight = reloadButton.Size.Height - 8;
@@ -271,7 +271,7 @@ namespace BelreNia
 
                 try
                 {
-                    if (!SetDevicename())
+                    if (!LoadPortList())
                     {
                         return;
                     }

@@ -48,12 +48,12 @@ namespace SingleInstance
             try
             {
                 // Check if the application is already started
-                Process pSessioningProcess = FindOtherInstance();
+                Process otherInstance = FindOtherInstance();
                 // There is an instance that is already started, then focus into it.
-                if (pSessioningProcess != null)
+                if (otherInstance != null)
                 {
                     // Call the need function to put the process in the fore
-                    ActivateWindow(pSessioningProcess.MainWindowHandle);
+                    ActivateWindow(otherInstance.MainWindowHandle);
                     // Leave the 2nd process and return
                     return;
                 }
@@ -62,7 +62,7 @@ namespace SingleInstance
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
 
-                Placeholder.Execute();
+                StringTable.Load();
 
                 // Creates a new form and starts the application
                 mainForm = new BelreNia.MainForm();

@@ -38,7 +38,7 @@ namespace Tests.SlpRtCommTests
         // what Main does before anything reads a string
         public static void Start()
         {
-            App.GetType("Placeholders.Placeholder").GetMethod("Execute").Invoke(null, null);
+            App.GetType("Placeholders.StringTable").GetMethod("Load").Invoke(null, null);
         }
 
         public static void AnswerMessageBoxes(List<string> messages, DialogResult answer)
